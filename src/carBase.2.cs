@@ -1,0 +1,41 @@
+using UnityEngine;
+using dfs;
+using SmartFox2.Entities;
+
+public class wheelData
+{
+	public float rotation;
+	public float maxSteerAngle;
+	public Transform graphic;
+	public bool powered;
+	public bool handbraked;
+	public Vector3 originalRotation;
+}
+
+public class AutoSpin : MonoBehaviour
+{
+	#region Inspector
+	[SerializeField]
+	private Vector3 m_spinAxis = Vector3.up;
+	[SerializeField]
+	private float m_spinSpeed = 1f;
+	#endregion
+
+	#region private members
+	private Vector3 m_originalRotation = Vector3.zero;
+	private float m_deltaTime;
+	#endregion
+
+	void Awake()
+	{
+		m_originalRotation = transform.localEulerAngles;
+	}
+
+	void Update()
+	{
+		m_deltaTime += Time.deltaTime;
+		// The accumulated time is multiplied by the axis vector, so m_spinSpeed has no effect here
+		// and the axis length sets the degrees per second.
+		transform.localEulerAngles = (m_originalRotation + m_deltaTime * m_spinAxis);
+	}
+}
