@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using dfs;
 
 /// <summary>
 /// Opponent that replays a recorded run through m_replayer, bending its playback rate and position
@@ -797,7 +798,7 @@ public class AICar : carBase
 
         // A stopped recorder during a running race hands the car to physics. It keeps its forward
         // speed as rigidbody velocity and clears the replay-driven values.
-        if (m_replayer.State == eRecorderState.e_stopped && m_gameController.GameCurrentState == GameState.GameRunning)
+        if (m_replayer.State == eRecorderState.state_none && m_gameController.GameCurrentState == GameState.GameRunning)
         {
             GetComponent<Rigidbody>().velocity = transform.forward * MySpeed;
             MySpeed = 0f;

@@ -1531,7 +1531,7 @@ public class CAR_SPECS
 		{
 			//initialize skidmarks and locators
 			GameObject skidmarks = new GameObject("Skidmarks");
-			for(int i = 0; i < ((int) eSkidmark.total); i++)
+			for(int i = 0; i < ((int) eSkidmark.skidmark_qty); i++)
 			{
 				// Skidmark index i is used as a wheel index, so eSkidmark and eCarWheel must have
 				// the same count. The locators take the wheel's x and z and sit just above the

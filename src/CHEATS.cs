@@ -160,7 +160,7 @@ public class CHEATS : MonoBehaviour
     public static void UnlockUpgradeByCategory(eUpgradeCategory category)
     {
         int index = 0;
-        if (category == eUpgradeCategory.Engine)
+        if (category == eUpgradeCategory.Performance)
             {index = 0;}
         else if (category == eUpgradeCategory.DriveTrain)
             {index = 4;}

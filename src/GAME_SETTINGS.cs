@@ -168,7 +168,7 @@ public class GAME_SETTINGS
 	{
         get
         {
-            return (eSteeringType)PlayerPrefsExt.GetInt(KEY + eGameSettingsItem.steering_type, (int)eSteeringType.auto);
+            return (eSteeringType)PlayerPrefsExt.GetInt(KEY + eGameSettingsItem.steering_type, (int)eSteeringType.accelerometer);
         }
         set
         {
@@ -206,7 +206,7 @@ public class GAME_SETTINGS
     {
         get
         {
-            return (eLBType)PlayerPrefsExt.GetInt(KEY + eGameSettingsItem.lb_default_type, (int)eLBType.globalWorld);
+            return (eLBType)PlayerPrefsExt.GetInt(KEY + eGameSettingsItem.lb_default_type, (int)eLBType.online);
         }
         set
         {
@@ -451,7 +451,7 @@ public class GAME_SETTINGS
     {
         get
         {
-            return (eThrottleStyle)PlayerPrefsExt.GetInt(KEY + eGameSettingsItem.throttle_style, (int)eThrottleStyle.elapseRecover);
+            return (eThrottleStyle)PlayerPrefsExt.GetInt(KEY + eGameSettingsItem.throttle_style, (int)eThrottleStyle.style_b);
         }
         set
         {
@@ -463,7 +463,7 @@ public class GAME_SETTINGS
     {
         get
         {
-            return (eOpacitySettings)PlayerPrefsExt.GetInt(KEY + eGameSettingsItem.opacity_settings, (int)eOpacitySettings.p100);
+            return (eOpacitySettings)PlayerPrefsExt.GetInt(KEY + eGameSettingsItem.opacity_settings, (int)eOpacitySettings.max);
         }
         set
         {

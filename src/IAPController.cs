@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using RRPlugin;
 using RRMediation;
+using GameLogic;
 
 public class IAPController : MonoBehaviour 
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using RRPlugin;
 using Ralteza.Localization;
+using dfs;
 
 public class PauseMenuController : UIBase {
 	public GameObject m_pauseRoot;

@@ -234,7 +234,7 @@ public class PlayerProfile {
             // Five achievements per track, including the training track, for example 4 tracks give
             // (4+1)*5 = 25.
             int totalAchievement = (totalTracks + 1) * 5;
-            // 36 is the maximum that GetTotalUpgradeCount can reach; it counts stages 3 to 5 for
+            // 36 is the maximum that GetTotalUpgradeCount can reach; it counts stages 2 to 4 for
             // every upgrade.
             int totalUpgrade = 36;
 
@@ -355,10 +355,10 @@ public class PlayerProfile {
     public int GetTotalUpgradeCount()
     {
         int total = 0;
-        for (int i = 0; i < (int)eUpgrade.COUNT; ++i)
+        for (int i = 0; i < (int)eUpgrade.qty; ++i)
         {
-            // Only stages 3 to 5 count towards progress; stages 1 and 2 are ignored.
-            for (int j = (int)eUpgradeStage.Stage3; j <= (int)eUpgradeStage.Stage5; ++j)
+            // Only stages 2 to 4 count towards progress; stage 1, unlocked from the start, is ignored.
+            for (int j = (int)eUpgradeStage.Stage2; j <= (int)eUpgradeStage.Stage4; ++j)
             {
                 bool isLocked = UNLOCKING.IsLokced((eUpgrade)i, (eUpgradeStage)j);
                 if (!isLocked || HasUnlockedByForce((eUpgrade)i))

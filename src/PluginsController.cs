@@ -62,7 +62,7 @@ public class PluginsController : MonoBehaviour
 	                mediationController.StartMediation(RRPlugin.PluginDatabase.Instance.MediationURL);
 				}
 				
-				if (CONST.APP_TYPE == eAppType.Full){
+				if (CONST.APP_TYPE == eAppType.full){
                     RRMediation.RRMediationController.IsFullVersion = true;
                 }
 

@@ -284,7 +284,7 @@ public class PopUpController : UIBase
         Invoke("ClearInput", 0.04f);
     }
 
-    public void ShowInfoPopup(string titleText, string bodyText, MonoBehaviour callBackScript, string onDone, bool hideClose = false, bool forceEnglish = false)
+    public void ShowInfoPopup(string titleText, string bodyText, MonoBehaviour callBackScript = null, string onDone = null, bool hideClose = false, bool forceEnglish = false)
     {
         isActive = true;
         isLocked = true;
@@ -352,7 +352,7 @@ public class PopUpController : UIBase
         }
     }
 
-    public void ShowYesNoPopup(string titleText, string bodyText, MonoBehaviour callBackScript, string onYes, string onNo, int price = 0, bool hasPrice = false, bool forceEnglish = false)
+    public void ShowYesNoPopup(string titleText, string bodyText, MonoBehaviour callBackScript, string onYes, string onNo = null, int price = 0, bool hasPrice = false, bool forceEnglish = false)
     {
         isActive = true;
         isLocked = true;
@@ -511,7 +511,7 @@ public class PopUpController : UIBase
         }
     }
 
-    public void ShowConfirmPopup(string titleText, string bodyText, MonoBehaviour callBackScript, string onConfirm, string onCancel, string confirmText = null)
+    public void ShowConfirmPopup(string titleText, string bodyText, MonoBehaviour callBackScript, string onConfirm, string onCancel = null, string confirmText = null)
     {
         isActive = true;
         isLocked = true;

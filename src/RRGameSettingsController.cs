@@ -1120,7 +1120,7 @@ public class RRGameSettingsController : UIBase
     {
 		// Back first closes an open tutorial prompt and stays on this screen. It leaves to the
 		// main menu only when navigation is active, and otherwise plays the locked sound.
-		if( PopUpController.INSTANCE.IsPopupActive() && PopUpController.INSTANCE.currentPopUp == eConfirmationMode.OPEN_TUTORIAL )
+		if( PopUpController.INSTANCE.IsPopupActive() && PopUpController.INSTANCE.currentPopUp == PopupType.QueryPopUp )
 		{
 			PopUpController.INSTANCE.OnDone();
 		}

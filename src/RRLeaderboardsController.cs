@@ -307,7 +307,7 @@ public class RRLeaderboardsController : UIBase {
 
             // Pressing down onto a tab does not walk the nav graph; it lands on whichever tab is
             // active so focus never rests on the inactive one.
-            if (isTabSimple && direction == RRInput.eInputNavigation.down)
+            if (isTabSimple && direction == RRInput.eInputNavigation.Down)
             {
                 SetUIControlState(currentNav.owner, false);
 
@@ -422,7 +422,7 @@ public class RRLeaderboardsController : UIBase {
     {
         // Back first closes an open info popup; with any other popup open it only plays the locked
         // sound and stays here.
-        if (PopUpController.INSTANCE.IsPopupActive() && PopUpController.INSTANCE.currentPopUp == ePopups.INFO)
+        if (PopUpController.INSTANCE.IsPopupActive() && PopUpController.INSTANCE.currentPopUp == PopupType.InfoPopup)
         {
             PopUpController.INSTANCE.OnDone();
         }
@@ -793,7 +793,7 @@ public class RRLeaderboardsController : UIBase {
         if (currentIndex < TRACK_INDEX)
         {
             //STAGE
-            int trackUnlockOrder = TRACKS.GetTrackUnlockOrder(currentIndex);
+            eTrack trackUnlockOrder = TRACKS.GetTrackUnlockOrder(currentIndex);
             lbInfoText_MM.Text = TRACKS.GetTrackName(trackUnlockOrder).ToUpper();
             lbInfoText_MM.Hide(false);
             lbInfoText_T.Hide(true);

@@ -143,11 +143,11 @@ public class RRRaceResultController : UIBase
         }
 
         //Register controller events 
-        RRInput.Instance.BindNavigateEvent(new RRInput.RRControllerNavEvent(OnChangeNavigation));
-        RRInput.Instance.BindOkEvent(new RRInput.RRControllerEvent(OnItemSelect));
-        RRInput.Instance.BindUpdateEvent(new RRInput.RRControllerBaiscEvent(OnControllerUpdate));
-        RRInput.Instance.BindCancelEvent(new RRInput.RRControllerEvent(OnControllerBack));
-        RRInput.Instance.BindDeviceBackEvent(new RRInput.RRControllerEvent(OnControllerBack));
+        RRInput.Instance.BindNavigateEvent(new RRControllerBase.RRControllerNavEvent(OnChangeNavigation));
+        RRInput.Instance.BindOkEvent(new RRControllerBase.RRControllerEvent(OnItemSelect));
+        RRInput.Instance.BindUpdateEvent(new RRControllerBase.RRControllerBaiscEvent(OnControllerUpdate));
+        RRInput.Instance.BindCancelEvent(new RRControllerBase.RRControllerEvent(OnControllerBack));
+        RRInput.Instance.BindDeviceBackEvent(new RRControllerBase.RRControllerEvent(OnControllerBack));
         
         PopUpController.onPopupDone += OnPopupDone;
         PopUpController.onPopupOpen += OnPopupOpen;
@@ -181,11 +181,11 @@ public class RRRaceResultController : UIBase
         }
         
         // Unregister receiver
-        RRInput.Instance.UnbindNavigateEvent(new RRInput.RRControllerNavEvent(OnChangeNavigation));
-        RRInput.Instance.UnbindOkEvent(new RRInput.RRControllerEvent(OnItemSelect));
-        RRInput.Instance.UnbindUpdateEvent(new RRInput.RRControllerBaiscEvent(OnControllerUpdate));
-        RRInput.Instance.UnbindCancelEvent(new RRInput.RRControllerEvent(OnControllerBack));
-        RRInput.Instance.UnbindDeviceBackEvent(new RRInput.RRControllerEvent(OnControllerBack));
+        RRInput.Instance.UnbindNavigateEvent(new RRControllerBase.RRControllerNavEvent(OnChangeNavigation));
+        RRInput.Instance.UnbindOkEvent(new RRControllerBase.RRControllerEvent(OnItemSelect));
+        RRInput.Instance.UnbindUpdateEvent(new RRControllerBase.RRControllerBaiscEvent(OnControllerUpdate));
+        RRInput.Instance.UnbindCancelEvent(new RRControllerBase.RRControllerEvent(OnControllerBack));
+        RRInput.Instance.UnbindDeviceBackEvent(new RRControllerBase.RRControllerEvent(OnControllerBack));
         
         PopUpController.onPopupDone -= OnPopupDone;
         PopUpController.onPopupOpen -= OnPopupOpen;

@@ -632,7 +632,7 @@ public class RRShopController : UIBase
 	{
 		// With a confirm popup open, back acts as cancel by closing it through OnDone; with any
 		// other popup open it only plays the locked sound and does not leave the shop.
-		if( PopUpController.INSTANCE.IsPopupActive() && PopUpController.INSTANCE.currentPopUp == PopUpController.POPUP_EVENT.CONFIRM_DIALOG )
+		if( PopUpController.INSTANCE.IsPopupActive() && PopUpController.INSTANCE.currentPopUp == PopupType.QueryPopUp )
 		{
 			PopUpController.INSTANCE.OnDone(); // default to cancel/back -> so use the done method
 		}

@@ -561,7 +561,7 @@ public class RRTextController : MonoBehaviour
         }
 
         if (insideTag)
-            UnityEngine.Debug.LogError("End of tag not found in text:" + m_spriteText.text, this.gameObject);
+            UnityEngine.Debug.LogError("End of tag not found in text:" + m_spriteText.Text, this.gameObject);
 
         // The text does not end with a space or newline, so the last word must be flushed here.
         AddNewWord();       //add the last word

@@ -305,9 +305,9 @@ public class TRACKS
 	
 	public static void UnlockTrack(int index)
 	{
-		// Assumes the track item keys are consecutive from ITEM_TRACK_ALBUQUERQUE. For example,
+		// Assumes the track item keys are consecutive from Track01. For example,
 		// index 3 unlocks the fourth key after that base.
-		UNLOCKING.UnlockItem((eItemKeys)((int)eItemKeys.ITEM_TRACK_ALBUQUERQUE+index));
+		UNLOCKING.UnlockItem((eItemKeys)((int)eItemKeys.Track01+index));
 	}
 	
 	/// <summary>

@@ -72,7 +72,7 @@ public class ThrottleController : MonoBehaviour
             float throttleVal = 0.0f;
             // Anything above 0.8 shows as a full bar.
             float normalizedVal = (m_throttleNorm > 0.8f) ? 1.0f : m_throttleNorm;
-            if (GAME_SETTINGS.ThrottleStyle == eThrottleStyle.mouse)
+            if (GAME_SETTINGS.ThrottleStyle == eThrottleStyle.style_a)
             {
                 // Mouse style: 0.5 gives 8.5, truncated to 8, shown as 8/15 of the bar; the +1
                 // makes any touch show at least one step.
@@ -300,7 +300,7 @@ public class ThrottleController : MonoBehaviour
         // Throttle is shown only with the accelerometer control type.
         m_throttleActive = (GAME_SETTINGS.ControlType == eControlType.accelerometer) ? true : false;
         string notSelectedThrottleBarName, notSelectedReverseBarName, selectedThrottleBarName, selectedReverseBarName;
-        if (GAME_SETTINGS.ThrottleStyle == eThrottleStyle.mouse)
+        if (GAME_SETTINGS.ThrottleStyle == eThrottleStyle.style_a)
         {
             selectedThrottleBarName = "THROTTLEBAR_A";
             selectedReverseBarName = "THROTTLE_REVERSE_ARROW_A";

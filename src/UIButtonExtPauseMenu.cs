@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class UIButtonExtPauseMenu : MonoBehaviour {
 	
-	private enum eButtonState
+	public enum eButtonState
 	{
 		None,
 		Normal,
@@ -76,7 +76,7 @@ public class UIButtonExtPauseMenu : MonoBehaviour {
 		if(button != null)
 		{
 			// Runs every frame, so the button's control state overrides the hover set from input.
-			if(button.controlState == eUIControlState.NORMAL)
+			if(button.controlState == UIButton.CONTROL_STATE.NORMAL)
 			{
 				//Normal
 				SetNormal();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using eButtonState = UIButtonExtPauseMenu.eButtonState;
 
 /// <summary>
 /// Keeps a button's HOVER and NORMAL children in step with the UIButton control state, so exactly

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using eButtonState = UIButtonExtPauseMenu.eButtonState;
 
 /// <summary>
 /// Toggles through named child states by tap or horizontal swipe, and reports the new index to

@@ -1,4 +1,5 @@
 using UnityEngine;
+using eButtonState = UIButtonExtPauseMenu.eButtonState;
 
 /// <summary>
 /// Two-look toggle whose state is set from outside; Start shows Hover only if the state was preset

@@ -34,8 +34,6 @@ public class AutoSpin : MonoBehaviour
 	void Update()
 	{
 		m_deltaTime += Time.deltaTime;
-		// The accumulated time is multiplied by the axis vector, so m_spinSpeed has no effect here
-		// and the axis length sets the degrees per second.
-		transform.localEulerAngles = (m_originalRotation + m_deltaTime * m_spinAxis);
+		transform.localEulerAngles = (m_originalRotation + m_deltaTime * m_spinSpeed * m_spinAxis);
 	}
 }

@@ -2,6 +2,8 @@ using UnityEngine;
  
 public class carBumper : MonoBehaviour
 {
+	public enum BUMPERTYPE { front, rear }	// index of CAR_SPECS.arBumperNames
+	public enum BUMPERNODE { frontLeft, frontRight, rearLeft, rearRight }	// index of CAR_SPECS.arBumperNodeNames
 	public static string FRONTBUMPERNAME = "FrontBumper";
 	public static string REARBUMPERNAME = "RearBumper";
 	public static float MIN_BUMPER_COLLISION_MAGNITUDE = 7.5f;	//law of conservation of momentem states that V(Vehicle 1) = V(vehicle2) => mass.Vehicle1*velocity.Vehicle1 = mass.Vehicle2*velocity.Vehicle2, so the min bumper magnitude is the velocity experienced by say the bird.

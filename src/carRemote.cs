@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using SmartFox2.Entities;
+using dfs;
 
 public class carRemote : carBase 
 {

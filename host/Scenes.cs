@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// The host's scene table: for each scene name the game loads, the objects it starts with (in the
+/// view format, see README, or as code). Application.LoadLevel finds scenes here; a scene missing
+/// from the table is an error that names it.
+/// </summary>
+public static class Scenes
+{
+	/// <summary>The game's first scene, the intro (RRIntroController); not in the table yet.</summary>
+	public const string Intro = "Intro";
+
+	public static void Register()
+	{
+		// A small scene for the first job: one object that spins about y at 90 degrees a second.
+		Engine.AddScene("SpinTest",
+			"Spinner: AutoSpin\n" +
+			"Spinner: AutoSpin.m_spinAxis = 0 1 0\n" +
+			"Spinner: AutoSpin.m_spinSpeed = 90\n");
+	}
+}

@@ -1,0 +1,28 @@
+// The SmartFox client stand-in's own wire message (namespace SmartFox2.Entities, which carController.cs,
+// carRemote.cs and carBase.2.cs import): a command name and its parameters. Each request becomes one;
+// SmartFox.Send queues it for the connection to the game server.
+using System.Collections;
+
+namespace SmartFox2.Entities
+{
+	public class Message
+	{
+		private string m_command;
+		private Hashtable m_params = new Hashtable();
+
+		public Message(string command)
+		{
+			m_command = command;
+		}
+
+		public string Command
+		{
+			get { return m_command; }
+		}
+
+		public Hashtable Params
+		{
+			get { return m_params; }
+		}
+	}
+}

@@ -1,0 +1,52 @@
+// Stand-in for UnityEngine's AudioClip, AudioListener and AudioSource: they keep their values and play nothing.
+namespace UnityEngine
+{
+	// A sound asset; a blank placeholder with a name.
+	public class AudioClip : Object
+	{
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static bool pause;
+	}
+
+	// Play starts a clip and it plays until Stop or Pause; nothing is heard.
+	public class AudioSource : Behaviour
+	{
+		private bool m_isPlaying;
+
+		public AudioClip clip;
+		public bool loop;
+		public bool mute;
+		public bool playOnAwake = true;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public float minDistance = 1f;
+		public float spatialBlend;
+		public bool bypassEffects;
+		public bool bypassListenerEffects;
+		public bool bypassReverbZones;
+
+		public bool isPlaying
+		{
+			get { return m_isPlaying; }
+		}
+
+		// Without a clip there is nothing to play.
+		public void Play()
+		{
+			m_isPlaying = clip != null;
+		}
+
+		public void Pause()
+		{
+			m_isPlaying = false;
+		}
+
+		public void Stop()
+		{
+			m_isPlaying = false;
+		}
+	}
+}

@@ -1,0 +1,25 @@
+// Stand-ins for UnityEngine's SystemInfo (a device without gyroscope, one fixed id) and Security
+// (the socket policy fetch always succeeds: the servers are local).
+namespace UnityEngine
+{
+	public static class SystemInfo
+	{
+		public static bool supportsGyroscope
+		{
+			get { return false; }
+		}
+
+		public static string deviceUniqueIdentifier
+		{
+			get { return "standin-device-0001"; }
+		}
+	}
+
+	public static class Security
+	{
+		public static bool PrefetchSocketPolicy(string ip, int atPort, int timeout)
+		{
+			return true;
+		}
+	}
+}
