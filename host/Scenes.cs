@@ -5,13 +5,25 @@ using UnityEngine;
 /// view format, see README, or as code). Application.LoadLevel finds scenes here; a scene missing
 /// from the table is an error that names it.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
 	/// <summary>The game's first scene, the intro (RRIntroController); not in the table yet.</summary>
 	public const string Intro = "Intro";
 
+	// Each part of the game adds its scenes in its own file (Scenes.Boot.cs, Scenes.Menus.cs, ...).
+	static partial void RegisterBoot();
+	static partial void RegisterMenus();
+	static partial void RegisterTracks();
+	static partial void RegisterResults();
+	static partial void RegisterOnline();
+
 	public static void Register()
 	{
+		RegisterBoot();
+		RegisterMenus();
+		RegisterTracks();
+		RegisterResults();
+		RegisterOnline();
 		// A small scene for the first job: one object that spins about y at 90 degrees a second.
 		Engine.AddScene("SpinTest",
 			"Spinner: AutoSpin\n" +

@@ -8,7 +8,7 @@ using dfs;
 /// (GameCurrentState) and the cars, and passes the race events it is sent (OnGameStart,
 /// OnGamePause, OnGameResume, OnGameEnd) on to the cars and the HUD.
 /// </summary>
-public class GameController : MonoBehaviour
+public partial class GameController : MonoBehaviour
 {
 	private static GameController instance = null;
 

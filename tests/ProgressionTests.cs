@@ -9,51 +9,10 @@ using Xunit;
 
 /// <summary>
 /// Issue 3's jobs, through the game's own code: profile, money and items, settings, cheats, track
-/// data and quality. A "start" is what a run of the app does before its menus: the engine booted
-/// on a data folder, the game's statics as a new process has them, CONST.InitGlobal (the intro's
-/// init, which counts the run) and GameManager.Instance.Initialize(). A restart saves PlayerPrefs,
-/// as the host does on exit, and starts again on the same folder.
+/// data and quality, each through a start of the game (Play.Start).
 /// </summary>
 public class ProgressionTests
 {
-	static string NewFolder()
-	{
-		return Path.Combine(Path.GetTempPath(), "drift-tests", Guid.NewGuid().ToString("N"));
-	}
-
-	// The statics a new process starts with: GameManager's singleton, UNLOCKING's tables (which
-	// UNLOCKING.Initialize fills with Add) and the globals InitGlobal and Initialize set.
-	static void ResetGameStatics()
-	{
-		typeof(GameManager).GetField("INSTANCE", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		foreach (FieldInfo field in typeof(UNLOCKING).GetFields(BindingFlags.Public | BindingFlags.Static))
-		{
-			object value = field.GetValue(null);
-			if (value is IDictionary)
-				((IDictionary)value).Clear();
-			else if (value is IList && !field.FieldType.IsArray)
-				((IList)value).Clear();
-		}
-		CONST.APP_TYPE = eAppType.lite;
-		CONST.APP_RUN_COUNT = 0;
-		DEVICE.DEVICE_CLASS = eDeviceClass.DEVICE_CLASS_21;
-	}
-
-	static PlayerProfile Start(string folder)
-	{
-		Host.Boot(folder);
-		ResetGameStatics();
-		CONST.InitGlobal();
-		GameManager.Instance.Initialize();
-		return GameManager.Instance.Player;
-	}
-
-	static PlayerProfile Restart(string folder)
-	{
-		PlayerPrefs.Save();
-		return Start(folder);
-	}
-
 	static bool IsItemUnlocked(eItemKeys key)
 	{
 		// UNLOCKING keeps an unlocked item as UNLOCK_VALUE under "UNCLOK_" + the key's name.
@@ -64,8 +23,8 @@ public class ProgressionTests
 	[Fact]
 	public void FirstRunMakesTheFreshProfileASecondStartLoadsItAndResetKeepsLicenceAndRunCount()
 	{
-		string folder = NewFolder();
-		PlayerProfile player = Start(folder);
+		string folder = Play.NewFolder();
+		PlayerProfile player = Play.Start(folder);
 
 		Assert.Equal(1, CONST.APP_RUN_COUNT);
 		Assert.Equal("PLAYER", player.Name);
@@ -86,7 +45,7 @@ public class ProgressionTests
 		player.SetUpgradeStagePurchased(eCarType.car_mizuchi_srz, eUpgrade.Tires, eUpgradeStage.Stage1);
 		player.SaveProfile();
 
-		player = Restart(folder);
+		player = Play.Restart(folder);
 		Assert.Equal(2, CONST.APP_RUN_COUNT);
 		Assert.Equal("ALICE", player.Name);
 		Assert.Equal(4000, player.Money);
@@ -116,8 +75,8 @@ public class ProgressionTests
 	[Fact]
 	public void MoneyIsClampedAndSavedMultipliersFollowTheGeneratorsAndUpgradesChangeTheCarStats()
 	{
-		string folder = NewFolder();
-		PlayerProfile player = Start(folder);
+		string folder = Play.NewFolder();
+		PlayerProfile player = Play.Start(folder);
 
 		player.Money = -50;
 		Assert.Equal(0, player.Money);
@@ -140,7 +99,7 @@ public class ProgressionTests
 		player.SetUpgradeStagePurchased(car, eUpgrade.AirFilter, eUpgradeStage.Stage2);
 		player.SaveProfile();
 
-		player = Restart(folder);
+		player = Play.Restart(folder);
 		Assert.Equal(1234, player.Money);
 		Assert.Equal(40, player.EXPMultiplier(10));
 		Assert.False(UNLOCKING.IsLokced(eUpgrade.Exhaust, eUpgradeStage.Stage3));
@@ -172,8 +131,8 @@ public class ProgressionTests
 	[Fact]
 	public void EverySettingKeepsItsValueAcrossARestartUnderItsOwnKeyWithTheFileDefaults()
 	{
-		string folder = NewFolder();
-		Start(folder);
+		string folder = Play.NewFolder();
+		Play.Start(folder);
 
 		Assert.Equal(eGameDifficulty.medium, GAME_SETTINGS.GameDifficulty);
 		Assert.Equal(eCameraMode.showCar, GAME_SETTINGS.CameraMode);
@@ -249,7 +208,7 @@ public class ProgressionTests
 		}
 		Assert.Equal(0, PlayerPrefsExt.GetInt(CONST.KEY_CROWD_SOUND_STATE, 1));
 
-		Restart(folder);
+		Play.Restart(folder);
 
 		Assert.Equal(eGameDifficulty.hard, GAME_SETTINGS.GameDifficulty);
 		Assert.Equal(eCameraMode.Hood, GAME_SETTINGS.CameraMode);
@@ -289,7 +248,7 @@ public class ProgressionTests
 	[Fact]
 	public void ApplyCheatsCopiesTheInspectorValuesIntoTheGame()
 	{
-		Start(NewFolder());
+		Play.Start(Play.NewFolder());
 		CONST.InitCameraProperty(eCameraMode.showCar);
 		float chaseDistance = CONST.CAMERA_DIST;
 
@@ -332,7 +291,7 @@ public class ProgressionTests
 	[Fact]
 	public void TracksGiveTheirDataAndQualitySwapsTheMaterialsForTheDeviceClass()
 	{
-		Start(NewFolder());
+		Play.Start(Play.NewFolder());
 
 		TRACKS.InitTrackProperties(eTrack.chicago, eGameDifficulty.hard);
 		Assert.Equal("track_11", TRACKS.GetSceneNameFromTrack(eTrack.chicago));
