@@ -110,7 +110,8 @@ public static class Host
 		}
 	}
 
-	// Every active object by path, with the text and control state its components show.
+	// Every active object by path, with the text and control state its components show (none for a
+	// hidden one).
 	private static void PrintScreen(int frame)
 	{
 		Console.WriteLine("== screen frame " + frame + " (scene " + Application.loadedLevelName + ")");
@@ -129,6 +130,10 @@ public static class Host
 		StringBuilder line = new StringBuilder(path);
 		foreach (Component c in t.gameObject.GetComponents(typeof(Component)))
 		{
+			// A hidden sprite or label shows nothing.
+			MethodInfo isHidden = c.GetType().GetMethod("IsHidden", Type.EmptyTypes);
+			if (isHidden != null && (bool)isHidden.Invoke(c, null))
+				continue;
 			object text = Member(c, "Text") ?? Member(c, "text");
 			if (text is string)
 				line.Append(" \"").Append(text).Append('"');

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static partial class Scenes
 {
-	/// <summary>The game's first scene, the intro (RRIntroController); not in the table yet.</summary>
+	/// <summary>The game's first scene, the intro (RRIntroController), with the objects the game expects from its start on (Scenes.Boot.cs).</summary>
 	public const string Intro = "Intro";
 
 	// Each part of the game adds its scenes in its own file (Scenes.Boot.cs, Scenes.Menus.cs, ...).

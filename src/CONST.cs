@@ -69,9 +69,10 @@ public class CONST
 	public const string MAIN_MENU = "main_menu";
 
 	/// <summary>
-	/// The scene the intro goes on to.
+	/// The scene the intro goes on to: the loading screen and the dummy loader, which goes on to the
+	/// scene saved under KEY_CURRENT_SCENE or the main menu.
 	/// </summary>
-	public const string INTRO_LOADING = MAIN_MENU;
+	public const string INTRO_LOADING = "dummy_loader";
 
 	/// <summary>
 	/// The scene the tutorial goes back to when left.

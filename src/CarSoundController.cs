@@ -928,8 +928,8 @@ public class CarSoundController : MonoBehaviour
 			}
 		}
 		
-		// When no layer covers the revs, idx stays 0 and the idle layer keeps its last volume.
-		// This warning shows the gap in the range table.
+		// When no layer covers the revs, every layer stays silent. This warning shows the gap in
+		// the range table.
 		if(cpt == 0 && curRPM > 800f && curRPM < 9000f)
 		{
 			Debug.LogWarning("Missing MotorOn sound for RPM :" + curRPM.ToString());
@@ -946,7 +946,7 @@ public class CarSoundController : MonoBehaviour
 			m_arMotorOn[idx].volume = m_volumeEngineMult * m_volumeEngine * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOn);
 			m_arMotorOn[idx].pitch = pitchOnVal;
 		}
-		else
+		else if(cpt == 2)
 		{
 			// Two layers overlap here, so the pair is crossfaded across the overlap. It runs from
 			// the next layer's start (min) to the end of this one (max). The crossfade assumes
@@ -1023,7 +1023,7 @@ public class CarSoundController : MonoBehaviour
 			m_arMotorOff[idx].volume = m_volumeEngineMult * m_volumeEngine * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOff);
 			m_arMotorOff[idx].pitch = pitchOnVal;
 		}
-		else
+		else if(cpt == 2)
 		{
 			// This is the same crossfade as UpdateMotorOn, applied to the off-throttle table.
 			float max = c_arMotorOffStartingPositions[m_soundTypeIdx][idx] + c_arMotorOffLength[m_soundTypeIdx][idx];

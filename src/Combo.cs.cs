@@ -172,6 +172,7 @@ public class ComboController
         {
             UpdateMultiplicators();
             UpdateComboSliders();
+            m_lastPostion = m_car.transform.position;
             return;
         }
         else if( m_penaltyTimer > 0 && m_car )
@@ -223,13 +224,14 @@ public class ComboController
 
             if(CHEATS.s_superPoints)
             {
-                m_currentComboSum +=  ( (1000.0f + speedBonus) * Vector3.Distance(m_lastPostion, m_car.transform.position));
+                m_currentComboSum +=  m_currentMult * ( (1000.0f + speedBonus) * Vector3.Distance(m_lastPostion, m_car.transform.position));
             }
             else
             {
                 // The points for this frame are distance travelled since last frame times 22 plus
-                // the speed bonus. m_lastPostion must be the previous frame's position.
-                m_currentComboSum +=  ( (POINTS_PER_DISTANCE + speedBonus) * Vector3.Distance(m_lastPostion, m_car.transform.position));
+                // the speed bonus, times the multiplier. m_lastPostion must be the previous frame's
+                // position.
+                m_currentComboSum +=  m_currentMult * ( (POINTS_PER_DISTANCE + speedBonus) * Vector3.Distance(m_lastPostion, m_car.transform.position));
             }
 
             // Caps a single combo at MAX_DRIFT_POINTS.
@@ -497,9 +499,9 @@ public class ComboController
 
     private void UpdateStyle()
     {
-        // Angles above 90 wrap modulo 90. For example, 100 becomes 10, which is below ANGLE_MIN
-        // and so gives no style bonus.
-        int angle = (int) ( m_car.MyAngle > 90 ? (int) m_car.MyAngle % 90 : m_car.MyAngle );
+        // The angle counts to either side. Angles above 90 wrap modulo 90. For example, 100
+        // becomes 10, which is below ANGLE_MIN and so gives no style bonus.
+        int angle = (int) ( Mathf.Abs(m_car.MyAngle) > 90 ? (int) Mathf.Abs(m_car.MyAngle) % 90 : Mathf.Abs(m_car.MyAngle) );
         SetBonusActive( eBonusType.Style, ( angle > ( ANGLE_MIN ) ) );
         if( IsBonusActive(eBonusType.Style) )
         {

@@ -35,9 +35,8 @@ public class FadeOut : MonoBehaviour {
 			if(timeLeft >= 0){
 			alpha = timeLeft/fadeDuration;
 			alpha = Mathf.Clamp01(alpha);
-			// Opacity falls from one half to 0, not from 1. Example: a duration of 1 with 0.5 s
-			// left gives 0.25.
-			canvus.SetColor(new Color(c.r,c.g,c.b,alpha/2f));
+			// Opacity falls from 1 to 0. Example: a duration of 1 with 0.5 s left gives 0.5.
+			canvus.SetColor(new Color(c.r,c.g,c.b,alpha));
 			}
 			else{
 				// Ends fully transparent and stops updating until StartFading is sent again.

@@ -609,7 +609,7 @@ public class HUDController : UIBase
     }
 
     /// <summary>
-    /// Regaining focus in a running single-player race opens the pause menu.
+    /// Losing focus in a running single-player race opens the pause menu.
     /// </summary>
     void OnApplicationFocus(bool pause)
     {
@@ -662,6 +662,7 @@ public class HUDController : UIBase
         {
             // Handle the idle
             HandleThrottleDecelaration();
+            ThrottleHandled = -1;
         }
 
         if (RRInput.Instance.GetKey(RRInput.eKey.Action2))
@@ -711,6 +712,7 @@ public class HUDController : UIBase
         else if (ThrottleHandled != -1)
         {
             HandleThrottleDecelaration();
+            ThrottleHandled = -1;
         }
 
         if (RRInput.Instance.GetKey(RRInput.eKey.Action5))

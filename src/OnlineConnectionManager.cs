@@ -83,6 +83,9 @@ public class OnlineConnectionManager : MonoBehaviour
 
     void Awake()
     {
+        // DRIFT_GAME_SERVER=host:port points the game at a game server stand-in.
+        string server = System.Environment.GetEnvironmentVariable("DRIFT_GAME_SERVER");
+        if (!string.IsNullOrEmpty(server)) { serverName = server.Split(':')[0]; serverPort = int.Parse(server.Split(':')[1]); }
         #region Web Security Policy 
         if (Application.isWebPlayer)
         {

@@ -706,7 +706,7 @@ public class PauseMenuController : UIBase {
 		PlayerPrefsExt.SetInt("_stop_music",1);
 		
 		if(CONST.APP_TYPE == eAppType.lite){
-		}else{
+		}{
 			StartCoroutine(LoadLevelByName(eGameState.gamestate_main_menu));
 		}
 	}
@@ -778,7 +778,7 @@ public class PauseMenuController : UIBase {
 		}
 
 		if(CONST.APP_TYPE == eAppType.lite){
-		}else{
+		}{
 			StartCoroutine(LoadLevelByName(nextGameState));
 		}
 	}
@@ -824,16 +824,9 @@ public class PauseMenuController : UIBase {
     }
 	
 
-	/// <summary>
-	/// Touch on the control type and steering buttons is turned off while paused. OnResume turns it
-	/// back on.
-	/// </summary>
 	public void OnPause()
 	{
 		isPaused = true;
-		
-		m_controlExtBtn.touchEnable = false;
-		m_steeringTypeBtn.touchEnable = false;
 		
 		PlaySoundById(UISound.EXTRA_SOUND);
 		

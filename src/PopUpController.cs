@@ -220,7 +220,7 @@ public class PopUpController : UIBase
         // Navigation links per button are left, right, up and down, each optional. Left and right
         // move between the two choice buttons, and up and down reach the close button.
         AddNavButton(leftButton.gameObject, null, new GameObject[1] { rightButton.gameObject }, null, null, "OnCancel", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
-        AddNavButton(rightButton.gameObject, new GameObject[1] { leftButton.gameObject }, null, new GameObject[1] { rightButton.gameObject }, null, "OnConfirm", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
+        AddNavButton(rightButton.gameObject, new GameObject[1] { leftButton.gameObject }, null, new GameObject[1] { closeButton.gameObject }, null, "OnConfirm", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
         AddNavButton(closeButton.gameObject, null, null, null, new GameObject[1] { rightButton.gameObject }, "OnDone", NavigationAction.HighLightItem, NavigationAction.HighLightItem);
 
         AddNavButton(leftBtnOW, null, new GameObject[1] { rightBtnOW }, new GameObject[1] { closeBtnOW }, null, "OnCancel", NavigationAction.HighLightItem, NavigationAction.HighLightItem);

@@ -126,6 +126,7 @@ public class RRControllerMogaAndroid : RRControllerBase
         mActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         // Reads the initial focus so the first Update only reports an actual change.
         mWindowFocusState = mActivity.Call<bool>( "hasWindowFocus" );
+        mController = new MOGAController();
         
         if( mFocused )
             resumeController();

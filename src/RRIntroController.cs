@@ -68,13 +68,18 @@ public class RRIntroController : UIBase
 	void InitInit ()
 	{
 		CONST.InitGlobal();
+		GameManager.Instance.Initialize();
+		FindObjectOfType<CHEATS>().ApplyCheats();
 		GameUtil.GetUUID();
 		
 		GameObject obj = null;
 
 		// Creates the object that holds the popup handler.
 		obj = new GameObject ();
-		obj.AddComponent(typeof(PopUpController));
+		obj.AddComponent<PopUpController>().Initialize();
+		obj.AddComponent<IAPController>();
+		StartCoroutine(obj.AddComponent<PluginsController>().Initialize());
+		UIInputController.Instantiate();
 
 		//장치의 화면이 off 되는 시간.
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;

@@ -1622,7 +1622,7 @@ public class RRRaceResultController : UIBase
             }            
             
             nextTrackIndex = currTrackIndex + 1;
-            TRACKS.UnlockTrack( nextTrackIndex );
+            TRACKS.UnlockTrack( (int)TRACKS.GetTrackUnlockOrder(nextTrackIndex) );
             
             if(restrictAdd)
             {
@@ -1691,18 +1691,13 @@ public class RRRaceResultController : UIBase
         {
             PopUpController.INSTANCE.ShowYesNoPopup(Language.Get("text_not_qualified"), Language.Get("text_not_ranked"), this, "OnTryAgain", "ShowAd");
         }
+        else if(GAME_SETTINGS.LBAutoMode == eActiveState.enabled)
+        {
+            OnAutoSubmitYes();
+        }
         else
         {
-            ReportGameNetworkLeaderboard();
-            
-            //only career needed for lb and invalid condition check
-            if(GameManager.Instance.PlayMode == ePlayMode.playmode_career && m_currentMedal == eMedal.none)
-            {
-                PopUpController.INSTANCE.ShowYesNoPopup(Language.Get("text_not_qualified"), Language.Get("text_not_ranked"), this, "OnTryAgain", "ShowAd");
-            }else if(GameManager.Instance.PlayMode == ePlayMode.playmode_career && m_currentMedal != eMedal.none)
-            {
-                ShowAd();
-            }
+            PopUpController.INSTANCE.ShowYesNoPopup(Language.Get("text_submit_score"), Language.Get("text_auto_submit"), this, "OnAutoSubmitYes", "OnAutoSubmitCancel");
         }
     }
     

@@ -95,10 +95,9 @@ public class Recorder : MonoBehaviour
         Vector3 firstPos = GetPlaybackSnapshotPosition(0);
 
         int c = 0;
-        // Walks forward while the car stays within 0.1 units of its first recorded position. The
-        // loop has no upper bound, so a replay in which the car never moves past that distance
-        // runs the index past m_nbSnaps.
-        while(Vector3.Distance(GetPlaybackSnapshotPosition(c+1),firstPos) < 0.1f)
+        // Walks forward while the car stays within 0.1 units of its first recorded position, at
+        // most to the last snapshot.
+        while(c < m_currentReplay.m_nbSnaps - 1 && Vector3.Distance(GetPlaybackSnapshotPosition(c+1),firstPos) < 0.1f)
         {
             c++;
         }

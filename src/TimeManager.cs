@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The online game's clock: NetworkTime is the local time moved by the offset to the server's
-/// clock, and AveragePing the mean round trip to it. Both stay local (offset and ping 0) until the
-/// online game measures them.
+/// The online game's clock, in milliseconds as the race's snapshots are stamped (carRemote reads the
+/// gap between two stamps in ms): NetworkTime is the local time moved by the offset to the server's
+/// clock, and AveragePing the mean round trip to it. Nothing measures them yet, so both stay local
+/// (offset and ping 0).
 /// </summary>
 public class TimeManager
 {
@@ -26,7 +27,7 @@ public class TimeManager
 
 	public double NetworkTime
 	{
-		get { return Time.time + m_timeOffset; }
+		get { return Time.time * 1000.0 + m_timeOffset; }
 	}
 
 	public double AveragePing

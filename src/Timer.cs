@@ -10,6 +10,19 @@ public class Timer : MonoBehaviour
 	private float m_timeLeft = 0f;
 	private bool m_timeUp = false;
 
+	/// <summary>
+	/// Seconds left on the clock.
+	/// </summary>
+	public float TimeLeft
+	{
+		get { return m_timeLeft; }
+	}
+
+	public bool IsTimeUp
+	{
+		get { return m_timeUp; }
+	}
+
 	private void Awake()
 	{
 		m_timerText = GetComponent<SpriteText>();

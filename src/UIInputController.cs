@@ -315,17 +315,17 @@ public class UIInputController : UIBase
 			keyboard = TouchScreenKeyboard.Open(textInput, TouchScreenKeyboardType.ASCIICapable) ;
 		}
 		
-		// With a limit of 100, a 120-character input keeps its first 100 characters.
-		if ( textInput.Length > characterLimit )
-		{
-			textInput = textInput.Substring( 0, characterLimit );
-		}
-
 		if ( keyboard != null &&
 		     keyboard.done )
 		{			
 			textInput = keyboard.text.Replace( " ", string.Empty );
 			
+			// With a limit of 100, a 120-character input keeps its first 100 characters.
+			if ( textInput.Length > characterLimit )
+			{
+				textInput = textInput.Substring( 0, characterLimit );
+			}
+
 			if ( m_inputText != null )
 			{
 				m_inputText.Text = textInput.ToUpper();

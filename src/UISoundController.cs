@@ -65,12 +65,9 @@ public class UISoundController : MonoBehaviour {
 	}
 
     
-    /// <summary>
-    /// The aLoop argument is not passed on; game music is always requested with looping off.
-    /// </summary>
     public void PlayGameMusic(string aFile, bool aLoop, System.Action aCallback,bool aIgnoreNative = false)
     {
-        PlayMusic(aFile, false, aCallback, aIgnoreNative);
+        PlayMusic(aFile, aLoop, aCallback, aIgnoreNative);
     }
 
     /// <summary>
@@ -122,7 +119,6 @@ public class UISoundController : MonoBehaviour {
             aSource.bypassReverbZones = true;
 
             aSource.loop = loop;
-            aSource.Play();
             if (callback == null)
             {
                 aSource.Play();

@@ -557,7 +557,7 @@ public class carController : carBase
 			{
 				if (speedUserGoal > speedCurrent)
 				{
-					if (gearCurrent < gearCount )
+					if (gearCurrent < gearCount - 1)
 					{
 						gearCurrent++;
 					}

@@ -108,6 +108,14 @@ namespace Sfs2X.Entities.Managers
 			return null;
 		}
 
+		internal Room GetRoomById(int id)
+		{
+			foreach (Room room in m_rooms)
+				if (room.Id == id)
+					return room;
+			return null;
+		}
+
 		public List<Room> GetRoomList()
 		{
 			return new List<Room>(m_rooms);

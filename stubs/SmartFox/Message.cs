@@ -1,6 +1,6 @@
 // The SmartFox client stand-in's own wire message (namespace SmartFox2.Entities, which carController.cs,
 // carRemote.cs and carBase.2.cs import): a command name and its parameters. Each request becomes one;
-// SmartFox.Send queues it for the connection to the game server.
+// SmartFox.Send writes it to the game server as a JSON line.
 using System.Collections;
 
 namespace SmartFox2.Entities

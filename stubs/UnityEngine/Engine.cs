@@ -44,9 +44,11 @@ namespace UnityEngine
 		/// <summary>Clears every object, invoke, coroutine, input and time; the scene table stays.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in new List<GameObject>(s_objects))
-				if (go.transform.m_parent == null)
-					DestroyNow(go);
+			// Scripts' OnDisable and OnDestroy may make objects (a singleton asked for again): they go too.
+			for (int pass = 0; pass < 4 && s_objects.Count > 0; pass++)
+				foreach (GameObject go in new List<GameObject>(s_objects))
+					if (go.transform.m_parent == null)
+						DestroyNow(go);
 			s_objects.Clear();
 			s_invokes.Clear();
 			s_coroutines.Clear();
@@ -84,6 +86,12 @@ namespace UnityEngine
 		public static void AddScene(string name, string view)
 		{
 			s_scenes[name] = delegate { View.Build(view, name, false); };
+		}
+
+		/// <summary>As above, running before first (the host's part of a start straight into the scene).</summary>
+		public static void AddScene(string name, Action before, string view)
+		{
+			s_scenes[name] = delegate { before(); View.Build(view, name, false); };
 		}
 
 		public static bool HasScene(string name)

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's Input: keys, one finger (which also drives mouse button 0), and the
 // acceleration, all fed by the host's input script through Engine.PressKey/Touch/SetAcceleration.
+// A key pressed while a TouchScreenKeyboard is open also types into it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -89,7 +90,10 @@ namespace UnityEngine
 		internal static void Key(KeyCode key, bool down)
 		{
 			if (down && s_held.Add(key))
+			{
 				s_down.Add(key);
+				TouchScreenKeyboard.Type(key);
+			}
 			if (!down && s_held.Remove(key))
 				s_up.Add(key);
 		}
@@ -124,6 +128,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
+			TouchScreenKeyboard.Reset();
 			s_held.Clear();
 			EndFrame();
 			s_touching = false;
@@ -170,7 +175,9 @@ namespace UnityEngine
 		Return = 13,
 		Escape = 27,
 		Space = 32,
+		Period = 46,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		At = 64,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
 		UpArrow = 273,
 		DownArrow = 274,

@@ -1,8 +1,31 @@
-// Stand-in for UnityEngine's Rigidbody and its enums: a plain body that keeps its values and, each
-// fixed step, integrates forces, torques and impulses with gravity, drag and its constraints (see
-// PhysicsStep.cs). Kinematic bodies are moved only by their transform.
+// Stand-in for UnityEngine's Physics (the layer collision matrix), Rigidbody and its enums: a plain
+// body that keeps its values and, each fixed step, integrates forces, torques and impulses with
+// gravity, drag and its constraints (see PhysicsStep.cs). Kinematic bodies are moved only by their
+// transform.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
+	public static class Physics
+	{
+		// Pairs of layers whose colliders never meet (keyed smaller layer first).
+		private static readonly HashSet<int> s_ignoredLayers = new HashSet<int>();
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+		{
+			int key = Mathf.Min(layer1, layer2) * 32 + Mathf.Max(layer1, layer2);
+			if (ignore)
+				s_ignoredLayers.Add(key);
+			else
+				s_ignoredLayers.Remove(key);
+		}
+
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+		{
+			return s_ignoredLayers.Contains(Mathf.Min(layer1, layer2) * 32 + Mathf.Max(layer1, layer2));
+		}
+	}
+
 	public enum ForceMode
 	{
 		Force = 0,

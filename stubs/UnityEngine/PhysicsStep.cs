@@ -1,10 +1,11 @@
 // Not a Unity type: the plain physics of the stand-in engine, run by Engine at each fixed step after
 // the scripts' FixedUpdate. It moves each non-kinematic Rigidbody by its forces, torques, gravity and
 // drag within its constraints, then tests every pair of enabled colliders (one of them on a rigidbody,
-// not both on the same one) for overlap of their world-aligned boxes, and reports OnTriggerEnter/Exit
-// (a pair with a trigger) or OnCollisionEnter/Stay (a pair of solid colliders) to the scripts on each
-// collider's object and on its rigidbody's object. There is no solver beyond that: bodies pass through
-// each other and the scripts react to the reports.
+// not both on the same one, their layers not ignored by Physics.IgnoreLayerCollision) for overlap of
+// their world-aligned boxes, and reports OnTriggerEnter/Exit (a pair with a trigger) or
+// OnCollisionEnter/Stay (a pair of solid colliders) to the scripts on each collider's object and on
+// its rigidbody's object. There is no solver beyond that: bodies pass through each other and the
+// scripts react to the reports.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -180,7 +181,7 @@ namespace UnityEngine
 				{
 					Box a = boxes[i];
 					Box b = boxes[j];
-					if ((a.body == null && b.body == null) || a.body == b.body)
+					if ((a.body == null && b.body == null) || a.body == b.body || Physics.GetIgnoreLayerCollision(a.collider.gameObject.layer, b.collider.gameObject.layer))
 						continue;
 					if (a.min.x > b.max.x || b.min.x > a.max.x || a.min.y > b.max.y || b.min.y > a.max.y || a.min.z > b.max.z || b.min.z > a.max.z)
 						continue;

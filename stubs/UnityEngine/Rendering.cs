@@ -123,10 +123,23 @@ namespace UnityEngine
 			set { m_sharedMaterial = value; m_materialIsOwn = true; }
 		}
 
-		// Nothing is drawn, so the box has no size; it sits at the object's position.
+		// Nothing is drawn, so the box has no size; it sits at the object's position. A text mesh's
+		// box holds its text: each character half its characterSize wide, each line characterSize
+		// times lineSpacing high (as SpriteText.TotalWidth measures), in the object's scale.
 		public Bounds bounds
 		{
-			get { return new Bounds(transform.position, Vector3.zero); }
+			get
+			{
+				TextMesh mesh = GetComponent<TextMesh>();
+				if (mesh == null)
+					return new Bounds(transform.position, Vector3.zero);
+				string[] lines = mesh.text.Split('\n');
+				int widest = 0;
+				foreach (string line in lines)
+					widest = Mathf.Max(widest, line.Length);
+				Vector3 scale = transform.lossyScale;
+				return new Bounds(transform.position, new Vector3(widest * mesh.characterSize * 0.5f * scale.x, lines.Length * mesh.characterSize * mesh.lineSpacing * scale.y, 0f));
+			}
 		}
 	}
 

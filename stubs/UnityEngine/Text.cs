@@ -47,6 +47,7 @@ namespace UnityEngine
 		public Rect pixelInset;
 	}
 
+	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component
 	{
 		public string text = "";

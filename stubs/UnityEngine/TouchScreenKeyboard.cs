@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine's TouchScreenKeyboard: an on-screen keyboard that shows nothing; it
-// keeps its text and is open until closed.
+// Stand-in for UnityEngine's TouchScreenKeyboard: an on-screen keyboard that shows nothing. The
+// keyboard opened last takes the keys the host's input script presses (`key` lines, see Input):
+// letters (lower case), digits, Space, Period and At add their character, Return closes it (done).
 namespace UnityEngine
 {
 	public enum TouchScreenKeyboardType
@@ -16,6 +17,8 @@ namespace UnityEngine
 
 	public class TouchScreenKeyboard
 	{
+		private static TouchScreenKeyboard s_open;
+
 		private bool m_active;
 		private bool m_done;
 
@@ -26,6 +29,7 @@ namespace UnityEngine
 			TouchScreenKeyboard keyboard = new TouchScreenKeyboard();
 			keyboard.text = text;
 			keyboard.m_active = true;
+			s_open = keyboard;
 			return keyboard;
 		}
 
@@ -44,6 +48,26 @@ namespace UnityEngine
 		public bool done
 		{
 			get { return m_done; }
+		}
+
+		// A key pressed while the keyboard is open.
+		internal static void Type(KeyCode key)
+		{
+			if (s_open == null || !s_open.m_active)
+				return;
+			if (key >= KeyCode.A && key <= KeyCode.Z)
+				s_open.text += (char)('a' + (key - KeyCode.A));
+			else if (key >= KeyCode.Alpha0 && key <= KeyCode.Alpha9)
+				s_open.text += (char)('0' + (key - KeyCode.Alpha0));
+			else if (key == KeyCode.Space || key == KeyCode.Period || key == KeyCode.At)
+				s_open.text += (char)key;
+			else if (key == KeyCode.Return)
+				s_open.active = false;
+		}
+
+		internal static void Reset()
+		{
+			s_open = null;
 		}
 	}
 }

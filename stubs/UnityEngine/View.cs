@@ -5,8 +5,9 @@
 //   Root/Child/Leaf: TypeA.member = value  sets a field or property of that component (added if
 //                                          missing); GameObject.member and Transform.member too
 // Values: text as written (or in "quotes"), numbers, true/false, enum names, vectors and colours as
-// numbers separated by spaces, @Path for the object at that path of the same view (or its component
-// of the member's type). Components are named by type name, found in the loaded assemblies.
+// numbers separated by spaces, a list of texts separated by commas, @Path for the object at that
+// path of the same view (or its component of the member's type). Components are named by type
+// name, found in the loaded assemblies.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -132,6 +133,8 @@ namespace UnityEngine
 			}
 			if (type == typeof(string))
 				return value.Replace("\\n", "\n");
+			if (type == typeof(string[]))
+				return value.Split(',');
 			if (type.IsEnum)
 				return Enum.Parse(type, value.Replace('|', ','));
 			if (type == typeof(bool))

@@ -1,6 +1,8 @@
 // Stand-ins for UnityEngine's WWW and WWWForm: an http(s) address is fetched for real (GET, or POST
-// with a form) in the background; a ".unity3d" address gives the bundle's view (AssetBundle.cs);
-// another address is read as a local file.
+// with a form) when the WWW is made, so it is done at once (the coroutine that yields on it goes on
+// next frame); a failed request (no answer within 10 s, a refused connection, an HTTP error status)
+// gives its error. A ".unity3d" address gives the bundle's view (AssetBundle.cs); another address is
+// read as a local file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,9 +14,8 @@ namespace UnityEngine
 {
 	public class WWW : IDisposable
 	{
-		private static readonly HttpClient s_client = new HttpClient();
+		private static readonly HttpClient s_client = new HttpClient() { Timeout = TimeSpan.FromSeconds(10) };
 		private readonly string m_url;
-		private Task<byte[]> m_request;
 		private byte[] m_bytes;
 		private string m_error;
 		private AssetBundle m_assetBundle;
@@ -28,7 +29,7 @@ namespace UnityEngine
 			m_url = url;
 			if (url.StartsWith("http://") || url.StartsWith("https://"))
 			{
-				m_request = form == null ? Fetch(s_client.GetAsync(url)) : Fetch(s_client.PostAsync(url, new FormUrlEncodedContent(form.m_fields)));
+				Fetch(new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url) { Content = form == null ? null : new FormUrlEncodedContent(form.m_fields) });
 				return;
 			}
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
@@ -48,42 +49,37 @@ namespace UnityEngine
 			}
 		}
 
-		private static async Task<byte[]> Fetch(Task<HttpResponseMessage> send)
+		private void Fetch(HttpRequestMessage request)
 		{
-			HttpResponseMessage response = await send.ConfigureAwait(false);
-			byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-			if (!response.IsSuccessStatusCode)
-				throw new HttpRequestException((int)response.StatusCode + " " + response.ReasonPhrase);
-			return body;
+			try
+			{
+				using (HttpResponseMessage response = s_client.Send(request))
+				{
+					m_bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+					if (!response.IsSuccessStatusCode)
+						m_error = (int)response.StatusCode + " " + response.ReasonPhrase;
+				}
+			}
+			catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is IOException)
+			{
+				m_error = e.GetBaseException().Message;
+				m_bytes = new byte[0];
+			}
 		}
 
 		public bool isDone
 		{
-			get
-			{
-				if (m_request != null && m_request.IsCompleted && m_bytes == null)
-				{
-					if (m_request.IsFaulted)
-					{
-						Exception e = m_request.Exception.GetBaseException();
-						m_error = e.Message;
-						m_bytes = new byte[0];
-					}
-					else
-						m_bytes = m_request.Result;
-				}
-				return m_bytes != null;
-			}
+			get { return true; }
 		}
 
 		public string error
 		{
-			get { return isDone ? m_error : null; }
+			get { return m_error; }
 		}
 
 		public string text
 		{
-			get { return isDone ? Encoding.UTF8.GetString(m_bytes) : ""; }
+			get { return Encoding.UTF8.GetString(m_bytes); }
 		}
 
 		public AssetBundle assetBundle

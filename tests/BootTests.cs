@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Ralteza.Localization;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 4's helpers: a start of the app from its first scene (the intro, the loading screen and
+/// the dummy loader, then the main menu), taps and key presses as the host's input script makes
+/// them, and a script that records the calls the game's UI makes to it by name.
+/// </summary>
+public static class Boot
+{
+	public static void ToMainMenu(string folder)
+	{
+		Host.Boot(folder);
+		Play.ResetGameStatics();
+		Engine.LoadScene(Scenes.Intro);
+		Engine.Frames(6);
+	}
+
+	public static void Tap(string path)
+	{
+		GameObject.Find(path).SendMessage("Tap");
+		Engine.Frame();
+	}
+
+	public static void Key(KeyCode key)
+	{
+		Engine.PressKey(key, true);
+		Engine.Frame();
+		Engine.PressKey(key, false);
+		Engine.Frame();
+	}
+
+	public static string Text(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		SpriteText text = go.GetComponent<SpriteText>();
+		return text != null ? text.Text : go.GetComponent<SpriteTextNew>().Text;
+	}
+
+	public static Receiver NewReceiver()
+	{
+		return new GameObject("Receiver").AddComponent<Receiver>();
+	}
+}
+
+public class Receiver : MonoBehaviour
+{
+	public List<string> Calls = new List<string>();
+
+	void Yes() { Calls.Add("Yes"); }
+	void No() { Calls.Add("No"); }
+	void Done() { Calls.Add("Done"); }
+	void Got(object value) { Calls.Add("Got " + value); }
+}
+
+/// <summary>
+/// Issue 4's jobs 1 to 4: start-up, popups, text entry, keyboard and pad navigation.
+/// </summary>
+public class BootTests
+{
+	// Job 1
+	[Fact]
+	public void TheIntroSetsTheGameUpAndGoesThroughTheLoadingScreenAndDummyLoaderToTheMainMenu()
+	{
+		Host.Boot(Play.NewFolder());
+		Play.ResetGameStatics();
+		Engine.LoadScene(Scenes.Intro);
+		List<string> scenes = new List<string>();
+		HashSet<string> titles = new HashSet<string>();
+		for (int i = 0; i < 90; i++)
+		{
+			Engine.Frame();
+			if (scenes.Count == 0 || scenes[scenes.Count - 1] != Application.loadedLevelName)
+				scenes.Add(Application.loadedLevelName);
+			if (GameObject.Find("UITopBar/UITitle") != null)
+				titles.Add(Boot.Text("UITopBar/UITitle"));
+		}
+
+		Assert.Equal(new[] { "Intro", "dummy_loader", "main_menu" }, scenes);
+		Assert.Equal(1, CONST.APP_RUN_COUNT);
+		Assert.Equal("PLAYER", GameManager.Instance.Player.Name);
+		Assert.False(PopUpController.INSTANCE.IsPopupActive());
+		Assert.False(UIInputController.INSTANCE.IsActive());
+		Assert.Contains(Boot.Text("UIBotBar/UITipsVALUE"), Enumerable.Range(0, 12).Select(i => Language.Get("tips_text" + i).ToUpper()));
+		Assert.Superset(new HashSet<string> { "Loading", "Loading.", "Loading..", "Loading..." }, titles);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Job 1: scene changes save the wanted scene and go through the dummy loader, which a later
+	// start also follows.
+	[Fact]
+	public void LevelLoadingGoesThroughTheDummyLoaderAndTheNextStartLoadsTheSavedScene()
+	{
+		string folder = Play.NewFolder();
+		Boot.ToMainMenu(folder);
+		UISoundController.GetInstance().StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName("SpinTest"));
+		Engine.Frame();
+		Assert.Equal("dummy_loader", Application.loadedLevelName);
+		Engine.Frames(2);
+		Assert.Equal("SpinTest", Application.loadedLevelName);
+		Assert.Equal("main_menu", PlayerPrefs.GetString(CONST.KEY_PREV_SCENE));
+
+		PlayerPrefs.Save();
+		Boot.ToMainMenu(folder);
+		Assert.Equal("SpinTest", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Job 2
+	[Fact]
+	public void PopupsShowTheirTextsCallBackAndCloseOnBack()
+	{
+		Boot.ToMainMenu(Play.NewFolder());
+		Receiver r = Boot.NewReceiver();
+		PopUpController popups = PopUpController.INSTANCE;
+
+		popups.ShowInfoPopup("Info", "Body text", r, "Done");
+		Engine.Frames(3);
+		Assert.Equal("BODY TEXT", Boot.Text("UITextLayer/UITextBody"));
+		Boot.Tap("UIButtonLayer/UICloseBtn");
+
+		popups.ShowYesNoPopup("Question", "Sure?", r, "Yes", "No");
+		Engine.Frames(3);
+		Assert.Equal("YES", Boot.Text("UIRightBtn/NORMAL"));
+		Boot.Tap("UIRightBtn");
+
+		popups.ShowConfirmPopup("Confirm", "Go?", r, "Yes", "No");
+		Engine.Frames(3);
+		Assert.Equal("CONFIRM", Boot.Text("UIRightBtn/NORMAL"));
+		Boot.Key(KeyCode.Backspace);
+
+		popups.AddQueuedInfoPopup("One", "First");
+		popups.AddQueuedInfoPopup("Two", "Second");
+		popups.ShowQueuedPopup(r, "Done");
+		Engine.Frames(3);
+		Assert.Equal("FIRST", Boot.Text("UITextLayer/UITextBody"));
+		Boot.Tap("UIButtonLayer/UICloseBtn");
+		Engine.Frames(3);
+		Assert.Equal("SECOND", Boot.Text("UITextLayer/UITextBody"));
+		Assert.Equal(new[] { "Done", "Yes", "No" }, r.Calls);
+		Boot.Tap("UIButtonLayer/UICloseBtn");
+
+		Assert.Equal(new[] { "Done", "Yes", "No", "Done" }, r.Calls);
+		Assert.False(popups.IsPopupActive());
+		Assert.Null(GameObject.Find("UIRoot"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Job 3 (SLIPS B16: the limit applies to the text sent)
+	[Fact]
+	public void TextEntryTakesTypedTextUpperCasedAndLimitedAndSendsItOrTheCancel()
+	{
+		Boot.ToMainMenu(Play.NewFolder());
+		Receiver r = Boot.NewReceiver();
+		UIInputController.scriptToInvoke = r;
+		UIInputController.confirmMethod = "Got";
+		UIInputController.cancelMethod = "No";
+		UIInputController.characterLimit = 4;
+		UIInputController.titleText = "Name";
+
+		UIInputController.INSTANCE.ShowInputHandler();
+		Engine.Frames(2);
+		Assert.Equal("NAME", Boot.Text("UITextLayer/UITextTitle"));
+		foreach (KeyCode key in new[] { KeyCode.A, KeyCode.B, KeyCode.Space, KeyCode.C, KeyCode.D, KeyCode.E })
+			Boot.Key(key);
+		Boot.Key(KeyCode.Return);
+		Assert.Equal(new[] { "Got ABCD" }, r.Calls);
+		Assert.False(UIInputController.INSTANCE.IsActive());
+
+		UIInputController.INSTANCE.ShowInputHandler();
+		Engine.Frames(2);
+		Boot.Key(KeyCode.Backspace);
+		Assert.Equal(new[] { "Got ABCD", "No" }, r.Calls);
+		Assert.False(UIInputController.INSTANCE.IsActive());
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Job 4
+	[Fact]
+	public void ArrowsMoveTheFocusReturnSelectsAndTheConnectedPadTakesOver()
+	{
+		Boot.ToMainMenu(Play.NewFolder());
+		Receiver r = Boot.NewReceiver();
+		PopUpController.INSTANCE.ShowYesNoPopup("Question", "Sure?", r, "Yes", "No");
+		Engine.Frames(3);
+		Boot.Key(KeyCode.RightArrow);
+		Assert.Equal(UIButton.CONTROL_STATE.OVER, GameObject.Find("UILeftBtn").GetComponent<UIButton>().controlState);
+		Boot.Key(KeyCode.RightArrow);
+		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, GameObject.Find("UILeftBtn").GetComponent<UIButton>().controlState);
+		Assert.Equal(UIButton.CONTROL_STATE.OVER, GameObject.Find("UIRightBtn").GetComponent<UIButton>().controlState);
+		Boot.Key(KeyCode.Return);
+		Engine.Frames(15);
+		Assert.Equal(new[] { "Yes" }, r.Calls);
+
+		try
+		{
+			PopUpController.INSTANCE.ShowYesNoPopup("Question", "Sure?", r, "Yes", "No");
+			MOGAController.Connected = true;
+			Engine.Frames(3);
+			Assert.Equal(RRControllerBase.eControllerType.MogaAndroid, RRInput.Instance.CurrentController.Type());
+			Assert.True(RRInput.AnyActiveController());
+			Assert.Equal(UIButton.CONTROL_STATE.OVER, GameObject.Find("UILeftBtn").GetComponent<UIButton>().controlState);
+			// The pad's buttons act on release after a hold: d-pad right, then A.
+			foreach (int key in new[] { 22, 96 })
+			{
+				MOGAController.KeysHeld[key] = true;
+				Engine.Frames(2);
+				MOGAController.KeysHeld[key] = false;
+				Engine.Frame();
+			}
+			Engine.Frames(15);
+			Assert.Equal(new[] { "Yes", "Yes" }, r.Calls);
+		}
+		finally
+		{
+			MOGAController.Connected = false;
+			Array.Clear(MOGAController.KeysHeld, 0, MOGAController.KeysHeld.Length);
+		}
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Job 4: one press's handlers share one event; Escape is the keyboard's Start and, while no pad
+	// is connected, the pad's device back, so a Start handler that takes it keeps the popup open.
+	[Fact]
+	public void EscapeTakenByAStartHandlerIsNotAlsoABackOnThePopup()
+	{
+		Boot.ToMainMenu(Play.NewFolder());
+		Receiver r = Boot.NewReceiver();
+		int starts = 0;
+		RRControllerBase.RRControllerEvent takeStart = delegate(ref eInputEvent evt) { starts++; evt.isDirty = true; };
+		RRInput.Instance.BindStartEvent(takeStart);
+		PopUpController.INSTANCE.ShowYesNoPopup("Question", "Sure?", r, "Yes", "No");
+		Engine.Frames(3);
+
+		Boot.Key(KeyCode.Escape);
+		Assert.Equal(1, starts);
+		Assert.True(PopUpController.INSTANCE.IsPopupActive());
+
+		RRInput.Instance.UnbindStartEvent(takeStart);
+		Boot.Key(KeyCode.Escape);
+		Assert.Equal(1, starts);
+		Assert.False(PopUpController.INSTANCE.IsPopupActive());
+		Assert.Equal(new[] { "No" }, r.Calls);
+		Assert.Empty(Engine.Errors);
+	}
+}
