@@ -12,7 +12,8 @@ using dfs;
 /// camera through the intro points (GameIntro; a touch skips it) and sends StartSequence1, which
 /// shows the HUD and starts its countdown (GameCountDown); the countdown's end sends OnGameStart
 /// (GameRunning); the last lap (carController) or the clock running out ends it (GameFinished), and
-/// endDelay seconds later UpdateScore fills SESSION (GameEnding) and race_results loads.
+/// endDelay seconds later the highlight replay plays (GameReplay), then UpdateScore fills SESSION
+/// (GameEnding) and race_results loads.
 /// The AI part (GameController.Replay.cs) and the online part (GameController.Online.cs) fill the
 /// partial methods below.
 /// </summary>
@@ -284,7 +285,8 @@ public partial class GameController : MonoBehaviour
 
 	/// <summary>
 	/// The last lap is done (GAME_FINISHED, from the player's car) or the clock ran out (TIME_UP,
-	/// whose HUD message the clock has shown): the race runs on for endDelay, then the results.
+	/// whose HUD message the clock has shown): the race runs on for endDelay, then the highlight
+	/// replay (GameController.Replay.cs) and the results.
 	/// </summary>
 	private void OnGameEnd( GameEvent evt )
 	{

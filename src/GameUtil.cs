@@ -216,8 +216,8 @@ public class GameUtil
         // "62:05".
         int minute = (int)currentTime / 60;
         int second = (int)currentTime % 60;
-        float milSecond = currentTime * 1000;
-        milSecond = (int)milSecond % 99;
+        float milSecond = currentTime * 100;
+        milSecond = (int)milSecond % 100;
 
         string sec = second.ToString();
         if (sec.Length < 2)

@@ -419,7 +419,7 @@ public class PlayerProfile {
         PlayerPrefsExt.SetInt(CONST.KEY_APP_RUN_COUNT_FOR_NAME_INPUT, 1);
 
         Debug.Log("Name " + playerName);
-        PlayerPrefsExt.SetString(CONST.KEY_PROFILE_NAME, playerName);
+        Name = playerName;
 
         GameUtil.RestoreLicenseInfo();
     }

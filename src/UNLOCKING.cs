@@ -280,7 +280,7 @@ public class UNLOCKING
 
     public static void UnlockAll()
     {
-        for (int i = 0; i < 175; i++)
+        for (int i = 0; i < 174; i++)
         {
             eItemKeys key = (eItemKeys)((int)eItemKeys.Car01_Default + i);
             UnlockItem(key);
@@ -301,7 +301,7 @@ public class UNLOCKING
 
     public static void LockAll()
     {
-        for (int i = 0; i < 175; i++)
+        for (int i = 0; i < 174; i++)
         {
             eItemKeys key = (eItemKeys)((int)eItemKeys.Car01_Default + i);
             LockItem(key);

@@ -59,6 +59,8 @@ public class ProgressionTests
 		UNLOCKING.UnlockUpgrade(eUpgrade.Tires, eUpgradeStage.Stage2);
 
 		player.Reset();
+		player.SaveProfile();
+		Assert.Equal("ALICE", player.Name);
 
 		Assert.Equal(eLicenseState.LICENSE_STATE_RED, GameUtil.CacheLicense());
 		Assert.Equal(validTime, PlayerPrefs.GetString("KEY_VALID_TIME", string.Empty));
@@ -125,6 +127,11 @@ public class ProgressionTests
 		player.ApplyCarUpgrades(car);
 		Assert.True(CONST.TOP_SPEED > topSpeed);
 		CAR_SPECS.SetAcceleration(car, 0.5f);
+
+		// The unlock-all cheat unlocks every item up to the last track, and not the MAX_COUNT mark.
+		UNLOCKING.UnlockAll();
+		Assert.True(IsItemUnlocked(eItemKeys.Track13));
+		Assert.False(IsItemUnlocked(eItemKeys.MAX_COUNT));
 	}
 
 	// Job 3
