@@ -7,7 +7,8 @@ using RRPlugin;
 /// <summary>
 /// Base of the game's screens. A screen names its view in prefabName before base.Awake; the view
 /// (prefabName + "_" + resolution text + language suffix) is then loaded, loadingDelay seconds
-/// later if set, into gf and Initialize runs once it is there (isInit is true after that).
+/// later if set, into gf and Initialize runs once it is there (isInit is true after that); the
+/// loading screen that covered the scene change goes then.
 /// OnEnable and OnDisable call OnEnableImpl and OnDisableImpl, where the screens bind to RRInput.
 /// The screen keeps the button navigation for controllers (AddNavButton, currentNav, FindNextNav,
 /// the default OnChangeNavigation and OnItemSelect), a queue of popups shown one after the other
@@ -142,6 +143,12 @@ public class UIBase : MonoBehaviour
 
 		Initialize();
 		isInit = true;
+
+		// The loading screens outlive the scene change only until the new screen's view is up.
+		foreach( RRLoadingScreenController loadingScreen in FindObjectsOfType( typeof( RRLoadingScreenController ) ) )
+		{
+			Destroy( loadingScreen.gameObject );
+		}
 	}
 
 	/// <summary>

@@ -156,6 +156,7 @@ public class MenuTests
 	{
 		string folder = Play.NewFolder();
 		Menu.Open(folder, "game_options");
+		Assert.Null(GameObject.Find("LoadingScreen"));
 		Assert.Equal("GAME SETTINGS", Menu.Text("UITextLayer/UITitleText"));
 		Assert.Equal("SHOW CAR", Menu.State("UICameraMid"));
 		Menu.Tap("UICameraMid");
