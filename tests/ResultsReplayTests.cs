@@ -132,6 +132,7 @@ public class ResultsReplayTests : IDisposable
 		SESSION.RECORD.TOTAL_SCORE = total;
 		SESSION.RECORD.GAIN = gain;
 		SESSION.STAT.RACE_TIME = 170;
+		SESSION.STAT.TIME_LEFT = 65;
 		SESSION.STAT.BEST_COMBO = 4200;
 		SESSION.STAT.OFF_TRACK = 2;
 		SESSION.STAT.VEHCLE_DMG = 12;
@@ -270,6 +271,7 @@ public class ResultsReplayTests : IDisposable
 		Assert.Equal("-40", Text("3_DMG_PENALTY/VALUE"));
 		Assert.Equal((CONST.SILVER_CUP_PTS + 10).ToString(), Text("4_TOTAL_SCORE/VALUE"));
 		Assert.Equal("+7,500", Text("UITextLayer/UITextAddup"));
+		Assert.Equal("01:05:00", Text("1_TIME_LEFT/VALUE"));
 		Assert.Equal(money, player.Money);
 
 		// Three seconds on the gain is paid: clamped to 2000, doubled, plus the daily bonus.
