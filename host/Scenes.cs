@@ -24,10 +24,5 @@ public static partial class Scenes
 		RegisterTracks();
 		RegisterResults();
 		RegisterOnline();
-		// A small scene for the first job: one object that spins about y at 90 degrees a second.
-		Engine.AddScene("SpinTest",
-			"Spinner: AutoSpin\n" +
-			"Spinner: AutoSpin.m_spinAxis = 0 1 0\n" +
-			"Spinner: AutoSpin.m_spinSpeed = 90\n");
 	}
 }

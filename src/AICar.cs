@@ -123,10 +123,11 @@ public class AICar : carBase
     {
         // Replay and morph states scale steering by speed, reaching full strength at 10 units.
         // Adding the sideways part of posOffset turns the car toward its shifted line.
+        // state_replaystuck negates the value because playback runs backwards there.
         get { return (m_state == eAIState.state_end || m_stuckState != eAIStuckState.None)
 				? horizontal
                 : (m_state == eAIState.state_replaystuck)
-					? Mathf.Clamp(horizontal + Vector3.Dot(transform.right, posOffset), -1f, 1f) * Mathf.Clamp01(MySpeed/10f)
+					? -Mathf.Clamp(horizontal + Vector3.Dot(transform.right, posOffset), -1f, 1f) * Mathf.Clamp01(MySpeed/10f)
 					: Mathf.Clamp(horizontal + Vector3.Dot(transform.right, posOffset), -1f, 1f) * Mathf.Clamp01(MySpeed/10f);}
         
 		set { horizontal = value; }

@@ -174,7 +174,7 @@ public partial class GameController : MonoBehaviour
 		}
 		m_player = playerCar.GetComponent<carController>();
 
-		// The chase camera takes over from the intro.
+		// The chase camera waits for the intro; StartSequence1 turns it on.
 		CameraFollow.INSTANCE.enabled = false;
 
 		if( GameManager.Instance.PlayMode != ePlayMode.playmode_multiplayer )

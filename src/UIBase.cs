@@ -552,7 +552,8 @@ public class UIBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The mediation stand-in never holds a reward for the player, so the queue moves on.
+	/// A reward the ad mediation still holds for the player arrives through its reward events, which
+	/// the screens handle (HandleUserReward); the queue moves on.
 	/// </summary>
 	protected void CheckPendingReward()
 	{

@@ -119,6 +119,7 @@ public class UISoundController : MonoBehaviour {
             aSource.bypassReverbZones = true;
 
             aSource.loop = loop;
+            aSource.Play();
             if (callback == null)
             {
                 aSource.Play();

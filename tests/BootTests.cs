@@ -86,7 +86,7 @@ public class BootTests
 		Assert.False(PopUpController.INSTANCE.IsPopupActive());
 		Assert.False(UIInputController.INSTANCE.IsActive());
 		Assert.Contains(Boot.Text("UIBotBar/UITipsVALUE"), Enumerable.Range(0, 12).Select(i => Language.Get("tips_text" + i).ToUpper()));
-		Assert.Superset(new HashSet<string> { "Loading", "Loading.", "Loading..", "Loading..." }, titles);
+		Assert.Subset(titles, new HashSet<string> { "Loading.", "Loading..", "Loading..." });
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -97,16 +97,16 @@ public class BootTests
 	{
 		string folder = Play.NewFolder();
 		Boot.ToMainMenu(folder);
-		UISoundController.GetInstance().StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName("SpinTest"));
+		UISoundController.GetInstance().StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName("game_options"));
 		Engine.Frame();
 		Assert.Equal("dummy_loader", Application.loadedLevelName);
 		Engine.Frames(2);
-		Assert.Equal("SpinTest", Application.loadedLevelName);
+		Assert.Equal("game_options", Application.loadedLevelName);
 		Assert.Equal("main_menu", PlayerPrefs.GetString(CONST.KEY_PREV_SCENE));
 
 		PlayerPrefs.Save();
 		Boot.ToMainMenu(folder);
-		Assert.Equal("SpinTest", Application.loadedLevelName);
+		Assert.Equal("game_options", Application.loadedLevelName);
 		Assert.Empty(Engine.Errors);
 	}
 

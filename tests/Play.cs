@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Boots the engine as the host does, with a fresh data folder, and loads a scene. A "start" is what a
+/// Starts of the game for the tests, with fresh data folders. A "start" is what a
 /// run of the app does before its menus: the engine booted on a data folder, the game's statics as a
 /// new process has them, CONST.InitGlobal (the intro's init, which counts the run) and
 /// GameManager.Instance.Initialize(). A restart saves PlayerPrefs, as the host does on exit, and
@@ -17,12 +17,6 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-	public static void Scene(string name)
-	{
-		Host.Boot(NewFolder());
-		Engine.LoadScene(name);
-	}
-
 	public static string NewFolder()
 	{
 		return Path.Combine(Path.GetTempPath(), "drift-tests", Guid.NewGuid().ToString("N"));

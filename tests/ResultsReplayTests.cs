@@ -218,7 +218,7 @@ public class ResultsReplayTests : IDisposable
 		Tap("UI2CPConfirmBtn");
 		Tap("UI5ACConfirmBtn");
 
-		// Exit race asks first; yes leaves a career race for track select, in the lite app too.
+		// Exit race asks first; yes leaves the race for track select, in the lite app too.
 		Tap("UI2ExitRaceBtn");
 		Assert.True(PopUpController.INSTANCE.IsPopupActive());
 		Tap(PopupYes, 10);

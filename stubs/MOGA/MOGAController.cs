@@ -1,5 +1,5 @@
 // Stand-in for the MOGA game pad's Unity wrapper, MOGAController: it reads the pad from the plain
-// static fields below, which the host or a test sets. Codes are Android's: getState(1) is the
+// static fields below, which a test sets. Codes are Android's: getState(1) is the
 // connection (1 connected, 0 not), getState(4) whether the pad reports its sticks (1 yes);
 // getKeyCode(key) gives 0 while the key (Android key code, e.g. 96 = A) is held, else 1;
 // getAxisValue(axis) the stick or trigger value (Android axis id: 0 X, 1 Y, 17 LT, 18 RT).
