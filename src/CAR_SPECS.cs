@@ -935,7 +935,7 @@ public class CAR_SPECS
 	//Car Attributes
 	public static CarStats GetCarMaxStats(eCarType car)
 	{
-		return arCarMaxStats[(int)car];
+		return arCarMaxStats[GetCarIndex(car)];
 	}
 
 	//////////////////////////////////////////////////////////// END ACCESSORS

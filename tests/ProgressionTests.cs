@@ -121,6 +121,9 @@ public class ProgressionTests
 		Assert.True(player.GetCarCurrentValue(car, eUpgradeType.Acceleration) > accelerationStat);
 		Assert.NotEqual(acceleration, CONST.ACCELERATION);
 
+		// Each car's stock ceilings come from its own row of the table, which is in unlock order.
+		Assert.Equal(.50f, player.GetCarMaxValue(eCarType.car_vulture, eUpgradeType.Acceleration));
+
 		// The acceleration slider moves stat from top speed to acceleration and back.
 		float topSpeed = CONST.TOP_SPEED;
 		CAR_SPECS.SetAcceleration(car, 1f);
