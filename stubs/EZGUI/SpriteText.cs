@@ -22,7 +22,6 @@ public class SpriteText : MonoBehaviour
 	public enum Alignment_Type
 	{
 		Left,
-		Center,
 		Right
 	}
 

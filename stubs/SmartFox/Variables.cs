@@ -23,11 +23,6 @@ namespace Sfs2X.Entities.Variables
 			get { return m_name; }
 		}
 
-		internal object Value
-		{
-			get { return m_value; }
-		}
-
 		public string GetStringValue()
 		{
 			return m_value as string;

@@ -37,11 +37,6 @@ namespace UnityEngine
 			Engine.RequestLoad(name);
 		}
 
-		public static AsyncOperation LoadLevelAsync(string name)
-		{
-			return Engine.RequestLoad(name);
-		}
-
 		public static void OpenURL(string url)
 		{
 		}
@@ -51,7 +46,6 @@ namespace UnityEngine
 	{
 		OSXEditor = 0,
 		OSXPlayer = 1,
-		WindowsPlayer = 2,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11
@@ -60,13 +54,11 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 }

@@ -58,11 +58,6 @@ namespace UnityEngine
 			m_gameObject.SendMessage(methodName, value, options);
 		}
 
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			m_gameObject.BroadcastMessage(methodName, options);
-		}
-
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			m_gameObject.BroadcastMessage(methodName, parameter, options);

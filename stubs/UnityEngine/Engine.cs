@@ -175,11 +175,6 @@ namespace UnityEngine
 			Input.SetTouch(x, y, phase);
 		}
 
-		public static void SetAcceleration(Vector3 value)
-		{
-			Input.SetAcceleration(value);
-		}
-
 		// ---- objects -------------------------------------------------------------------------
 
 		internal static void Register(GameObject go)

@@ -182,16 +182,6 @@ namespace UnityEngine
 			Engine.SendMessage(this, methodName, value, true, options);
 		}
 
-		public void BroadcastMessage(string methodName)
-		{
-			Engine.BroadcastMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			Engine.BroadcastMessage(this, methodName, parameter, true, SendMessageOptions.RequireReceiver);
-		}
-
 		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
 			Engine.BroadcastMessage(this, methodName, null, false, options);

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's Input: keys, one finger (which also drives mouse button 0), and the
-// acceleration, all fed by the host's input script through Engine.PressKey/Touch/SetAcceleration.
+// Stand-in for UnityEngine's Input: keys and one finger (which also drives mouse button 0), fed by
+// the host's input script through Engine.PressKey/Touch, and the acceleration of a device lying still.
 // A key pressed while a TouchScreenKeyboard is open also types into it.
 using System.Collections.Generic;
 
@@ -109,11 +109,6 @@ namespace UnityEngine
 			s_touching = true;
 		}
 
-		internal static void SetAcceleration(Vector3 value)
-		{
-			s_acceleration = value;
-		}
-
 		internal static void EndFrame()
 		{
 			s_down.Clear();
@@ -171,7 +166,6 @@ namespace UnityEngine
 	{
 		None = 0,
 		Backspace = 8,
-		Tab = 9,
 		Return = 13,
 		Escape = 27,
 		Space = 32,

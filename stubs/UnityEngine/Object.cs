@@ -59,11 +59,6 @@ namespace UnityEngine
 			Engine.Destroy(obj, 0f);
 		}
 
-		public static void Destroy(Object obj, float t)
-		{
-			Engine.Destroy(obj, t);
-		}
-
 		public static void DestroyImmediate(Object obj)
 		{
 			Engine.DestroyNow(obj);
@@ -77,15 +72,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			return Engine.Clone(original);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object clone = Engine.Clone(original);
-			Transform t = clone is GameObject ? ((GameObject)clone).transform : ((Component)clone).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return clone;
 		}
 
 		public static Object FindObjectOfType(Type type)

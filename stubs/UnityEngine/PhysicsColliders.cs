@@ -55,11 +55,6 @@ namespace UnityEngine
 		public PhysicMaterial()
 		{
 		}
-
-		public PhysicMaterial(string name)
-		{
-			this.name = name;
-		}
 	}
 
 	public struct ContactPoint

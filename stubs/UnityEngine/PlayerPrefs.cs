@@ -53,11 +53,6 @@ namespace UnityEngine
 			File.WriteAllText(Path.Combine(s_folder, "PlayerPrefs.txt"), sb.ToString(), Encoding.UTF8);
 		}
 
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			object value;
@@ -67,11 +62,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value)
 		{
 			s_values[key] = value;
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
 		}
 
 		public static float GetFloat(string key, float defaultValue)

@@ -1,4 +1,4 @@
-// Stand-ins for UnityEngine's SystemInfo (a device without gyroscope, one fixed id) and Security
+// Stand-ins for UnityEngine's SystemInfo (a device without gyroscope) and Security
 // (the socket policy fetch always succeeds: the servers are local).
 namespace UnityEngine
 {
@@ -7,11 +7,6 @@ namespace UnityEngine
 		public static bool supportsGyroscope
 		{
 			get { return false; }
-		}
-
-		public static string deviceUniqueIdentifier
-		{
-			get { return "standin-device-0001"; }
 		}
 	}
 

@@ -5,14 +5,7 @@ namespace UnityEngine
 {
 	public enum TouchScreenKeyboardType
 	{
-		Default,
-		ASCIICapable,
-		NumbersAndPunctuation,
-		URL,
-		NumberPad,
-		PhonePad,
-		NamePhonePad,
-		EmailAddress
+		ASCIICapable
 	}
 
 	public class TouchScreenKeyboard

@@ -107,10 +107,5 @@ namespace UnityEngine
 		{
 			m_fields.Add(new KeyValuePair<string, string>(fieldName, value));
 		}
-
-		public void AddField(string fieldName, int i)
-		{
-			AddField(fieldName, i.ToString());
-		}
 	}
 }
