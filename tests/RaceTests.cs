@@ -401,6 +401,7 @@ public class RaceTests
 		Hold(car, 130f, new Vector3(36f, 0f, 0f), 40);
 		Assert.True(car.MyAngle < -17f);
 		Assert.Equal(1 + 2 + 2, combo.CurrentMult);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -427,6 +428,7 @@ public class RaceTests
 		Hold(car, 90f, new Vector3(30f, 0f, 0f), 130);
 		Hold(car, 50f, new Vector3(36f, 0f, 0f), 2);
 		Assert.InRange(long.Parse(Text("TEXT_CURRENT_SCORE")), 1L, 1000L);
+		Assert.Empty(Engine.Errors);
 	}
 
 	// ---- 5. collisions and damage ----------------------------------------------------------------
@@ -557,5 +559,6 @@ public class RaceTests
 			foreach (AudioSource source in motor)
 				Assert.InRange(source.volume, 0f, 1f);
 		}
+		Assert.Empty(Engine.Errors);
 	}
 }

@@ -244,6 +244,7 @@ public class ResultsReplayTests : IDisposable
 		Tap(PopupYes, 10);
 		Assert.Equal(scene, Application.loadedLevelName);
 		Assert.Equal(mode == ePlayMode.playmode_practice, SESSION.VALID);
+		Assert.Empty(Engine.Errors);
 	}
 
 	// Job 2
@@ -316,6 +317,7 @@ public class ResultsReplayTests : IDisposable
 		Assert.Equal(scene, Application.loadedLevelName);
 		Assert.Equal(money, player.Money);
 		Assert.Equal(eMedal.none, SCORE.GetMedalByTrack(TRACKS.GetCurrentTrack()));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -334,6 +336,7 @@ public class ResultsReplayTests : IDisposable
 		Assert.Equal("NOT QUALIFIED", GameObject.Find("UITextLayer/UITextTitle").GetComponent<SpriteTextNew>().Text);
 		Assert.Empty(SCORE.GetLocalTrackScore(TRACKS.GetCurrentTrackIndex()));
 		Assert.Equal(eActiveState.disabled, GAME_SETTINGS.LBAutoMode);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Theory]
@@ -355,6 +358,7 @@ public class ResultsReplayTests : IDisposable
 		Assert.False(GameObject.Find("UIMedals/" + medal).GetComponent<UIButton>().IsHidden());
 		Assert.Equal(text, Text("UIPopupLayer/UITextBodyWinLost"));
 		Assert.Equal(money, player.Money);
+		Assert.Empty(Engine.Errors);
 	}
 
 	// Keeps the player's car at this distance ahead of the AI car (behind when negative), on its line.
