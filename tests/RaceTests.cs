@@ -366,6 +366,12 @@ public class RaceTests
 			Assert.Equal(combo.TotalPoints.ToString(), Text("TEXT_TOTAL_SCORE"));
 			Assert.True(combo.BestCombo == combo.TotalPoints && combo.LongestDrift > 0.5f);
 			Assert.True(car.GetComponent<AudioSource>().isPlaying);
+
+			// A drift to the other side earns the angle bonus too.
+			Place(car, -60f, -100f, 130f, Vector3.zero);
+			Hold(car, 130f, new Vector3(36f, 0f, 0f), 40);
+			Assert.True(car.MyAngle < -17f);
+			Assert.Equal(1 + 2 + 2, combo.CurrentMult);
 			Assert.Empty(Engine.Errors);
 		}
 		finally
@@ -389,18 +395,6 @@ public class RaceTests
 		Assert.Equal("POINTS LOST!", Text("HUD_MESSAGESRED"));
 		Hold(car, 90f, new Vector3(30f, 0f, 0f), 60);
 		Assert.Equal(0L, combo.TotalPoints);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void TheStyleBonusCountsDriftsToEitherSide()
-	{
-		carController car = Start();
-		ComboController combo = HUDController.GetInstance().ComboController;
-		Place(car, -60f, -100f, 130f, Vector3.zero);
-		Hold(car, 130f, new Vector3(36f, 0f, 0f), 40);
-		Assert.True(car.MyAngle < -17f);
-		Assert.Equal(1 + 2 + 2, combo.CurrentMult);
 		Assert.Empty(Engine.Errors);
 	}
 
