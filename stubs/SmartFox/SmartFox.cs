@@ -42,8 +42,8 @@ namespace Sfs2X
 		private Room m_lastJoinedRoom;
 		private SFSRoomManager m_roomManager = new SFSRoomManager();
 		private Dictionary<int, SFSUser> m_users = new Dictionary<int, SFSUser>();
+		// By event type; a log level's listeners under LogEventType(level).
 		private Dictionary<string, List<EventListenerDelegate>> m_listeners = new Dictionary<string, List<EventListenerDelegate>>();
-		private Dictionary<LogLevel, List<EventListenerDelegate>> m_logListeners = new Dictionary<LogLevel, List<EventListenerDelegate>>();
 		// Filled by the connection's thread as well as this one, hence the lock.
 		private Queue<BaseEvent> m_events = new Queue<BaseEvent>();
 		private Queue<JsonObject> m_incoming = new Queue<JsonObject>();
@@ -114,19 +114,12 @@ namespace Sfs2X
 
 		public void AddLogListener(LogLevel level, EventListenerDelegate listener)
 		{
-			List<EventListenerDelegate> list;
-			if (!m_logListeners.TryGetValue(level, out list))
-			{
-				list = new List<EventListenerDelegate>();
-				m_logListeners[level] = list;
-			}
-			list.Add(listener);
+			AddEventListener(LogEventType(level), listener);
 		}
 
 		public void RemoveAllEventListeners()
 		{
 			m_listeners.Clear();
-			m_logListeners.Clear();
 		}
 
 		public void Connect(string host, int port)
@@ -205,12 +198,8 @@ namespace Sfs2X
 			}
 			foreach (BaseEvent evt in events)
 			{
-				List<EventListenerDelegate> list = null;
-				if (evt.Type == "logMessage")
-					m_logListeners.TryGetValue((LogLevel)evt.Params["level"], out list);
-				else
-					m_listeners.TryGetValue(evt.Type, out list);
-				if (list == null)
+				List<EventListenerDelegate> list;
+				if (!m_listeners.TryGetValue(evt.Type, out list))
 					continue;
 				foreach (EventListenerDelegate listener in list.ToArray())
 					listener(evt);
@@ -348,13 +337,11 @@ namespace Sfs2X
 					Dispatch(new SFSEvent(SFSEvent.USER_EXIT_ROOM, args));
 					break;
 				case "vars":
+					// The user's description already holds the new values.
 					SFSUser user = UserFrom((JsonObject)message["user"]);
 					ArrayList changed = new ArrayList();
 					foreach (KeyValuePair<string, JsonNode> v in (JsonObject)message["changed"])
-					{
-						user.m_variables[v.Key] = new SFSUserVariable(v.Key, (string)v.Value);
 						changed.Add(v.Key);
-					}
 					args["user"] = user;
 					args["changedVars"] = changed;
 					Dispatch(new SFSEvent(SFSEvent.USER_VARIABLES_UPDATE, args));
@@ -464,7 +451,12 @@ namespace Sfs2X
 			Hashtable args = new Hashtable();
 			args["level"] = level;
 			args["message"] = message;
-			Dispatch(new BaseEvent("logMessage", args));
+			Dispatch(new BaseEvent(LogEventType(level), args));
+		}
+
+		private static string LogEventType(LogLevel level)
+		{
+			return "logMessage." + level;
 		}
 	}
 }
