@@ -27,7 +27,6 @@ namespace Sfs2X.Entities
 		private int m_id;
 		private string m_name;
 		internal bool m_isGame;
-		internal bool m_isHidden;
 		internal int m_userCount;
 
 		public SFSRoom(int id, string name)
@@ -51,9 +50,10 @@ namespace Sfs2X.Entities
 			get { return m_isGame; }
 		}
 
+		// The game server stand-in has no hidden rooms.
 		public bool IsHidden
 		{
-			get { return m_isHidden; }
+			get { return false; }
 		}
 
 		public int UserCount
