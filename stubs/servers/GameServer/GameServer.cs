@@ -175,7 +175,7 @@ public class GameServer
 				break;
 			case "leaveRoom":
 			{
-				Room room = p["roomId"] == null ? null : user.Rooms.Find(r => r.Id == (int)p["roomId"]);
+				Room room = RoomOf(user, p["roomId"]);
 				if (room != null)
 				{
 					Leave(user, room);
@@ -203,7 +203,7 @@ public class GameServer
 			case "extension":
 			{
 				// The game room's extension: the request, named for the client, goes to the room's users.
-				Room room = p["roomId"] == null ? null : user.Rooms.Find(r => r.Id == (int)p["roomId"]);
+				Room room = RoomOf(user, p["roomId"]);
 				if (room == null || !room.IsGame)
 					break;
 				string extCmd = (string)p["cmd"];
@@ -220,7 +220,7 @@ public class GameServer
 
 	void Join(User user, Room room, JsonNode roomIdToLeave)
 	{
-		Room left = roomIdToLeave == null ? null : user.Rooms.Find(r => r.Id == (int)roomIdToLeave);
+		Room left = RoomOf(user, roomIdToLeave);
 		if (left != null)
 			Leave(user, left);
 		room.Users.Add(user);
@@ -244,6 +244,12 @@ public class GameServer
 			Send(other, new JsonObject { ["t"] = "userExit", ["room"] = room.Id, ["user"] = user.Id });
 		if (room.IsGame && room.Users.Count == 0)
 			m_rooms.Remove(room);
+	}
+
+	// The room with this id (null: none) among the user's rooms, or null.
+	static Room RoomOf(User user, JsonNode id)
+	{
+		return id == null ? null : user.Rooms.Find(r => r.Id == (int)id);
 	}
 
 	// Every logged-in user keeps the zone's room list.
