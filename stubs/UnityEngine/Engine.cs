@@ -29,7 +29,6 @@ namespace UnityEngine
 		private static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
 		private static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> s_methods = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
 		private static string s_pendingLevel;
-		private static AsyncOperation s_pendingLevelOp;
 		private static float s_fixedAccumulator;
 
 		/// <summary>Frame length in real seconds (before Time.timeScale).</summary>
@@ -55,7 +54,6 @@ namespace UnityEngine
 			s_destroyNow.Clear();
 			s_destroyLater.Clear();
 			s_pendingLevel = null;
-			s_pendingLevelOp = null;
 			s_fixedAccumulator = 0f;
 			Errors.Clear();
 			Time.Reset();
@@ -111,13 +109,11 @@ namespace UnityEngine
 			s_scenes[name]();
 		}
 
-		internal static AsyncOperation RequestLoad(string name)
+		internal static void RequestLoad(string name)
 		{
 			if (!s_scenes.ContainsKey(name))
 				throw new InvalidOperationException("Scene '" + name + "' is not in the host's scene table (host/Scenes.cs)");
 			s_pendingLevel = name;
-			s_pendingLevelOp = new AsyncOperation();
-			return s_pendingLevelOp;
 		}
 
 		public static void Frames(int count)
@@ -479,11 +475,8 @@ namespace UnityEngine
 			if (s_pendingLevel != null)
 			{
 				string level = s_pendingLevel;
-				AsyncOperation op = s_pendingLevelOp;
 				s_pendingLevel = null;
-				s_pendingLevelOp = null;
 				LoadScene(level);
-				op.m_isDone = true;
 			}
 			Input.EndFrame();
 		}
@@ -709,14 +702,7 @@ namespace UnityEngine
 		{
 			if (!IsLive(go))
 				return;
-			bool received = false;
-			foreach (Component c in go.m_components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && !mb.m_destroyed && Call(mb, name, value, hasValue))
-					received = true;
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!Deliver(go, name, value, hasValue) && options == SendMessageOptions.RequireReceiver)
 				Report(new MissingMethodException("SendMessage " + name + " has no receiver!"));
 		}
 
@@ -726,18 +712,23 @@ namespace UnityEngine
 			Subtree(go.transform, tree);
 			bool received = false;
 			foreach (GameObject g in tree)
-			{
-				if (!IsLive(g))
-					continue;
-				foreach (Component c in g.m_components.ToArray())
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && !mb.m_destroyed && Call(mb, name, value, hasValue))
-						received = true;
-				}
-			}
+				if (IsLive(g) && Deliver(g, name, value, hasValue))
+					received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Report(new MissingMethodException("BroadcastMessage " + name + " has no receiver!"));
+		}
+
+		// Calls the method on each script of the object; true when one of them has it.
+		private static bool Deliver(GameObject go, string name, object value, bool hasValue)
+		{
+			bool received = false;
+			foreach (Component c in go.m_components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null && !mb.m_destroyed && Call(mb, name, value, hasValue))
+					received = true;
+			}
+			return received;
 		}
 
 		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float rate)

@@ -14,7 +14,6 @@ namespace UnityEngine
 		private static Touch s_touch;
 		private static bool s_mouseDown;
 		private static bool s_mouseUp;
-		private static Vector3 s_acceleration = new Vector3(0f, 0f, -1f);
 		private static Gyroscope s_gyro;
 
 		public static bool GetKey(KeyCode key)
@@ -74,7 +73,7 @@ namespace UnityEngine
 
 		public static Vector3 acceleration
 		{
-			get { return s_acceleration; }
+			get { return new Vector3(0f, 0f, -1f); }
 		}
 
 		public static Gyroscope gyro
@@ -128,7 +127,6 @@ namespace UnityEngine
 			EndFrame();
 			s_touching = false;
 			s_touch = new Touch();
-			s_acceleration = new Vector3(0f, 0f, -1f);
 		}
 	}
 
