@@ -20,12 +20,8 @@ public static partial class Scenes
 	{
 		Engine.AddScene(name, () =>
 		{
-			if (PopUpController.INSTANCE == null)
-			{
-				PlayerPrefsExt.SetString(CONST.KEY_CURRENT_SCENE, name);
-				Application.LoadLevel(Intro);
+			if (BootFirst(name))
 				return;
-			}
 			new GameObject("UICamera").AddComponent<Camera>().orthographicSize = 400f;
 			new GameObject(screen.Name).AddComponent(screen);
 		});

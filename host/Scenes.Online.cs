@@ -18,12 +18,8 @@ public static partial class Scenes
 		Engine.AddScene(multiplayer, () =>
 		{
 			new GameObject("UICamera").AddComponent<Camera>();
-			if (PopUpController.INSTANCE == null)
-			{
-				PlayerPrefsExt.SetString(CONST.KEY_CURRENT_SCENE, multiplayer);
-				Application.LoadLevel(Intro);
+			if (BootFirst(multiplayer))
 				return;
-			}
 			GameManager.Instance.PlayMode = ePlayMode.playmode_multiplayer;
 			CONST.MM_TYPE = eMMType.online;
 			OnlineConnectionManager.INSTANCE.Connect();

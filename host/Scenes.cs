@@ -25,4 +25,15 @@ public static partial class Scenes
 		RegisterResults();
 		RegisterOnline();
 	}
+
+	// A start straight into a menu or the multiplayer scene runs the intro's start first: the dummy
+	// loader then brings the game back to the scene saved here. True when it goes that way.
+	static bool BootFirst(string scene)
+	{
+		if (PopUpController.INSTANCE != null)
+			return false;
+		PlayerPrefsExt.SetString(CONST.KEY_CURRENT_SCENE, scene);
+		Application.LoadLevel(Intro);
+		return true;
+	}
 }
