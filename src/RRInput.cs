@@ -172,10 +172,9 @@ public class RRInput : MonoBehaviour
 			}
 		}
 
-		RRControllerBase[] controllers = m_controllers.ToArray();
-		for( int i = 0; i < controllers.Length; ++i )
+		for( int i = 0; i < m_controllers.Count; ++i )
 		{
-			controllers[ i ].Update();
+			m_controllers[ i ].Update();
 		}
 
 		RRControllerBase.RRControllerBaiscEvent[] updateHandlers = m_updateEvents.ToArray();
@@ -185,7 +184,10 @@ public class RRInput : MonoBehaviour
 		}
 	}
 
-	private bool TouchBegan()
+	/// <summary>
+	/// A finger (or mouse button 0) went down this frame.
+	/// </summary>
+	public static bool TouchBegan()
 	{
 		if( Input.GetMouseButtonDown( 0 ) )
 		{
@@ -312,7 +314,6 @@ public class RRInput : MonoBehaviour
 		{
 			m_frameEventFrame = Time.frameCount;
 			m_frameEvent = new eInputEvent();
-			m_frameEvent.isDirty = false;
 		}
 		m_frameEvent.controllerType = type;
 

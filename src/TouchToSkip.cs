@@ -15,13 +15,7 @@ public class TouchToSkip : MonoBehaviour
 			return;
 		}
 
-		bool touched = Input.GetMouseButtonDown( 0 );
-		for( int i = 0; i < Input.touchCount && !touched; ++i )
-		{
-			touched = Input.GetTouch( i ).phase == TouchPhase.Began;
-		}
-
-		if( touched )
+		if( RRInput.TouchBegan() )
 		{
 			targetListener.SendMessage( targetMessage );
 		}
