@@ -116,7 +116,7 @@ public partial class GameController
 		previous.NextCamera = first;
 		first.PreviousCamera = previous;
 
-		foreach( carBase car in new carBase[] { GetPlayer(), GetAI(), GetRemoteCar() } )
+		foreach( carBase car in GetCars() )
 		{
 			if( car != null )
 			{
@@ -159,7 +159,7 @@ public partial class GameController
 			return;
 		}
 
-		foreach( carBase car in new carBase[] { GetPlayer(), GetAI(), GetRemoteCar() } )
+		foreach( carBase car in GetCars() )
 		{
 			if( car != null )
 			{

@@ -181,7 +181,7 @@ public partial class GameController : MonoBehaviour
 		{
 			CreateAI();
 		}
-		else if( GameManager.Instance.PlayMode == ePlayMode.playmode_multiplayer )
+		else
 		{
 			CreateRemoteCar();
 		}
@@ -212,6 +212,14 @@ public partial class GameController : MonoBehaviour
 			m_remoteCar = FindObjectOfType<carRemote>();
 		}
 		return m_remoteCar;
+	}
+
+	/// <summary>
+	/// The player's car, the AI's and the online opponent's; a car the race does not have is null.
+	/// </summary>
+	private carBase[] GetCars()
+	{
+		return new carBase[] { GetPlayer(), GetAI(), GetRemoteCar() };
 	}
 
 	/// <summary>
@@ -312,26 +320,17 @@ public partial class GameController : MonoBehaviour
 		UpdateScore( GameEvent.GAME_FINISHED );
 		CleanUpLevel();
 
-		GameManager.Instance.GamePrevState = GameManager.Instance.GameState;
-		GameManager.Instance.GameState = eGameState.gamestate_race_results;
-		StartCoroutine( LevelLoading.INSTANCE.LoadLevelByName( GameManager.GetLevelName( eGameState.gamestate_race_results ) ) );
+		StartCoroutine( LevelLoading.INSTANCE.LoadLevelByName( eGameState.gamestate_race_results ) );
 	}
 
 	private void Notify( string message, GameEvent evt )
 	{
-		if( GetPlayer() != null )
+		foreach( carBase car in GetCars() )
 		{
-			m_player.SendMessage( message, evt, SendMessageOptions.DontRequireReceiver );
-		}
-
-		if( GetAI() != null )
-		{
-			m_ai.SendMessage( message, evt, SendMessageOptions.DontRequireReceiver );
-		}
-
-		if( GetRemoteCar() != null )
-		{
-			m_remoteCar.SendMessage( message, evt, SendMessageOptions.DontRequireReceiver );
+			if( car != null )
+			{
+				car.SendMessage( message, evt, SendMessageOptions.DontRequireReceiver );
+			}
 		}
 
 		if( HUDController.GetInstance() != null )
@@ -347,19 +346,12 @@ public partial class GameController : MonoBehaviour
 	{
 		Time.timeScale = 2;
 
-		if( GetPlayer() != null )
+		foreach( carBase car in GetCars() )
 		{
-			m_player.enabled = false;
-		}
-
-		if( GetAI() != null )
-		{
-			m_ai.enabled = false;
-		}
-
-		if( GetRemoteCar() != null )
-		{
-			m_remoteCar.enabled = false;
+			if( car != null )
+			{
+				car.enabled = false;
+			}
 		}
 	}
 

@@ -9,11 +9,6 @@ using UnityEngine;
 /// </summary>
 public class LevelLoading
 {
-	/// <summary>
-	/// GameManager.arSceneNames holds the same name.
-	/// </summary>
-	private const string DUMMY_LOADER_SCENE = "dummy_loader";
-
 	private static LevelLoading instance = null;
 
 	public static LevelLoading INSTANCE
@@ -28,6 +23,18 @@ public class LevelLoading
 		}
 	}
 
+	/// <summary>
+	/// The game state's scene; GameManager's state becomes state, the one it leaves its previous
+	/// state.
+	/// </summary>
+	public IEnumerator LoadLevelByName( eGameState state )
+	{
+		GameManager.Instance.GamePrevState = GameManager.Instance.GameState;
+		GameManager.Instance.GameState = state;
+
+		return LoadLevelByName( GameManager.GetLevelName( state ) );
+	}
+
 	public IEnumerator LoadLevelByName( string levelName )
 	{
 		// Reloading the same scene keeps the previous scene it came from.
@@ -38,7 +45,7 @@ public class LevelLoading
 		PlayerPrefsExt.SetString( CONST.KEY_CURRENT_SCENE, levelName );
 		PlayerPrefsExt.Save();
 
-		Application.LoadLevel( DUMMY_LOADER_SCENE );
+		Application.LoadLevel( GameManager.GetLevelName( eGameState.gamestate_dummy_loader ) );
 		yield break;
 	}
 }

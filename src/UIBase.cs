@@ -303,8 +303,7 @@ public class UIBase : MonoBehaviour
 		{
 			if( IsNavigable( navButtonList[ i ].owner ) )
 			{
-				currentNav = navButtonList[ i ];
-				SetUIControlState( currentNav.owner, true );
+				FocusNav( navButtonList[ i ] );
 				return;
 			}
 		}
@@ -316,14 +315,10 @@ public class UIBase : MonoBehaviour
 	protected void SetNavBy( GameObject go )
 	{
 		UIButtonNavigation nav = FindNav( go );
-		if( nav == null )
+		if( nav != null )
 		{
-			return;
+			FocusNav( nav );
 		}
-
-		ItemDeselect();
-		currentNav = nav;
-		SetUIControlState( currentNav.owner, true );
 	}
 
 	/// <summary>
@@ -344,14 +339,22 @@ public class UIBase : MonoBehaviour
 
 		if( previous != null && IsNavigable( previous.owner ) )
 		{
-			ItemDeselect();
-			currentNav = previous;
-			SetUIControlState( currentNav.owner, true );
+			FocusNav( previous );
 		}
 		else
 		{
 			FindNextNav();
 		}
+	}
+
+	/// <summary>
+	/// The focus and its highlight move to nav.
+	/// </summary>
+	private void FocusNav( UIButtonNavigation nav )
+	{
+		ItemDeselect();
+		currentNav = nav;
+		SetUIControlState( currentNav.owner, true );
 	}
 
 	/// <summary>
@@ -426,9 +429,7 @@ public class UIBase : MonoBehaviour
 			UIButtonNavigation nav = GetNavigationObject( currentNav.owner, direction );
 			if( nav != null )
 			{
-				SetUIControlState( currentNav.owner, false );
-				currentNav = nav;
-				SetUIControlState( currentNav.owner, true );
+				FocusNav( nav );
 			}
 		}
 		else
@@ -631,10 +632,7 @@ public class UIBase : MonoBehaviour
 	/// </summary>
 	protected IEnumerator LoadLevelByName( eGameState state )
 	{
-		GameManager.Instance.GamePrevState = GameManager.Instance.GameState;
-		GameManager.Instance.GameState = state;
-
-		return LevelLoading.INSTANCE.LoadLevelByName( GameManager.GetLevelName( state ) );
+		return LevelLoading.INSTANCE.LoadLevelByName( state );
 	}
 
 	/// <summary>
