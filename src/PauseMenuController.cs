@@ -705,10 +705,7 @@ public class PauseMenuController : UIBase {
 		// stop music
 		PlayerPrefsExt.SetInt("_stop_music",1);
 		
-		if(CONST.APP_TYPE == eAppType.lite){
-		}{
-			StartCoroutine(LoadLevelByName(eGameState.gamestate_main_menu));
-		}
+		StartCoroutine(LoadLevelByName(eGameState.gamestate_main_menu));
 	}
 	
 	void OnGoToMainMenuNo()
@@ -777,10 +774,7 @@ public class PauseMenuController : UIBase {
 			nextGameState = eGameState.gamestate_select_course;
 		}
 
-		if(CONST.APP_TYPE == eAppType.lite){
-		}{
-			StartCoroutine(LoadLevelByName(nextGameState));
-		}
+		StartCoroutine(LoadLevelByName(nextGameState));
 	}
 	
 	/// <summary>
