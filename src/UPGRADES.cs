@@ -48,13 +48,8 @@ public class UPGRADES
 	// Share of one upgrade's part that each stage adds, in eUpgradeStage order (None adds nothing).
 	private static float[] arStageRatios = { 0f, 0.1f, 0.2f, 0.3f, 0.4f };
 
-	// Number of upgrades raising each stat, counted by InitValues.
+	// Number of upgrades raising each stat, counted by InitValues (GameManager.Initialize).
 	private static int[] arUpgradesPerType = new int[(int)eUpgradeType.qty];
-
-	static UPGRADES()
-	{
-		InitValues();
-	}
 
 	public static void InitValues()
 	{
