@@ -6,41 +6,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 4's helpers: a start of the app from its first scene (the intro, the loading screen and
-/// the dummy loader, then the main menu), taps and key presses as the host's input script makes
-/// them, and a script that records the calls the game's UI makes to it by name.
+/// Issue 4's helper: a script that records the calls the game's UI makes to it by name.
 /// </summary>
 public static class Boot
 {
-	public static void ToMainMenu(string folder)
-	{
-		Host.Boot(folder);
-		Play.ResetGameStatics();
-		Engine.LoadScene(Scenes.Intro);
-		Engine.Frames(6);
-	}
-
-	public static void Tap(string path)
-	{
-		GameObject.Find(path).SendMessage("Tap");
-		Engine.Frame();
-	}
-
-	public static void Key(KeyCode key)
-	{
-		Engine.PressKey(key, true);
-		Engine.Frame();
-		Engine.PressKey(key, false);
-		Engine.Frame();
-	}
-
-	public static string Text(string path)
-	{
-		GameObject go = GameObject.Find(path);
-		SpriteText text = go.GetComponent<SpriteText>();
-		return text != null ? text.Text : go.GetComponent<SpriteTextNew>().Text;
-	}
-
 	public static Receiver NewReceiver()
 	{
 		return new GameObject("Receiver").AddComponent<Receiver>();
@@ -66,8 +35,7 @@ public class BootTests
 	[Fact]
 	public void TheIntroSetsTheGameUpAndGoesThroughTheLoadingScreenAndDummyLoaderToTheMainMenu()
 	{
-		Host.Boot(Play.NewFolder());
-		Play.ResetGameStatics();
+		Play.NewProcess(Play.NewFolder());
 		Engine.LoadScene(Scenes.Intro);
 		List<string> scenes = new List<string>();
 		HashSet<string> titles = new HashSet<string>();
@@ -77,7 +45,7 @@ public class BootTests
 			if (scenes.Count == 0 || scenes[scenes.Count - 1] != Application.loadedLevelName)
 				scenes.Add(Application.loadedLevelName);
 			if (GameObject.Find("UITopBar/UITitle") != null)
-				titles.Add(Boot.Text("UITopBar/UITitle"));
+				titles.Add(Play.Text("UITopBar/UITitle"));
 		}
 
 		Assert.Equal(new[] { "Intro", "dummy_loader", "main_menu" }, scenes);
@@ -85,7 +53,7 @@ public class BootTests
 		Assert.Equal("PLAYER", GameManager.Instance.Player.Name);
 		Assert.False(PopUpController.INSTANCE.IsPopupActive());
 		Assert.False(UIInputController.INSTANCE.IsActive());
-		Assert.Contains(Boot.Text("UIBotBar/UITipsVALUE"), Enumerable.Range(0, 12).Select(i => Language.Get("tips_text" + i).ToUpper()));
+		Assert.Contains(Play.Text("UIBotBar/UITipsVALUE"), Enumerable.Range(0, 12).Select(i => Language.Get("tips_text" + i).ToUpper()));
 		Assert.Subset(titles, new HashSet<string> { "Loading.", "Loading..", "Loading..." });
 		Assert.Empty(Engine.Errors);
 	}
@@ -96,7 +64,7 @@ public class BootTests
 	public void LevelLoadingGoesThroughTheDummyLoaderAndTheNextStartLoadsTheSavedScene()
 	{
 		string folder = Play.NewFolder();
-		Boot.ToMainMenu(folder);
+		Play.ToMainMenu(folder);
 		UISoundController.GetInstance().StartCoroutine(LevelLoading.INSTANCE.LoadLevelByName("game_options"));
 		Engine.Frame();
 		Assert.Equal("dummy_loader", Application.loadedLevelName);
@@ -105,7 +73,7 @@ public class BootTests
 		Assert.Equal("main_menu", PlayerPrefs.GetString(CONST.KEY_PREV_SCENE));
 
 		PlayerPrefs.Save();
-		Boot.ToMainMenu(folder);
+		Play.ToMainMenu(folder);
 		Assert.Equal("game_options", Application.loadedLevelName);
 		Assert.Empty(Engine.Errors);
 	}
@@ -114,35 +82,35 @@ public class BootTests
 	[Fact]
 	public void PopupsShowTheirTextsCallBackAndCloseOnBack()
 	{
-		Boot.ToMainMenu(Play.NewFolder());
+		Play.ToMainMenu(Play.NewFolder());
 		Receiver r = Boot.NewReceiver();
 		PopUpController popups = PopUpController.INSTANCE;
 
 		popups.ShowInfoPopup("Info", "Body text", r, "Done");
 		Engine.Frames(3);
-		Assert.Equal("BODY TEXT", Boot.Text("UITextLayer/UITextBody"));
-		Boot.Tap("UIButtonLayer/UICloseBtn");
+		Assert.Equal("BODY TEXT", Play.Text("UITextLayer/UITextBody"));
+		Play.Tap("UIButtonLayer/UICloseBtn", 1);
 
 		popups.ShowYesNoPopup("Question", "Sure?", r, "Yes", "No");
 		Engine.Frames(3);
-		Assert.Equal("YES", Boot.Text("UIRightBtn/NORMAL"));
-		Boot.Tap("UIRightBtn");
+		Assert.Equal("YES", Play.Text("UIRightBtn/NORMAL"));
+		Play.Tap("UIRightBtn", 1);
 
 		popups.ShowConfirmPopup("Confirm", "Go?", r, "Yes", "No");
 		Engine.Frames(3);
-		Assert.Equal("CONFIRM", Boot.Text("UIRightBtn/NORMAL"));
-		Boot.Key(KeyCode.Backspace);
+		Assert.Equal("CONFIRM", Play.Text("UIRightBtn/NORMAL"));
+		Play.Key(KeyCode.Backspace);
 
 		popups.AddQueuedInfoPopup("One", "First");
 		popups.AddQueuedInfoPopup("Two", "Second");
 		popups.ShowQueuedPopup(r, "Done");
 		Engine.Frames(3);
-		Assert.Equal("FIRST", Boot.Text("UITextLayer/UITextBody"));
-		Boot.Tap("UIButtonLayer/UICloseBtn");
+		Assert.Equal("FIRST", Play.Text("UITextLayer/UITextBody"));
+		Play.Tap("UIButtonLayer/UICloseBtn", 1);
 		Engine.Frames(3);
-		Assert.Equal("SECOND", Boot.Text("UITextLayer/UITextBody"));
+		Assert.Equal("SECOND", Play.Text("UITextLayer/UITextBody"));
 		Assert.Equal(new[] { "Done", "Yes", "No" }, r.Calls);
-		Boot.Tap("UIButtonLayer/UICloseBtn");
+		Play.Tap("UIButtonLayer/UICloseBtn", 1);
 
 		Assert.Equal(new[] { "Done", "Yes", "No", "Done" }, r.Calls);
 		Assert.False(popups.IsPopupActive());
@@ -154,7 +122,7 @@ public class BootTests
 	[Fact]
 	public void TextEntryTakesTypedTextUpperCasedAndLimitedAndSendsItOrTheCancel()
 	{
-		Boot.ToMainMenu(Play.NewFolder());
+		Play.ToMainMenu(Play.NewFolder());
 		Receiver r = Boot.NewReceiver();
 		UIInputController.scriptToInvoke = r;
 		UIInputController.confirmMethod = "Got";
@@ -164,16 +132,16 @@ public class BootTests
 
 		UIInputController.INSTANCE.ShowInputHandler();
 		Engine.Frames(2);
-		Assert.Equal("NAME", Boot.Text("UITextLayer/UITextTitle"));
+		Assert.Equal("NAME", Play.Text("UITextLayer/UITextTitle"));
 		foreach (KeyCode key in new[] { KeyCode.A, KeyCode.B, KeyCode.Space, KeyCode.C, KeyCode.D, KeyCode.E })
-			Boot.Key(key);
-		Boot.Key(KeyCode.Return);
+			Play.Key(key);
+		Play.Key(KeyCode.Return);
 		Assert.Equal(new[] { "Got ABCD" }, r.Calls);
 		Assert.False(UIInputController.INSTANCE.IsActive());
 
 		UIInputController.INSTANCE.ShowInputHandler();
 		Engine.Frames(2);
-		Boot.Key(KeyCode.Backspace);
+		Play.Key(KeyCode.Backspace);
 		Assert.Equal(new[] { "Got ABCD", "No" }, r.Calls);
 		Assert.False(UIInputController.INSTANCE.IsActive());
 		Assert.Empty(Engine.Errors);
@@ -183,16 +151,16 @@ public class BootTests
 	[Fact]
 	public void ArrowsMoveTheFocusReturnSelectsAndTheConnectedPadTakesOver()
 	{
-		Boot.ToMainMenu(Play.NewFolder());
+		Play.ToMainMenu(Play.NewFolder());
 		Receiver r = Boot.NewReceiver();
 		PopUpController.INSTANCE.ShowYesNoPopup("Question", "Sure?", r, "Yes", "No");
 		Engine.Frames(3);
-		Boot.Key(KeyCode.RightArrow);
+		Play.Key(KeyCode.RightArrow);
 		Assert.Equal(UIButton.CONTROL_STATE.OVER, GameObject.Find("UILeftBtn").GetComponent<UIButton>().controlState);
-		Boot.Key(KeyCode.RightArrow);
+		Play.Key(KeyCode.RightArrow);
 		Assert.Equal(UIButton.CONTROL_STATE.NORMAL, GameObject.Find("UILeftBtn").GetComponent<UIButton>().controlState);
 		Assert.Equal(UIButton.CONTROL_STATE.OVER, GameObject.Find("UIRightBtn").GetComponent<UIButton>().controlState);
-		Boot.Key(KeyCode.Return);
+		Play.Key(KeyCode.Return);
 		Engine.Frames(15);
 		Assert.Equal(new[] { "Yes" }, r.Calls);
 
@@ -228,7 +196,7 @@ public class BootTests
 	[Fact]
 	public void EscapeTakenByAStartHandlerIsNotAlsoABackOnThePopup()
 	{
-		Boot.ToMainMenu(Play.NewFolder());
+		Play.ToMainMenu(Play.NewFolder());
 		Receiver r = Boot.NewReceiver();
 		int starts = 0;
 		RRControllerBase.RRControllerEvent takeStart = delegate(ref eInputEvent evt) { starts++; evt.isDirty = true; };
@@ -236,12 +204,12 @@ public class BootTests
 		PopUpController.INSTANCE.ShowYesNoPopup("Question", "Sure?", r, "Yes", "No");
 		Engine.Frames(3);
 
-		Boot.Key(KeyCode.Escape);
+		Play.Key(KeyCode.Escape);
 		Assert.Equal(1, starts);
 		Assert.True(PopUpController.INSTANCE.IsPopupActive());
 
 		RRInput.Instance.UnbindStartEvent(takeStart);
-		Boot.Key(KeyCode.Escape);
+		Play.Key(KeyCode.Escape);
 		Assert.Equal(1, starts);
 		Assert.False(PopUpController.INSTANCE.IsPopupActive());
 		Assert.Equal(new[] { "No" }, r.Calls);

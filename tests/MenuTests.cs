@@ -12,8 +12,8 @@ using Xunit;
 
 /// <summary>
 /// Issue 5's helpers: a run of the app from the intro (which sets the game and its plug-ins up) to
-/// a menu scene the way the menus go there (LevelLoading and the dummy loader); taps, typing and
-/// reading the screen; and the statics a new process starts with that these tests change.
+/// a menu scene the way the menus go there (LevelLoading and the dummy loader); typing and reading
+/// the screen; and the statics a new process starts with that these tests change.
 /// </summary>
 public static class Menu
 {
@@ -25,8 +25,7 @@ public static class Menu
 
 	public static void Start(string folder)
 	{
-		Host.Boot(folder);
-		Play.ResetGameStatics();
+		Play.NewProcess(folder);
 		// A new process: no store subscribers (the IAPController of an earlier run still listens),
 		// no paid products, plug-ins not started, no earlier leaderboard error, the saved language.
 		foreach (Type type in new Type[] { typeof(RRIAP), typeof(RRGameNetwork), typeof(RRVersionCheck) })
@@ -38,29 +37,15 @@ public static class Menu
 		typeof(RRLeaderboardsController).GetField("hadError", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		typeof(Language).GetField("s_isLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Engine.LoadScene(Scenes.Intro);
-		Until(() => Application.loadedLevelName == CONST.MAIN_MENU);
+		Assert.True(Play.FramesUntil(() => Application.loadedLevelName == CONST.MAIN_MENU, 200));
 	}
 
 	public static void Go(string scene)
 	{
 		IEnumerator load = LevelLoading.INSTANCE.LoadLevelByName(scene);
 		load.MoveNext();
-		Until(() => Application.loadedLevelName == scene);
+		Assert.True(Play.FramesUntil(() => Application.loadedLevelName == scene, 200));
 		Engine.Frames(2);
-	}
-
-	public static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 200 && !done(); i++)
-			Engine.Frame();
-		Assert.True(done());
-	}
-
-	// The host's `tap` line, then the frames a popup's input lock lasts.
-	public static void Tap(string path)
-	{
-		Find(path).SendMessage("Tap");
-		Engine.Frames(4);
 	}
 
 	// Keys as the host's input script presses them; \n is Return.
@@ -69,10 +54,7 @@ public static class Menu
 		foreach (char c in text)
 		{
 			KeyCode key = c == '\n' ? KeyCode.Return : c == '@' ? KeyCode.At : c == '.' ? KeyCode.Period : char.IsDigit(c) ? KeyCode.Alpha0 + (c - '0') : KeyCode.A + (c - 'a');
-			Engine.PressKey(key, true);
-			Engine.Frame();
-			Engine.PressKey(key, false);
-			Engine.Frame();
+			Play.Key(key);
 		}
 		Engine.Frames(4);
 	}
@@ -80,13 +62,6 @@ public static class Menu
 	public static GameObject Find(string path)
 	{
 		return GameObject.Find(path);
-	}
-
-	public static string Text(string path)
-	{
-		GameObject go = Find(path);
-		SpriteText text = go.GetComponent<SpriteText>();
-		return text != null ? text.Text : go.GetComponent<SpriteTextNew>().Text;
 	}
 
 	public static bool Shown(string path)
@@ -107,14 +82,14 @@ public static class Menu
 
 	public static string Popup()
 	{
-		return PopUpController.INSTANCE.IsPopupActive() ? Text("UIRoot/UITextLayer/UITextTitle") + ": " + Text("UIRoot/UITextLayer/UITextBody") : null;
+		return PopUpController.INSTANCE.IsPopupActive() ? Play.Text("UIRoot/UITextLayer/UITextTitle") + ": " + Play.Text("UIRoot/UITextLayer/UITextBody") : null;
 	}
 
 	// Row N of the leaderboard: its rank, name, time and score; null when hidden.
 	public static string Row(int n)
 	{
 		string row = "UIRows/" + n + "/";
-		return Shown(row + "2_NAME") ? string.Join(" ", Text(row + "1_RANK"), Text(row + "2_NAME"), Text(row + "4_TIME"), Text(row + "5_HIGH_SCORE").Trim()) : null;
+		return Shown(row + "2_NAME") ? string.Join(" ", Play.Text(row + "1_RANK"), Play.Text(row + "2_NAME"), Play.Text(row + "4_TIME"), Play.Text(row + "5_HIGH_SCORE").Trim()) : null;
 	}
 
 	// The web service stand-in, in this process, on the address DRIFT_WEB_SERVICE gives (as CONST).
@@ -157,31 +132,28 @@ public class MenuTests
 		string folder = Play.NewFolder();
 		Menu.Open(folder, "game_options");
 		Assert.Null(GameObject.Find("LoadingScreen"));
-		Assert.Equal("GAME SETTINGS", Menu.Text("UITextLayer/UITitleText"));
+		Assert.Equal("GAME SETTINGS", Play.Text("UITextLayer/UITitleText"));
 		Assert.Equal("SHOW CAR", Menu.State("UICameraMid"));
-		Menu.Tap("UICameraMid");
-		Menu.Tap("UIDifficultyMid");
-		Menu.Tap("UISensitivityMid");
-		Menu.Tap("UIStabilizationMid");
-		Menu.Tap("UISteeringMid");
-		Menu.Tap("UIUnitsMid");
+		Play.Tap("UICameraMid");
+		Play.Tap("UIDifficultyMid");
+		Play.Tap("UISensitivityMid");
+		Play.Tap("UIStabilizationMid");
+		Play.Tap("UISteeringMid");
+		Play.Tap("UIUnitsMid");
 		Assert.Equal("FAR", Menu.State("UICameraMid"));
 
-		Menu.Tap("UIAudioBtn");
-		Assert.Equal("AUDIO SETTINGS", Menu.Text("UITextLayer/UITitleText"));
+		Play.Tap("UIAudioBtn");
+		Assert.Equal("AUDIO SETTINGS", Play.Text("UITextLayer/UITitleText"));
 		Assert.Null(Menu.Find("OPTIONS(Clone)/GAME_SETTINGS"));
-		Menu.Tap("UICrowdOpt");
-		Menu.Tap("UIBOVSoundOpt");
+		Play.Tap("UICrowdOpt");
+		Play.Tap("UIBOVSoundOpt");
 		// A finger along the music slider (200 wide from the screen's middle, 100 up): at 3/4.
-		Engine.Touch(790, 500, TouchPhase.Began);
-		Engine.Frame();
-		Engine.Touch(790, 500, TouchPhase.Ended);
-		Engine.Frames(2);
-		Menu.Tap("UIGameProfilesBtn");
-		Assert.Equal("PROFILE MANAGER", Menu.Text("UITextLayer/UITitleText"));
-		Assert.Equal("PLAYER", Menu.Text("UIEditProfileLayer/UITextLayer/UINameText"));
-		Menu.Tap("UILanguageBtn");
-		Assert.Equal("LANGUAGE SELECTION", Menu.Text("UITextLayer/UITitleText"));
+		Play.Touch(790, 500, 2);
+		Play.Tap("UIGameProfilesBtn");
+		Assert.Equal("PROFILE MANAGER", Play.Text("UITextLayer/UITitleText"));
+		Assert.Equal("PLAYER", Play.Text("UIEditProfileLayer/UITextLayer/UINameText"));
+		Play.Tap("UILanguageBtn");
+		Assert.Equal("LANGUAGE SELECTION", Play.Text("UITextLayer/UITitleText"));
 		Assert.Equal("ON", Menu.Find("LANGUAGE_SELECT/EN").GetComponent<UIStateToggleBtn>().StateName);
 
 		Assert.Equal(eCameraMode.Far, GAME_SETTINGS.CameraMode);
@@ -195,8 +167,8 @@ public class MenuTests
 		Assert.Equal(0.75f, GAME_SETTINGS.MusicVolume, 2);
 
 		// Back goes to the main menu (through the dummy loader).
-		Menu.Tap("UIBotBar/UILeftArrowBtn");
-		Menu.Until(() => Application.loadedLevelName == CONST.MAIN_MENU);
+		Play.Tap("UIBotBar/UILeftArrowBtn");
+		Assert.True(Play.FramesUntil(() => Application.loadedLevelName == CONST.MAIN_MENU, 200));
 
 		Engine.Quit();
 		PlayerPrefs.Save();
@@ -207,7 +179,7 @@ public class MenuTests
 		Assert.Equal("OFF", Menu.State("UIStabilizationMid"));
 		Assert.Equal("WHEEL", Menu.State("UISteeringMid"));
 		Assert.Equal("KPH", Menu.State("UIUnitsMid"));
-		Menu.Tap("UIAudioBtn");
+		Play.Tap("UIAudioBtn");
 		Assert.Equal("OFF", Menu.State("UICrowdOpt"));
 		Assert.Equal("OFF", Menu.State("UIBOVSoundOpt"));
 		Assert.Equal(0.75f, GAME_SETTINGS.MusicVolume, 2);
@@ -220,24 +192,24 @@ public class MenuTests
 	public void SettingsNameEntryAcceptsAValidNameAndRefusesAnEmptyOrInvalidOne()
 	{
 		Menu.Open(Play.NewFolder(), "game_options");
-		Menu.Tap("UIGameProfilesBtn");
-		Menu.Tap("UINameBtn");
-		Assert.Equal("PLAYER NAME", Menu.Text("InputHandler/PROFILE_INPUT(Clone)/UITextLayer/UITextTitle"));
+		Play.Tap("UIGameProfilesBtn");
+		Play.Tap("UINameBtn");
+		Assert.Equal("PLAYER NAME", Play.Text("InputHandler/PROFILE_INPUT(Clone)/UITextLayer/UITextTitle"));
 		// Nothing typed: the empty name is not taken and the entry opens again.
-		Menu.Tap("UIButtonLayer/UIConfirmBtn");
+		Play.Tap("UIButtonLayer/UIConfirmBtn");
 		Assert.True(UIInputController.INSTANCE.IsActive());
 		// The default name is refused with a popup (Return closes the keyboard and confirms).
 		Menu.Type("player\n");
 		Assert.Equal("WARNING: \nNOT A VALID NAME.\n\nPLEASE TRY AGAIN!", Menu.Popup());
 		Assert.Equal("PLAYER", GameManager.Instance.Player.Name);
-		Menu.Tap("UIRoot/UIButtonLayer/UICloseBtn");
+		Play.Tap("UIRoot/UIButtonLayer/UICloseBtn");
 		// The keyboard opens again with what was typed.
-		Menu.Tap("UINameBtn");
+		Play.Tap("UINameBtn");
 		Menu.Type("one\n");
 		Assert.Null(Menu.Popup());
 		Assert.Equal("PLAYERONE", GameManager.Instance.Player.Name);
-		Assert.Equal("PLAYERONE", Menu.Text("UIEditProfileLayer/UITextLayer/UINameText"));
-		Assert.Equal("PLAYERONE", Menu.Text("PROFILE_INFO/UITextNameValue"));
+		Assert.Equal("PLAYERONE", Play.Text("UIEditProfileLayer/UITextLayer/UINameText"));
+		Assert.Equal("PLAYERONE", Play.Text("PROFILE_INFO/UITextNameValue"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -247,27 +219,27 @@ public class MenuTests
 		Menu.WithWebService(() =>
 		{
 			Menu.Open(Play.NewFolder(), "game_options");
-			Menu.Tap("UIGameProfilesBtn");
-			Menu.Tap("UIEmailBtn");
+			Play.Tap("UIGameProfilesBtn");
+			Play.Tap("UIEmailBtn");
 			Menu.Type("bob\n");
 			Assert.Equal("INVALID: \nNOT A VALID E-MAIL ADDRESS.\n\nWOULD YOU LIKE TO TRY AGAIN?", Menu.Popup());
-			Menu.Tap("UIRoot/UIButtonLayer/UIRightBtn");
+			Play.Tap("UIRoot/UIButtonLayer/UIRightBtn");
 			Menu.Type("@drift.com\n");
-			Menu.Until(() => WebService.Email(GameUtil.GetUUID()) != null);
+			Assert.True(Play.FramesUntil(() => WebService.Email(GameUtil.GetUUID()) != null, 200));
 			Assert.Equal("bob@drift.com", WebService.Email(GameUtil.GetUUID()));
-			Assert.Equal("BOB@DRIFT.COM", Menu.Text("UIEditProfileLayer/UITextLayer/UIEmailAddText"));
+			Assert.Equal("BOB@DRIFT.COM", Play.Text("UIEditProfileLayer/UITextLayer/UIEmailAddText"));
 		});
 
 		int money = GameManager.Instance.Player.Money;
 		GameManager.Instance.Player.Money += 5000;
 		GAME_SETTINGS.CameraMode = eCameraMode.Hood;
-		Menu.Tap("UIResetBtn");
+		Play.Tap("UIResetBtn");
 		Assert.Equal("RESET DATA: \nALL GAME PROGRESS FOR THIS\nPROFILE WILL BE LOST.\n\nARE YOU SURE?", Menu.Popup());
-		Menu.Tap("UIRoot/UIButtonLayer/UIRightBtn");
+		Play.Tap("UIRoot/UIButtonLayer/UIRightBtn");
 		Assert.Equal(eCameraMode.showCar, GAME_SETTINGS.CameraMode);
 		Assert.Equal(money, GameManager.Instance.Player.Money);
-		Assert.Equal(money.ToString("N0"), Menu.Text("PROFILE_INFO/UITextCashValue"));
-		Assert.Equal("$" + money.ToString("N0"), Menu.Text("2_CASH/VALUE"));
+		Assert.Equal(money.ToString("N0"), Play.Text("PROFILE_INFO/UITextCashValue"));
+		Assert.Equal("$" + money.ToString("N0"), Play.Text("2_CASH/VALUE"));
 		// The new profile is asked its name.
 		Assert.True(UIInputController.INSTANCE.IsActive());
 		Assert.Empty(Engine.Errors);
@@ -291,17 +263,17 @@ public class MenuTests
 			Menu.Open(Play.NewFolder(), "game_options");
 			GameObject screen = Menu.Find("OPTIONS(Clone)");
 			Assert.Equal("MPH", Menu.State("UIUnitsMid"));
-			Menu.Tap("UILanguageBtn");
-			Menu.Tap("LANGUAGE_SELECT/FR");
-			Menu.Until(() => Menu.Find("OPTIONS(Clone)") != screen && Menu.Find("OPTIONS(Clone)") != null);
+			Play.Tap("UILanguageBtn");
+			Play.Tap("LANGUAGE_SELECT/FR");
+			Assert.True(Play.FramesUntil(() => Menu.Find("OPTIONS(Clone)") != screen && Menu.Find("OPTIONS(Clone)") != null, 200));
 			Engine.Frames(2);
-			Assert.Equal("LANGUE", Menu.Text("UITextLayer/UITitleText"));
+			Assert.Equal("LANGUE", Play.Text("UITextLayer/UITitleText"));
 			Assert.Equal("ON", Menu.Find("LANGUAGE_SELECT/FR").GetComponent<UIStateToggleBtn>().StateName);
 			Assert.Equal("OFF", Menu.Find("LANGUAGE_SELECT/EN").GetComponent<UIStateToggleBtn>().StateName);
 			Assert.Equal(LanguageCode.FR, GAME_SETTINGS.Language);
 			// The speed unit follows the language.
-			Menu.Tap("UIGameSettingsBtn");
-			Assert.Equal("JEU", Menu.Text("UITextLayer/UITitleText"));
+			Play.Tap("UIGameSettingsBtn");
+			Assert.Equal("JEU", Play.Text("UITextLayer/UITitleText"));
 			Assert.Equal("KPH", Menu.State("UIUnitsMid"));
 			Assert.Empty(Engine.Errors);
 		}
@@ -323,42 +295,42 @@ public class MenuTests
 		int money = player.Money;
 		Assert.NotNull(Menu.Find("UIGetmorecashPanel/UIButtonLayer/1_UIInAppSparechangeBtn"));
 		Assert.Null(Menu.Find("SHOP(Clone)/UIItemPanel"));
-		Assert.Equal(money.ToString("N0"), Menu.Text("PROFILE_INFO/UITextCashValue"));
+		Assert.Equal(money.ToString("N0"), Play.Text("PROFILE_INFO/UITextCashValue"));
 
 		// Unpaid: the purchase fails at the store and nothing is granted.
-		Menu.Tap("1_UIInAppSparechangeBtn");
+		Play.Tap("1_UIInAppSparechangeBtn");
 		Assert.Equal("PURCHASE: \nDO YOU WANT TO BUY\nSPARE CHANGE\nFOR $0.99?", Menu.Popup());
-		Menu.Tap("UIRoot/UIButtonLayer/UIRightBtn");
+		Play.Tap("UIRoot/UIButtonLayer/UIRightBtn");
 		Assert.Null(Menu.Popup());
 		Assert.Equal(money, player.Money);
 		Assert.False(UIManager.instance.IsInputLocked());
 
 		// Paid: IAPController adds the bundle's cash and the money shown follows.
 		RRIAP.MarkProductPaid(PluginDatabase.Instance.GetProductDefinition(GameLogic.IAPKeys.ProductKeys.IAP_BUNDLE_1).ProductKey);
-		Menu.Tap("1_UIInAppSparechangeBtn");
-		Menu.Tap("UIRoot/UIButtonLayer/UIRightBtn");
+		Play.Tap("1_UIInAppSparechangeBtn");
+		Play.Tap("UIRoot/UIButtonLayer/UIRightBtn");
 		Assert.Equal(money + 10000, player.Money);
 		Assert.Equal("PURCHASED: \n$10,000 HAS BEEN ADDED\nTO YOUR CASH.", Menu.Popup());
-		Menu.Tap("UIRoot/UIButtonLayer/UICloseBtn");
+		Play.Tap("UIRoot/UIButtonLayer/UICloseBtn");
 		Engine.Frames(60);
-		Assert.Equal((money + 10000).ToString("N0"), Menu.Text("PROFILE_INFO/UITextCashValue"));
+		Assert.Equal((money + 10000).ToString("N0"), Play.Text("PROFILE_INFO/UITextCashValue"));
 
 		// An item: its flag is set and its button greyed; bought, it is refused.
-		Menu.Tap("UIItemBtn");
+		Play.Tap("UIItemBtn");
 		Assert.Null(Menu.Find("SHOP(Clone)/UIGetmorecashPanel"));
 		RRIAP.MarkProductPaid(PluginDatabase.Instance.GetProductDefinition(GameLogic.IAPKeys.ProductKeys.AddOn_DoubleCash).ProductKey);
-		Menu.Tap("1_UIDoubleGenBtn");
-		Menu.Tap("UIRoot/UIButtonLayer/UIRightBtn");
+		Play.Tap("1_UIDoubleGenBtn");
+		Play.Tap("UIRoot/UIButtonLayer/UIRightBtn");
 		Assert.True(player.DoubleGen);
 		Assert.Equal(Color.gray, Menu.Find("1_UIDoubleGenBtn").GetComponent<Renderer>().material.color);
 		Assert.Equal(Color.white, Menu.Find("2_UIQuadGenBtn").GetComponent<Renderer>().material.color);
-		Menu.Tap("UIRoot/UIButtonLayer/UICloseBtn");
-		Menu.Tap("1_UIDoubleGenBtn");
+		Play.Tap("UIRoot/UIButtonLayer/UICloseBtn");
+		Play.Tap("1_UIDoubleGenBtn");
 		Assert.Null(Menu.Popup());
 
 		// The free-cash offer: no video, no reward.
-		Menu.Tap("UIFreeEXPBtn");
-		Menu.Tap("UIOfferWall/UIVideoBtn");
+		Play.Tap("UIFreeEXPBtn");
+		Play.Tap("UIOfferWall/UIVideoBtn");
 		Assert.Equal("REWARDS: \nNO VIDEO AVAILABLE.", Menu.Popup());
 		Assert.Equal(money + 10000, player.Money);
 		Assert.Empty(Engine.Errors);
@@ -383,23 +355,23 @@ public class MenuTests
 		SCORE.SaveLocalScore("PLAYER", 1, true);
 		Menu.Go("leaderboards");
 
-		Assert.Equal("LOCAL LEADERBOARDS", Menu.Text("_OnlineLBInfo/ATTRIB"));
-		Assert.Equal(TRACKS.GetTrackName(TRACKS.GetTrackUnlockOrder(0)).ToUpper(), Menu.Text("_OnlineLBInfo/VALUE_MM"));
+		Assert.Equal("LOCAL LEADERBOARDS", Play.Text("_OnlineLBInfo/ATTRIB"));
+		Assert.Equal(TRACKS.GetTrackName(TRACKS.GetTrackUnlockOrder(0)).ToUpper(), Play.Text("_OnlineLBInfo/VALUE_MM"));
 		Assert.Equal("1 ACE 00:01:35 12,000", Menu.Row(1));
 		Assert.Equal("2 PLAYER 00:01:35 8,000", Menu.Row(2));
 		Assert.Null(Menu.Row(3));
-		Assert.Equal("2", Menu.Text("_WorldRankInfo/VALUE_MM"));
-		Menu.Tap("UIMainRightArrowBtn");
+		Assert.Equal("2", Play.Text("_WorldRankInfo/VALUE_MM"));
+		Play.Tap("UIMainRightArrowBtn");
 		Assert.Equal("1 PLAYER 00:01:35 5,000", Menu.Row(1));
 		Assert.Null(Menu.Row(2));
-		Menu.Tap("UIMainLeftArrowBtn");
-		Menu.Tap("UIMainLeftArrowBtn");
-		Assert.Equal("CAREER TOTAL", Menu.Text("_OnlineLBInfo/VALUE_T"));
-		Assert.Equal("TOTAL SCORE", Menu.Text("5_UIHighScoreText"));
+		Play.Tap("UIMainLeftArrowBtn");
+		Play.Tap("UIMainLeftArrowBtn");
+		Assert.Equal("CAREER TOTAL", Play.Text("_OnlineLBInfo/VALUE_T"));
+		Assert.Equal("TOTAL SCORE", Play.Text("5_UIHighScoreText"));
 		Assert.Equal("1 PLAYER 00:04:45 20,000", Menu.Row(1));
 		Assert.Null(Menu.Row(2));
-		Menu.Tap("UIMainLeftArrowBtn");
-		Assert.Equal("BEST COMBO", Menu.Text("_OnlineLBInfo/VALUE_T"));
+		Play.Tap("UIMainLeftArrowBtn");
+		Assert.Equal("BEST COMBO", Play.Text("_OnlineLBInfo/VALUE_T"));
 		Assert.Equal("1 ACE 00:01:35 3,000", Menu.Row(1));
 		Assert.Equal("2 PLAYER 00:01:35 1,500", Menu.Row(2));
 		Assert.Empty(Engine.Errors);
@@ -423,19 +395,19 @@ public class MenuTests
 			ServerManager.INSTANCE.UpdateLeaderBoard(SCORE.FormattedPostDataForTrack("PLAYER", 1), null, CONST.SCORE_URL_DEV, "key", "password");
 			Menu.Go("leaderboards");
 
-			Assert.Equal("ONLINE LEADERBOARDS", Menu.Text("_OnlineLBInfo/ATTRIB"));
+			Assert.Equal("ONLINE LEADERBOARDS", Play.Text("_OnlineLBInfo/ATTRIB"));
 			Assert.Equal("1 ACE 100 20,000", Menu.Row(1));
 			Assert.Equal("2 PLAYER 120 9,000", Menu.Row(2));
 			Assert.Null(Menu.Row(3));
-			Assert.Equal("2", Menu.Text("_WorldRankInfo/VALUE_MM"));
-			Menu.Tap("UIMainLeftArrowBtn");
-			Menu.Tap("UIMainLeftArrowBtn");
-			Assert.Equal("BEST COMBO", Menu.Text("_OnlineLBInfo/VALUE_T"));
+			Assert.Equal("2", Play.Text("_WorldRankInfo/VALUE_MM"));
+			Play.Tap("UIMainLeftArrowBtn");
+			Play.Tap("UIMainLeftArrowBtn");
+			Assert.Equal("BEST COMBO", Play.Text("_OnlineLBInfo/VALUE_T"));
 			Assert.Equal("1 ACE 100 4,000", Menu.Row(1));
 			Assert.Equal("2 PLAYER 120 2,500", Menu.Row(2));
 
 			WebService.Stop();
-			Menu.Tap("UIMainLeftArrowBtn");
+			Play.Tap("UIMainLeftArrowBtn");
 			Assert.Equal("WARNING: \nNETWORK CONNECTION ERROR.\nYOUR SCORE CAN'T BE SUBMITTED.\nPLEASE TRY LATER.", Menu.Popup());
 			Assert.Null(Menu.Row(1));
 			Assert.Empty(Engine.Errors);

@@ -50,11 +50,8 @@ public class OnlineTests : IDisposable
 	/// <summary>A start of the game through its boot chain, then the multiplayer screen.</summary>
 	static void StartMultiplayer()
 	{
-		Host.Boot(Play.NewFolder());
-		Play.ResetGameStatics();
 		CONST.SESSION_MODE = GameKitSessionMode.Client;
-		Engine.LoadScene(Scenes.Intro);
-		Engine.Frames(6);
+		Play.ToMainMenu(Play.NewFolder());
 		Engine.LoadScene("multiplayer");
 	}
 
@@ -70,11 +67,6 @@ public class OnlineTests : IDisposable
 		Assert.True(done(), "not reached in " + maxFrames + " frames");
 	}
 
-	static string PopupBody()
-	{
-		return GameObject.Find("UITextLayer/UITextBody").GetComponent<SpriteTextNew>().Text;
-	}
-
 	// Job 1: no server, then no partner: the time-out popup offers a retry; the retry hosts a game
 	// room, a guest joins, they swap their user info and both load the host's track.
 	[Fact]
@@ -82,17 +74,17 @@ public class OnlineTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("DRIFT_GAME_SERVER", "127.0.0.1:1");
 		StartMultiplayer();
-		RunUntil(() => PopUpController.INSTANCE.IsPopupActive() && PopupBody() == Language.Get("text_unable_mm_connect").ToUpper());
+		RunUntil(() => PopUpController.INSTANCE.IsPopupActive() && Play.Text("UITextLayer/UITextBody") == Language.Get("text_unable_mm_connect").ToUpper());
 		Engine.Quit();
 
 		Environment.SetEnvironmentVariable("DRIFT_GAME_SERVER", "127.0.0.1:" + m_server.Port);
 		m_peer = new Peer("Peer");
 		StartMultiplayer();
 		// As guest the game finds no room with a host in it.
-		RunUntil(() => PopupBody() == Language.Get("text_unable_mm_connect").ToUpper());
+		RunUntil(() => Play.Text("UITextLayer/UITextBody") == Language.Get("text_unable_mm_connect").ToUpper());
 		Assert.Equal(GameKitSessionMode.Server, CONST.SESSION_MODE);
 		Engine.Frames(5);
-		GameObject.Find("UIRightBtn").SendMessage("Tap");
+		Play.Tap("UIRightBtn", 0);
 
 		string hostRoom = OnlineConnectionManager.INSTANCE.Connection.MySelf.Name + "'s game";
 		RunUntil(() => m_peer.Sfs.RoomManager.GetRoomByName(hostRoom) != null);
@@ -174,7 +166,7 @@ public class OnlineTests : IDisposable
 		// Paused, the game's resume reaches the peer.
 		HUDController.GetInstance().PauseGame();
 		Engine.Frames(5);
-		GameObject.Find("UI5ResumeGameBtn").SendMessage("Tap");
+		Play.Tap("UI5ResumeGameBtn", 0);
 		RunUntil(() => m_peer.Got("resume_game") != null);
 
 		// While racing the remote car follows the snapshots. Time up, the replay plays until the
@@ -189,7 +181,7 @@ public class OnlineTests : IDisposable
 		// The day's first result brings the daily bonus first.
 		RunUntil(() => PopUpController.INSTANCE.IsPopupActive());
 		Engine.Frames(40);
-		GameObject.Find("POPUPS(Clone)/UIRoot/UIButtonLayer/UICloseBtn").SendMessage("Tap");
+		Play.Tap("POPUPS(Clone)/UIRoot/UIButtonLayer/UICloseBtn", 0);
 		SpriteText result = GameObject.Find("UIPopupLayer/UITextBodyWinLost").GetComponent<SpriteText>();
 		RunUntil(() => result.Text == Language.Get("text_you_lost"));
 		Assert.Equal(90000, SESSION.STAT.OPPONENT_SCORE);

@@ -21,15 +21,9 @@ public class RaceTests
 	{
 		Play.Start(Play.NewFolder());
 		CONST.CAR_TYPE = eCarType.car_mizuchi_srz;
-		CONST.TRACK_TYPE = TRACKS.GetTrackFromSceneName("track_1");
 		if (settings != null)
 			settings();
-		CONST.LAP_COUNT = laps;
-		CONST.RACE_TIME = raceTime;
-		CHEATS.s_skipCountDown = !countDown;
-		Engine.LoadScene("track_1");
-		Engine.Frames(30);
-		CHEATS.s_skipCountDown = false;
+		Play.LoadTrack1(laps, raceTime, countDown);
 		return GameController.GetInstance().GetPlayer();
 	}
 
@@ -37,18 +31,9 @@ public class RaceTests
 	static carController Start(int laps = 3, float raceTime = 180f, Action settings = null)
 	{
 		carController car = Load(false, laps, raceTime, settings);
-		Tap(640, 400);
-		Engine.Frames(2);
+		Play.Touch(640, 400, 3);
 		Assert.Equal(GameState.GameRunning, GameController.GetInstance().GameCurrentState);
 		return car;
-	}
-
-	static void Tap(float x, float y)
-	{
-		Engine.Touch(x, y, TouchPhase.Began);
-		Engine.Frame();
-		Engine.Touch(x, y, TouchPhase.Ended);
-		Engine.Frame();
 	}
 
 	// The screen pixel of a HUD object's centre.
@@ -56,11 +41,6 @@ public class RaceTests
 	{
 		Vector3 norm = GameUtil.GetNormScreenPosition(GameObject.Find(name).transform.position);
 		return new Vector2(norm.x * Screen.width, norm.y * Screen.height);
-	}
-
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<SpriteText>().Text;
 	}
 
 	// Puts the car at x, z facing yaw degrees (0 is +z, 90 is +x) with this velocity.
@@ -82,13 +62,6 @@ public class RaceTests
 			car.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 			Engine.Frame();
 		}
-	}
-
-	static bool FramesUntil(Func<bool> done, int max)
-	{
-		for (int i = 0; i < max && !done(); i++)
-			Engine.Frame();
-		return done();
 	}
 
 	static T Field<T>(object o, string name)
@@ -122,20 +95,20 @@ public class RaceTests
 		Engine.Frames(300);
 		Assert.Equal(new Vector3(250f, 30f, 0f), Camera.main.transform.position);
 
-		Tap(640, 400);
+		Play.Touch(640, 400);
 		Assert.Equal(GameState.GameCountDown, game.GameCurrentState);
 		Assert.True(CameraFollow.INSTANCE.enabled);
 		List<string> shown = new List<string>();
 		for (int i = 0; i < 300 && game.GameCurrentState == GameState.GameCountDown; i++)
 		{
-			string text = Text("HUD_MESSAGESDRIFT");
+			string text = Play.Text("HUD_MESSAGESDRIFT");
 			if (shown.Count == 0 || shown[shown.Count - 1] != text)
 				shown.Add(text);
 			Engine.Frame();
 		}
 		Assert.Equal(new[] { "3", "2", "1", "GO!" }, shown);
 		Assert.Equal(GameState.GameRunning, game.GameCurrentState);
-		Assert.Equal("1/3", Text("TEXT_LAP_COUNT"));
+		Assert.Equal("1/3", Play.Text("TEXT_LAP_COUNT"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -151,7 +124,7 @@ public class RaceTests
 		Engine.Frames(120);
 		Assert.True(car.MySpeed > 15f && car.transform.position.x > startX + 30f);
 		Assert.True(car.GearCurrent > 0);
-		Assert.Equal(GameUtil.MileToKm(car.topSpeed).ToString(), Text("TEXT_SPEED"));
+		Assert.Equal(GameUtil.MileToKm(car.topSpeed).ToString(), Play.Text("TEXT_SPEED"));
 
 		Engine.PressKey(KeyCode.RightArrow, true);
 		Engine.Frames(20);
@@ -274,19 +247,19 @@ public class RaceTests
 		Engine.Frames(2);
 		Place(car, -100f, -100f, 90f, Vector3.zero);
 		Engine.Frames(2);
-		Assert.Equal("1/2", Text("TEXT_LAP_COUNT"));
+		Assert.Equal("1/2", Play.Text("TEXT_LAP_COUNT"));
 
 		DriveLap(car);
-		Assert.Equal("2/2", Text("TEXT_LAP_COUNT"));
+		Assert.Equal("2/2", Play.Text("TEXT_LAP_COUNT"));
 		Engine.PressKey(KeyCode.V, true);
 		Engine.Frames(60);
 		Engine.PressKey(KeyCode.V, false);
 		DriveLap(car);
-		Assert.Equal("2/2", Text("TEXT_LAP_COUNT"));
+		Assert.Equal("2/2", Play.Text("TEXT_LAP_COUNT"));
 		Assert.Equal(GameState.GameFinished, game.GameCurrentState);
-		Assert.Equal("FINISHED!", Text("HUD_MESSAGESDRIFT"));
+		Assert.Equal("FINISHED!", Play.Text("HUD_MESSAGESDRIFT"));
 
-		Assert.True(FramesUntil(() => Application.loadedLevelName == "race_results", 600));
+		Assert.True(Play.FramesUntil(() => Application.loadedLevelName == "race_results", 600));
 		Assert.True(SESSION.VALID);
 		Assert.True(SESSION.STAT.TOP_SPEED > 0 && SESSION.STAT.TOP_SPEED == car.topSpeed);
 		Assert.True(SESSION.STAT.TIME_LEFT > 150);
@@ -300,10 +273,10 @@ public class RaceTests
 	public void TheClockRunningOutEndsTheRace()
 	{
 		carController car = Start(raceTime: 3f);
-		Assert.True(FramesUntil(() => GameController.GetInstance().GameCurrentState == GameState.GameFinished, 120));
-		Assert.Equal("00:00", Text("TEXT_TIMER"));
-		Assert.Equal("TIME'S UP!", Text("HUD_MESSAGESDRIFT"));
-		Assert.True(FramesUntil(() => Application.loadedLevelName == "race_results", 600));
+		Assert.True(Play.FramesUntil(() => GameController.GetInstance().GameCurrentState == GameState.GameFinished, 120));
+		Assert.Equal("00:00", Play.Text("TEXT_TIMER"));
+		Assert.Equal("TIME'S UP!", Play.Text("HUD_MESSAGESDRIFT"));
+		Assert.True(Play.FramesUntil(() => Application.loadedLevelName == "race_results", 600));
 		Assert.Equal(0, SESSION.STAT.TIME_LEFT);
 		Assert.Equal(0, SESSION.RECORD.TIME_BONUS);
 		Assert.Empty(Engine.Errors);
@@ -316,7 +289,7 @@ public class RaceTests
 
 		Place(car, -60f, -100f, 270f, Vector3.zero);
 		Engine.Frames(90);
-		Assert.Equal("WRONG WAY!", Text("HUD_MESSAGESRED"));
+		Assert.Equal("WRONG WAY!", Play.Text("HUD_MESSAGESRED"));
 		Assert.False(GameObject.Find("HUD_MESSAGESRED").GetComponent<SpriteText>().IsHidden());
 		Place(car, -60f, -100f, 90f, Vector3.zero);
 		Engine.Frames(90);
@@ -325,7 +298,7 @@ public class RaceTests
 		Place(car, -60f, -80f, 90f, Vector3.zero);
 		Engine.Frames(3);
 		Assert.Equal(1, car.offtrackCount);
-		Assert.Equal("OFF TRACK!", Text("HUD_MESSAGESRED"));
+		Assert.Equal("OFF TRACK!", Play.Text("HUD_MESSAGESRED"));
 
 		// Straight on at the first corner, into the run-off lane and its dead end.
 		DriveGates(car, 1, 4);
@@ -352,9 +325,9 @@ public class RaceTests
 			// Sliding sideways at speed, angled 40 degrees off the track: speed and style bonuses.
 			Place(car, -60f, -100f, 50f, Vector3.zero);
 			Hold(car, 50f, new Vector3(36f, 0f, 0f), 40);
-			Assert.Equal("DRIFT", Text("HUD_MESSAGESDRIFT"));
-			Assert.True(long.Parse(Text("TEXT_CURRENT_SCORE")) > 0);
-			Assert.Equal("X" + combo.CurrentMult, Text("TEXT_MULTIPLIER"));
+			Assert.Equal("DRIFT", Play.Text("HUD_MESSAGESDRIFT"));
+			Assert.True(long.Parse(Play.Text("TEXT_CURRENT_SCORE")) > 0);
+			Assert.Equal("X" + combo.CurrentMult, Play.Text("TEXT_MULTIPLIER"));
 			// Drifting 1, speed 72 mph 2, angle 40 degrees 2.
 			Assert.Equal(1 + 2 + 2, combo.CurrentMult);
 			Assert.True(GameObject.Find("HUD_SPEEDBONUS").transform.position.x > restingX - 1f);
@@ -363,7 +336,7 @@ public class RaceTests
 			// Straight again: the combo is banked once the drift has been over 0.9 s.
 			Hold(car, 90f, new Vector3(30f, 0f, 0f), 70);
 			Assert.True(combo.TotalPoints > 1000);
-			Assert.Equal(combo.TotalPoints.ToString(), Text("TEXT_TOTAL_SCORE"));
+			Assert.Equal(combo.TotalPoints.ToString(), Play.Text("TEXT_TOTAL_SCORE"));
 			Assert.True(combo.BestCombo == combo.TotalPoints && combo.LongestDrift > 0.5f);
 			Assert.True(car.GetComponent<AudioSource>().isPlaying);
 
@@ -390,9 +363,9 @@ public class RaceTests
 
 		Place(car, -60f, -100f, 50f, Vector3.zero);
 		Hold(car, 50f, new Vector3(36f, 0f, 0f), 30);
-		Assert.True(long.Parse(Text("TEXT_CURRENT_SCORE")) > 0);
+		Assert.True(long.Parse(Play.Text("TEXT_CURRENT_SCORE")) > 0);
 		HUDController.GetInstance().OnCollision();
-		Assert.Equal("POINTS LOST!", Text("HUD_MESSAGESRED"));
+		Assert.Equal("POINTS LOST!", Play.Text("HUD_MESSAGESRED"));
 		Hold(car, 90f, new Vector3(30f, 0f, 0f), 60);
 		Assert.Equal(0L, combo.TotalPoints);
 		Assert.Empty(Engine.Errors);
@@ -421,7 +394,7 @@ public class RaceTests
 		HUDController.GetInstance().OnOffTrack();
 		Hold(car, 90f, new Vector3(30f, 0f, 0f), 130);
 		Hold(car, 50f, new Vector3(36f, 0f, 0f), 2);
-		Assert.InRange(long.Parse(Text("TEXT_CURRENT_SCORE")), 1L, 1000L);
+		Assert.InRange(long.Parse(Play.Text("TEXT_CURRENT_SCORE")), 1L, 1000L);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -440,7 +413,7 @@ public class RaceTests
 		{
 			float damage = car.Damage;
 			Place(car, -60f, -112f, 180f, new Vector3(0f, 0f, -25f));
-			Assert.True(FramesUntil(() => car.Damage > damage, 10));
+			Assert.True(Play.FramesUntil(() => car.Damage > damage, 10));
 			if (hit == 1)
 			{
 				Assert.True(sparks.emit);
@@ -507,10 +480,10 @@ public class RaceTests
 		float idlePitch = idle.pitch;
 
 		Engine.PressKey(KeyCode.V, true);
-		Assert.True(FramesUntil(() => car.GearCurrent >= 1, 200));
+		Assert.True(Play.FramesUntil(() => car.GearCurrent >= 1, 200));
 		Assert.True(Source(car, "Gear").isPlaying);
 		Assert.True(GameUtil.FindChildByName(car.gameObject, "exhaust_L_01_emitter").GetComponent<ParticleSystem>().isPlaying);
-		Assert.True(FramesUntil(() => Source(car, "Turbo").isPlaying, 60));
+		Assert.True(Play.FramesUntil(() => Source(car, "Turbo").isPlaying, 60));
 		Engine.Frames(60);
 		Assert.True(Source(car, "MotorOn2").isPlaying || Source(car, "MotorOn3").isPlaying);
 		Assert.NotEqual(idlePitch, idle.pitch);

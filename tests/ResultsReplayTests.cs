@@ -36,21 +36,6 @@ public class ResultsReplayTests : IDisposable
 		return player;
 	}
 
-	// A tap on the active control at this path, as the host's `tap` line, then the frames it takes
-	// (a popup takes no input for its first half second).
-	static void Tap(string path, int frames = 20)
-	{
-		GameObject go = GameObject.Find(path);
-		Assert.True(go != null, "no active " + path);
-		go.SendMessage("Tap");
-		Engine.Frames(frames);
-	}
-
-	static string Text(string path)
-	{
-		return GameObject.Find(path).GetComponent<SpriteText>().Text;
-	}
-
 	static GameState State()
 	{
 		return GameController.GetInstance() == null ? GameState.GameWaiting : GameController.GetInstance().GameCurrentState;
@@ -62,44 +47,14 @@ public class ResultsReplayTests : IDisposable
 	{
 		Start();
 		GameManager.Instance.PlayMode = mode;
-		CONST.TRACK_TYPE = eTrack.montreal;
-		CONST.LAP_COUNT = 4;
-		CONST.RACE_TIME = raceTime;
-		CHEATS.s_skipCountDown = true;
-		Engine.LoadScene("track_1");
-		Engine.Frames(30);
-		CHEATS.s_skipCountDown = false;
+		Play.LoadTrack1(4, raceTime, false);
 	}
 
 	// The intro skipped by a touch (and the countdown by the cheat): the race runs.
 	static void Go()
 	{
-		Touch(new Vector2(640, 400));
+		Play.Touch(640, 400, 3);
 		Assert.Equal(GameState.GameRunning, State());
-	}
-
-	static bool FramesUntil(Func<bool> done, int max)
-	{
-		for (int i = 0; i < max && !done(); i++)
-			Engine.Frame();
-		return done();
-	}
-
-	// A press and release of a key, then the frames it takes.
-	static void Key(KeyCode key, int frames = 3)
-	{
-		Engine.PressKey(key, true);
-		Engine.Frame();
-		Engine.PressKey(key, false);
-		Engine.Frames(frames);
-	}
-
-	static void Touch(Vector2 at)
-	{
-		Engine.Touch(at.x, at.y, TouchPhase.Began);
-		Engine.Frame();
-		Engine.Touch(at.x, at.y, TouchPhase.Ended);
-		Engine.Frames(3);
 	}
 
 	static bool Hidden(string path)
@@ -139,6 +94,8 @@ public class ResultsReplayTests : IDisposable
 		SESSION.VALID = true;
 	}
 
+	// The popup's buttons. Taps here take 20 frames unless they say otherwise: a popup takes no
+	// input for its first half second.
 	const string PopupClose = "POPUPS(Clone)/UIRoot/UIButtonLayer/UICloseBtn";
 	const string PopupYes = "POPUPS(Clone)/UIRoot/UIButtonLayer/UIRightBtn";
 	const string PopupNo = "POPUPS(Clone)/UIRoot/UIButtonLayer/UILeftBtn";
@@ -152,11 +109,11 @@ public class ResultsReplayTests : IDisposable
 		AudioSource[] motor = GameObject.Find("Car_Player/AudioSources/Motor").GetComponentsInChildren<AudioSource>();
 
 		// Escape pauses: time stops, the car goes quiet, the menu shows; resume goes on.
-		Key(KeyCode.Escape);
+		Play.Key(KeyCode.Escape, 3);
 		Assert.Equal(GameState.GamePaused, State());
 		Assert.Equal(0f, Time.timeScale);
 		Assert.All(motor, source => Assert.Equal(0f, source.volume));
-		Tap("UIGameOptionsPanel/UIButtonLayer/UI5ResumeGameBtn");
+		Play.Tap("UIGameOptionsPanel/UIButtonLayer/UI5ResumeGameBtn", 20);
 		Assert.Equal(GameState.GameRunning, State());
 		Assert.Equal(2f, Time.timeScale);
 		Assert.Contains(motor, source => source.volume > 0f);
@@ -164,41 +121,41 @@ public class ResultsReplayTests : IDisposable
 
 		// So does a touch in the pause area.
 		Rect area = (Rect)typeof(HUDController).GetField("m_pauseRect", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(HUDController.GetInstance());
-		Touch(area.center);
+		Play.Touch(area.center.x, area.center.y, 3);
 		Assert.Equal(GameState.GamePaused, State());
 
 		// Main settings: each change is saved and applied at once.
-		Tap("UI3MainSettingsBtn");
-		Tap("UI1ControlsBtn");
+		Play.Tap("UI3MainSettingsBtn", 20);
+		Play.Tap("UI1ControlsBtn", 20);
 		Assert.Equal(eControlType.pedal, GAME_SETTINGS.ControlType);
 		Assert.False(Hidden("HUD_GAS/GASPEDAL"));
-		Tap("UI2CameraBtn");
+		Play.Tap("UI2CameraBtn", 20);
 		Assert.Equal(eCameraMode.Far, GAME_SETTINGS.CameraMode);
 		Assert.Equal(0.9f, CONST.CAMERA_DIST);
-		Tap("UI3SteeringBtn");
+		Play.Tap("UI3SteeringBtn", 20);
 		Assert.Equal(eSteeringType.virtual_wheel, GAME_SETTINGS.SteeringType);
 		Assert.False(Hidden("HUD_STEERING/STEERING"));
 		eSensitivitySettings sensitivity = GAME_SETTINGS.SensitivitySettings;
-		Tap("UI4SteerSensitivityBtn");
+		Play.Tap("UI4SteerSensitivityBtn", 20);
 		Assert.Equal((eSensitivitySettings)(((int)sensitivity + 1) % 5), GAME_SETTINGS.SensitivitySettings);
-		Tap("UI5MSConfirmBtn");
+		Play.Tap("UI5MSConfirmBtn", 20);
 
 		// Adjust controls: throttle style, opacity, layout, then moving and resetting the controls.
-		Tap("UI4AdjustControlsBtn");
+		Play.Tap("UI4AdjustControlsBtn", 20);
 		eThrottleStyle style = GAME_SETTINGS.ThrottleStyle;
-		Tap("UI2ThrottleStyleBtn");
+		Play.Tap("UI2ThrottleStyleBtn", 20);
 		Assert.Equal((eThrottleStyle)(1 - (int)style), GAME_SETTINGS.ThrottleStyle);
 		eOpacitySettings opacity = GAME_SETTINGS.HUDOpcacity;
-		Tap("UI3SetOpacityBtn");
+		Play.Tap("UI3SetOpacityBtn", 20);
 		Assert.Equal((eOpacitySettings)(((int)opacity + 1) % 5), GAME_SETTINGS.HUDOpcacity);
 		Assert.Equal(((int)GAME_SETTINGS.HUDOpcacity + 1) / 5f, GameObject.Find("HUD_EBRAKE/EBRAKE").GetComponent<SpriteRoot>().color.a, 3);
 		Transform brake = GameObject.Find("INGAMEHUD(Clone)/HUD_EBRAKE").transform;
 		float x = brake.localPosition.x;
-		Tap("UI4LayoutBtn");
+		Play.Tap("UI4LayoutBtn", 20);
 		Assert.Equal(eHUDLayout.layout_left, GAME_SETTINGS.HUDLayout);
 		Assert.Equal(-x, brake.localPosition.x);
 		// Change position: a control dragged in edit mode keeps its new place; reset puts it back.
-		Tap("UI1ChangePositionBtn");
+		Play.Tap("UI1ChangePositionBtn", 20);
 		Assert.True(UIEditModeHandler.INSTANCE.uiEditState);
 		Vector2 at = new Vector2((brake.position.x / 512f + 1f) * 640f, (brake.position.y / 320f + 1f) * 400f);
 		Engine.Touch(at.x, at.y, TouchPhase.Began);
@@ -209,19 +166,19 @@ public class ResultsReplayTests : IDisposable
 		Engine.Frame();
 		float moved = brake.localPosition.x;
 		Assert.NotEqual(-x, moved);
-		Tap("UI2CPConfirmBtn");
+		Play.Tap("UI2CPConfirmBtn", 20);
 		Assert.False(UIEditModeHandler.INSTANCE.uiEditState);
 		Assert.Equal(moved, PlayerPrefs.GetFloat("UI_EDIT_MODE_HUD_EBRAKE_X", 0f));
-		Tap("UI1ChangePositionBtn");
-		Tap("UI1ResetToDefaultBtn");
+		Play.Tap("UI1ChangePositionBtn", 20);
+		Play.Tap("UI1ResetToDefaultBtn", 20);
 		Assert.Equal(-x, brake.localPosition.x);
-		Tap("UI2CPConfirmBtn");
-		Tap("UI5ACConfirmBtn");
+		Play.Tap("UI2CPConfirmBtn", 20);
+		Play.Tap("UI5ACConfirmBtn", 20);
 
 		// Exit race asks first; yes leaves the race for track select, in the lite app too.
-		Tap("UI2ExitRaceBtn");
+		Play.Tap("UI2ExitRaceBtn", 20);
 		Assert.True(PopUpController.INSTANCE.IsPopupActive());
-		Tap(PopupYes, 10);
+		Play.Tap(PopupYes, 10);
 		Assert.Equal("select_course", Application.loadedLevelName);
 		Assert.Equal(eAppType.lite, CONST.APP_TYPE);
 		Assert.Empty(Engine.Errors);
@@ -236,12 +193,12 @@ public class ResultsReplayTests : IDisposable
 		SESSION.VALID = false;
 		Load(mode);
 		Go();
-		Key(KeyCode.Escape);
-		Tap(button);
-		Tap(PopupNo);
+		Play.Key(KeyCode.Escape, 3);
+		Play.Tap(button, 20);
+		Play.Tap(PopupNo, 20);
 		Assert.Equal(GameState.GamePaused, State());
-		Tap(button);
-		Tap(PopupYes, 10);
+		Play.Tap(button, 20);
+		Play.Tap(PopupYes, 10);
 		Assert.Equal(scene, Application.loadedLevelName);
 		Assert.Equal(mode == ePlayMode.playmode_practice, SESSION.VALID);
 		Assert.Empty(Engine.Errors);
@@ -264,15 +221,15 @@ public class ResultsReplayTests : IDisposable
 		Engine.Frames(20);
 		// The day's first result brings the daily bonus; the totals roll up once it is closed.
 		Assert.True(PopUpController.INSTANCE.IsPopupActive());
-		Tap(PopupClose, 10);
-		Assert.Equal("20", Text("2_TIME_BONUS/VALUE"));
-		Assert.Equal("-20", Text("3_DMG_PENALTY/VALUE"));
+		Play.Tap(PopupClose, 10);
+		Assert.Equal("20", Play.Text("2_TIME_BONUS/VALUE"));
+		Assert.Equal("-20", Play.Text("3_DMG_PENALTY/VALUE"));
 		Engine.Frames(40);
-		Assert.Equal("250", Text("2_TIME_BONUS/VALUE"));
-		Assert.Equal("-40", Text("3_DMG_PENALTY/VALUE"));
-		Assert.Equal((CONST.SILVER_CUP_PTS + 10).ToString(), Text("4_TOTAL_SCORE/VALUE"));
-		Assert.Equal("+7,500", Text("UITextLayer/UITextAddup"));
-		Assert.Equal("01:05:00", Text("1_TIME_LEFT/VALUE"));
+		Assert.Equal("250", Play.Text("2_TIME_BONUS/VALUE"));
+		Assert.Equal("-40", Play.Text("3_DMG_PENALTY/VALUE"));
+		Assert.Equal((CONST.SILVER_CUP_PTS + 10).ToString(), Play.Text("4_TOTAL_SCORE/VALUE"));
+		Assert.Equal("+7,500", Play.Text("UITextLayer/UITextAddup"));
+		Assert.Equal("01:05:00", Play.Text("1_TIME_LEFT/VALUE"));
 		Assert.Equal(money, player.Money);
 
 		// Three seconds on the gain is paid: clamped to 2000, doubled, plus the daily bonus.
@@ -280,26 +237,26 @@ public class ResultsReplayTests : IDisposable
 		Assert.Equal(money + 4500, player.Money);
 		Assert.Equal(eMedal.silver, SCORE.GetMedalByTrack(track));
 		Assert.Equal(CONST.SILVER_CUP_PTS + 10, SCORE.CareerTotal);
-		Assert.Equal("CONGRATULATIONS", Text("UIPopupLayer/UITextTitle"));
+		Assert.Equal("CONGRATULATIONS", Play.Text("UIPopupLayer/UITextTitle"));
 		Assert.False(GameObject.Find("UIMedals/SILVER").GetComponent<UIButton>().IsHidden());
 		Assert.True(GameObject.Find("UIMedals/GOLD").GetComponent<UIButton>().IsHidden());
 
 		// Closing the medal unlocks the silver and bronze upgrades of the track, not the gold one.
 		eUpgrade[] upgrades = UNLOCKING.UPGRADE_UNLOCK[TRACKS.GetCurrentTrackIndex()];
-		Tap("UIPopupLayer/UICloseBtn");
+		Play.Tap("UIPopupLayer/UICloseBtn", 20);
 		Assert.True(UNLOCKING.IsLokced(upgrades[0], eUpgradeStage.Stage2));
 		Assert.False(UNLOCKING.IsLokced(upgrades[1], eUpgradeStage.Stage2));
 		Assert.False(UNLOCKING.IsLokced(upgrades[2], eUpgradeStage.Stage2));
-		Tap(PopupClose);
-		Tap(PopupClose);
+		Play.Tap(PopupClose, 20);
+		Play.Tap(PopupClose, 20);
 
 		// Then the score is offered to the leaderboards; yes saves it on the local board.
-		Assert.Equal("SUBMIT SCORE", GameObject.Find("UITextLayer/UITextTitle").GetComponent<SpriteTextNew>().Text);
-		Tap(PopupYes);
+		Assert.Equal("SUBMIT SCORE", Play.Text("UITextLayer/UITextTitle"));
+		Play.Tap(PopupYes, 20);
 		Assert.Equal(eActiveState.enabled, GAME_SETTINGS.LBAutoMode);
 		Assert.Single(SCORE.GetLocalTrackScore(TRACKS.GetCurrentTrackIndex()));
 
-		Tap("UIButtonLayer/UICarSelectBtn", 10);
+		Play.Tap("UIButtonLayer/UICarSelectBtn", 10);
 		Assert.Equal("select_vehicle", Application.loadedLevelName);
 		Assert.Equal(money + 4500, player.Money);
 		Assert.Empty(Engine.Errors);
@@ -313,7 +270,7 @@ public class ResultsReplayTests : IDisposable
 	{
 		PlayerProfile player = Results(ePlayMode.playmode_career, 50000, false);
 		long money = player.Money;
-		Tap(button, 10);
+		Play.Tap(button, 10);
 		Assert.Equal(scene, Application.loadedLevelName);
 		Assert.Equal(money, player.Money);
 		Assert.Equal(eMedal.none, SCORE.GetMedalByTrack(TRACKS.GetCurrentTrack()));
@@ -331,9 +288,9 @@ public class ResultsReplayTests : IDisposable
 
 		Results(ePlayMode.playmode_career, cups.m_bronzeCupPts - 1, true);
 		Assert.Equal(eMedal.none, SCORE.GetMedalByTrack(TRACKS.GetCurrentTrack()));
-		Assert.Equal("SUBMIT SCORE", GameObject.Find("UITextLayer/UITextTitle").GetComponent<SpriteTextNew>().Text);
-		Tap(PopupNo);
-		Assert.Equal("NOT QUALIFIED", GameObject.Find("UITextLayer/UITextTitle").GetComponent<SpriteTextNew>().Text);
+		Assert.Equal("SUBMIT SCORE", Play.Text("UITextLayer/UITextTitle"));
+		Play.Tap(PopupNo, 20);
+		Assert.Equal("NOT QUALIFIED", Play.Text("UITextLayer/UITextTitle"));
 		Assert.Empty(SCORE.GetLocalTrackScore(TRACKS.GetCurrentTrackIndex()));
 		Assert.Equal(eActiveState.disabled, GAME_SETTINGS.LBAutoMode);
 		Assert.Empty(Engine.Errors);
@@ -353,10 +310,10 @@ public class ResultsReplayTests : IDisposable
 		SESSION.STAT.OPPONENT_SCORE = 25000;
 		Engine.LoadScene("race_results");
 		Engine.Frames(250);
-		Assert.Equal("25000", Text("1_OPT_RESULT/VALUE"));
-		Assert.Equal("N/A", Text("5_GAIN/VALUE"));
+		Assert.Equal("25000", Play.Text("1_OPT_RESULT/VALUE"));
+		Assert.Equal("N/A", Play.Text("5_GAIN/VALUE"));
 		Assert.False(GameObject.Find("UIMedals/" + medal).GetComponent<UIButton>().IsHidden());
-		Assert.Equal(text, Text("UIPopupLayer/UITextBodyWinLost"));
+		Assert.Equal(text, Play.Text("UIPopupLayer/UITextBodyWinLost"));
 		Assert.Equal(money, player.Money);
 		Assert.Empty(Engine.Errors);
 	}
@@ -402,10 +359,10 @@ public class ResultsReplayTests : IDisposable
 		ai.m_replayer.pause();
 		Engine.Frames(60);
 		Assert.Equal(eRecorderState.state_paused, ai.m_replayer.State);
-		Assert.True(FramesUntil(() => ai.m_replayer.State == eRecorderState.state_playing, 600));
+		Assert.True(Play.FramesUntil(() => ai.m_replayer.State == eRecorderState.state_playing, 600));
 
 		// Its score shows on the HUD as its run scores.
-		Assert.True(FramesUntil(() => HUDController.GetInstance().OpponentScoreText.Text != "0", 900));
+		Assert.True(Play.FramesUntil(() => HUDController.GetInstance().OpponentScoreText.Text != "0", 900));
 		Assert.True(long.Parse(HUDController.GetInstance().OpponentScoreText.Text) > 0);
 		Assert.Empty(Engine.Errors);
 	}
@@ -419,10 +376,10 @@ public class ResultsReplayTests : IDisposable
 		carController player = GameController.GetInstance().GetPlayer();
 		AICar ai = GameController.GetInstance().GetAI();
 		Engine.PressKey(KeyCode.V, true);
-		Assert.True(FramesUntil(() => State() == GameState.GameFinished, 400));
+		Assert.True(Play.FramesUntil(() => State() == GameState.GameFinished, 400));
 		Engine.PressKey(KeyCode.V, false);
 
-		Assert.True(FramesUntil(() => State() == GameState.GameReplay, 120));
+		Assert.True(Play.FramesUntil(() => State() == GameState.GameReplay, 120));
 		Engine.Frame();
 		Assert.Equal(eRecorderState.state_playing, player.recRef.State);
 		Assert.Equal(eRecorderState.state_playing, ai.recRef.State);
@@ -433,7 +390,7 @@ public class ResultsReplayTests : IDisposable
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(ReplayCamera)), c => ((ReplayCamera)c).transform.position == view.position);
 		Assert.Equal(eRecorderState.state_playing, player.recRef.State);
 
-		Key(KeyCode.Space, 10);
+		Play.Key(KeyCode.Space, 10);
 		Assert.Equal("race_results", Application.loadedLevelName);
 
 		// The AI's score is its run's final one; the results show it and the tournament lost.
@@ -442,9 +399,9 @@ public class ResultsReplayTests : IDisposable
 		long final = (long)(run.m_arSnapshots[run.m_nbSnaps - 1].score * GAME_SETTINGS.GetAiCarScoreMultiplier(eTrack.montreal, GAME_SETTINGS.GameDifficulty));
 		Assert.Equal(final, SESSION.STAT.OPPONENT_SCORE);
 		Engine.Frames(20);
-		Assert.Equal(final.ToString(), Text("1_OPT_RESULT/VALUE"));
-		Tap(PopupClose, 250);
-		Assert.Equal("YOU LOST!", GameObject.Find("UITextLayer/UITextTitle").GetComponent<SpriteTextNew>().Text);
+		Assert.Equal(final.ToString(), Play.Text("1_OPT_RESULT/VALUE"));
+		Play.Tap(PopupClose, 250);
+		Assert.Equal("YOU LOST!", Play.Text("UITextLayer/UITextTitle"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -468,14 +425,14 @@ public class ResultsReplayTests : IDisposable
 				Engine.Frame();
 				path[i] = player.transform.position;
 			}
-			Assert.True(FramesUntil(() => State() == GameState.GameFinished, 400));
+			Assert.True(Play.FramesUntil(() => State() == GameState.GameFinished, 400));
 			Engine.PressKey(KeyCode.V, false);
 			long score = HUDController.GetInstance().ComboController.TotalPoints;
 			written = Path.Combine(Resources.Folder, "Replays", "montreal_medium_Leader_" + score + ".bytes");
 			Assert.True(File.Exists(written));
 
 			// With no key the replay plays to its end, then the results.
-			Assert.True(FramesUntil(() => Application.loadedLevelName == "race_results", 600));
+			Assert.True(Play.FramesUntil(() => Application.loadedLevelName == "race_results", 600));
 
 			// The run, chosen by its score, is the AI's in the next race: from where it started it
 			// goes where it went.
@@ -507,7 +464,7 @@ public class ResultsReplayTests : IDisposable
 			CHEATS.s_debugMode = eDebugMode.RecordingAI_Leader;
 			Load(ePlayMode.playmode_none, 3f);
 			Go();
-			Assert.True(FramesUntil(() => File.Exists(written), 200));
+			Assert.True(Play.FramesUntil(() => File.Exists(written), 200));
 
 			CHEATS.s_debugMode = eDebugMode.debugmode_None;
 			CHEATS.s_forceReplayScore = 0;

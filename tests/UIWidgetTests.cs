@@ -105,7 +105,7 @@ public class UIWidgetTests
 			type.GetMethod("AddState").Invoke(options.GetComponent(type), new object[] { "A" });
 			type.GetMethod("AddState").Invoke(options.GetComponent(type), new object[] { "B" });
 			Engine.Frame();
-			Boot.Tap(type.Name);
+			Play.Tap(type.Name, 1);
 			Engine.Frame();
 			Assert.False(GameObject.Find(type.Name + "/B/NORMAL").GetComponent<SpriteText>().IsHidden());
 			Assert.True(GameObject.Find(type.Name + "/B/HOVER").GetComponent<SpriteText>().IsHidden());
@@ -122,10 +122,7 @@ public class UIWidgetTests
 		sliderExt.CallbackOnRelease = "Got";
 		Engine.Frames(2);
 		// The slider spans x 640 to 960 on the 1280-pixel screen (orthographic size 5).
-		Engine.Touch(720f, 400f, TouchPhase.Began);
-		Engine.Frame();
-		Engine.Touch(720f, 400f, TouchPhase.Ended);
-		Engine.Frame();
+		Play.Touch(720f, 400f);
 		Assert.Equal(new[] { "Got 1", "Got 1", "Got 0.25" }, r.Calls);
 		Assert.Empty(Engine.Errors);
 	}
@@ -141,9 +138,9 @@ public class UIWidgetTests
 		Make("Toggle/Left", typeof(UIButton), typeof(ToggleButtonArrowL)).GetComponent<UIButton>().methodToInvoke = "onClick";
 		Make("Toggle/Right", typeof(UIButton), typeof(ToggleButtonArrowR)).GetComponent<UIButton>().methodToInvoke = "onClick";
 		Engine.Frame();
-		Boot.Tap("Toggle/Left");
+		Play.Tap("Toggle/Left", 1);
 		Assert.Equal("C", toggle.StateName);
-		Boot.Tap("Toggle/Right");
+		Play.Tap("Toggle/Right", 1);
 		Assert.Equal("A", toggle.StateName);
 		Assert.Empty(Engine.Errors);
 	}
@@ -152,7 +149,7 @@ public class UIWidgetTests
 	[Fact]
 	public void UISoundsPlayTheirClipsAndTheMusicPlaysAtTheSavedVolume()
 	{
-		Boot.ToMainMenu(Play.NewFolder());
+		Play.ToMainMenu(Play.NewFolder());
 		GAME_SETTINGS.MusicVolume = 0.5f;
 		GAME_SETTINGS.SoundFxVolume = 0.8f;
 		UISoundController sounds = UISoundController.GetInstance();
