@@ -7,8 +7,8 @@ using UnityEngine;
 // bottom straight heading +x: twenty direction checkpoints (layer 12), four lap points (21, lap_1
 // on the start line), an infield off the road (18), a run-off lane past the first corner ending in
 // a dead end (19), two bonus zones at the far corners (13) and barriers round the outside (25).
-// With the spawn points, the intro's camera points, the minimap's corner locators, the race's
-// controller, the HUD and the two cameras.
+// With the spawn points, the intro's camera points, the minimap's corner locators, the road's
+// renderer, the race's controller, the HUD and the two cameras.
 public static partial class Scenes
 {
 	static partial void RegisterTracks()
@@ -20,26 +20,41 @@ public static partial class Scenes
 				Physics.IgnoreLayerCollision(car, trigger, true);
 
 		string track = TrackView();
+		s_straightIntoRace = null;
 		for (int i = 1; i <= 13; i++)
-			Engine.AddScene("track_" + i, StartStraightIntoRace, track);
+			Engine.AddScene("track_" + i, StartStraightIntoRace, track + RoadView(i));
 	}
 
-	// A run that starts in a track scene skips the intro: the game is started as the intro starts
-	// it (its globals and the profile), and the popups the race expects are made, before the race's
-	// objects are built.
-	private static void StartStraightIntoRace()
+	// The track a start straight into a race is for, while the intro's start runs first.
+	static string s_straightIntoRace;
+
+	// A run that starts in a track scene runs the intro's start first (BootFirst); when the dummy
+	// loader brings it back, the race is a career race on this track, set up as the track select
+	// screen (not among the game's files) sets one up. False while the intro runs: the track is not
+	// built then.
+	private static bool StartStraightIntoRace()
 	{
-		if (GameManager.Instance.Player == null)
+		string scene = Application.loadedLevelName;
+		if (BootFirst(scene))
 		{
-			CONST.InitGlobal();
-			GameManager.Instance.Initialize();
-			// A career race on this scene's track, as the menus set one up.
+			s_straightIntoRace = scene;
+			return false;
+		}
+		if (s_straightIntoRace == scene)
+		{
+			s_straightIntoRace = null;
 			GameManager.Instance.PlayMode = ePlayMode.playmode_career;
-			CONST.TRACK_TYPE = TRACKS.GetTrackFromSceneName(Application.loadedLevelName);
+			CONST.TRACK_TYPE = TRACKS.GetTrackFromSceneName(scene);
+			TRACKS.SetCurrentTrackIndex(TRACKS.GetTrackIndex(CONST.TRACK_TYPE));
 			TRACKS.InitTrackProperties(CONST.TRACK_TYPE, GAME_SETTINGS.GameDifficulty);
 		}
-		if (PopUpController.INSTANCE == null)
-			new GameObject("PopUpController").AddComponent<PopUpController>().Initialize();
+		return true;
+	}
+
+	// The road's renderer, with track N's common ground material (TRACKS_QUALITY's names).
+	private static string RoadView(int track)
+	{
+		return "Road: MeshRenderer.sharedMaterial = Materials/track" + track.ToString("00") + "_ground01\n";
 	}
 
 	private static string TrackView()

@@ -93,6 +93,15 @@ public partial class GameController : MonoBehaviour
 
 	private IEnumerator Start()
 	{
+		// The track's materials take the device class's texture quality; track_N is track N.
+		foreach( GameObject go in FindObjectsOfType( typeof( GameObject ) ) )
+		{
+			GameObject root = go;
+			if( root.transform.parent == null )
+			{
+				TRACKS_QUALITY.ApplyTrackQuality( ref root, TRACKS.GetCurrentNumberInTrackName() );
+			}
+		}
 		FindTrackPoints();
 
 		// The cars read the HUD's texts and controls as they start.

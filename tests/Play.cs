@@ -65,15 +65,19 @@ public static class Play
 		Engine.Frames(6);
 	}
 
-	// A race on track_1 (montreal, which the AI's run is for) with these laps and time, loaded up
-	// to its intro: the cars are built and wait; without countDown the countdown will be skipped.
-	public static void LoadTrack1(int laps, float raceTime, bool countDown)
+	// A race on track_1 (montreal, which the AI's run is for) started as the host starts one: the
+	// intro's start, then a career race on the track. Once the track has loaded, before its objects
+	// start, the test's race: these laps, time and play mode, without countDown the countdown
+	// skipped. Loaded up to its intro: the cars are built and wait.
+	public static void LoadTrack1(int laps, float raceTime, bool countDown, ePlayMode mode = ePlayMode.playmode_career)
 	{
-		CONST.TRACK_TYPE = TRACKS.GetTrackFromSceneName("track_1");
+		Engine.LoadScene("track_1");
+		Engine.Frame();
+		Assert.True(FramesUntil(() => Application.loadedLevelName == "track_1", 30));
 		CONST.LAP_COUNT = laps;
 		CONST.RACE_TIME = raceTime;
+		GameManager.Instance.PlayMode = mode;
 		CHEATS.s_skipCountDown = !countDown;
-		Engine.LoadScene("track_1");
 		Engine.Frames(30);
 		CHEATS.s_skipCountDown = false;
 	}

@@ -319,33 +319,27 @@ public class ProgressionTests
 		Assert.Equal(90000, CONST.GOLDEN_CUP_PTS);
 
 		// Track 7, class 5: the ground01 row gives XLarge (TRACKS_QUALITY's own example); class 0 gives Lowres.
-		Assert.Same(Resources.Load("Textures/Tracks/XLarge/track07_ground01"), ApplyOnGround(eDeviceClass.DEVICE_CLASS_05, 7));
-		Assert.Same(Resources.Load("Textures/Tracks/Lowres/track07_ground01"), ApplyOnGround(eDeviceClass.DEVICE_CLASS_00, 7));
+		Assert.Same(Resources.Load("Textures/Tracks/XLarge/track07_ground01"), RoadTexture(eDeviceClass.DEVICE_CLASS_05));
+		Assert.Same(Resources.Load("Textures/Tracks/Lowres/track07_ground01"), RoadTexture(eDeviceClass.DEVICE_CLASS_00));
 		DEVICE.DEVICE_CLASS = eDeviceClass.DEVICE_CLASS_21;
+		Assert.Empty(Engine.Errors);
 	}
 
-	// A track object with two renderers sharing the common ground material: both get one new copy
-	// holding the device class's texture, and the original material is left alone.
-	static Texture ApplyOnGround(eDeviceClass deviceClass, int trackID)
+	// The texture track_7's road shows once a race started straight into it on this device class
+	// has loaded: its common ground material's copy, the material itself left alone.
+	static Texture RoadTexture(eDeviceClass deviceClass)
 	{
+		Play.NewProcess(Play.NewFolder());
 		DEVICE.DEVICE_CLASS = deviceClass;
-		Material ground = new Material();
-		ground.name = string.Format("track{0:00}_ground01", trackID);
-		Texture original = ground.mainTexture;
-
-		GameObject track = new GameObject("track");
-		Renderer first = new GameObject("ground_a").AddComponent<MeshRenderer>();
-		Renderer second = new GameObject("ground_b").AddComponent<MeshRenderer>();
-		first.transform.parent = track.transform;
-		second.transform.parent = track.transform;
-		first.sharedMaterial = ground;
-		second.sharedMaterial = ground;
-
-		TRACKS_QUALITY.ApplyTrackQuality(ref track, trackID);
-
-		Assert.NotSame(ground, first.sharedMaterial);
-		Assert.Same(first.sharedMaterial, second.sharedMaterial);
-		Assert.Same(original, ground.mainTexture);
-		return first.sharedMaterial.mainTexture;
+		Engine.LoadScene("track_7");
+		Engine.Frame();
+		Assert.True(Play.FramesUntil(() => Application.loadedLevelName == "track_7", 30));
+		Engine.Frame();
+		Material ground = (Material)Resources.Load("Materials/track07_ground01", typeof(Material));
+		Renderer road = GameObject.Find("Road").GetComponent<Renderer>();
+		Assert.NotSame(ground, road.sharedMaterial);
+		Assert.Equal(ground.name, road.sharedMaterial.name);
+		Assert.NotSame(road.sharedMaterial.mainTexture, ground.mainTexture);
+		return road.sharedMaterial.mainTexture;
 	}
 }

@@ -16,10 +16,10 @@ public class RaceTests
 	// ---- helpers -----------------------------------------------------------------------------
 
 	// A started game on track_1 with its HUD up and the player's car built, still in the intro.
-	// settings: the player's settings, made on the new profile before the race loads.
+	// settings: the player's settings, made on the data folder before the game starts.
 	static carController Load(bool countDown = false, int laps = 3, float raceTime = 180f, Action settings = null)
 	{
-		Play.Start(Play.NewFolder());
+		Play.NewProcess(Play.NewFolder());
 		CONST.CAR_TYPE = eCarType.car_mizuchi_srz;
 		if (settings != null)
 			settings();
@@ -525,6 +525,50 @@ public class RaceTests
 			Hold(car, 70f, new Vector3(68f, 0f, 0f), 1);
 			foreach (AudioSource source in motor)
 				Assert.InRange(source.volume, 0f, 1f);
+		}
+		Assert.Empty(Engine.Errors);
+	}
+
+
+	// Issue 11: races started straight into track_1 as the host starts them, twice on one data
+	// folder on one day. Each is montreal's and its results pay the gain out: the first's after the
+	// day's reward; its score, submitted under the default name, asks for a name and is filed under
+	// montreal, and TRY AGAIN loads montreal again. The second's, with no reward to show first, is
+	// submitted at once, and MAIN MENU leaves.
+	[Fact]
+	public void TwoStraightStartsIntoTrack1OnOneFolderBothPayOutAndFileTheScoreUnderMontreal()
+	{
+		string folder = Play.NewFolder();
+		for (int race = 1; race <= 2; race++)
+		{
+			Play.NewProcess(folder);
+			Play.LoadTrack1(3, 6f, false);
+			carController car = GameController.GetInstance().GetPlayer();
+			Play.Touch(640, 400, 3);
+			Place(car, -60f, -100f, 50f, Vector3.zero);
+			Hold(car, 50f, new Vector3(36f, 0f, 0f), 40);
+			Hold(car, 90f, new Vector3(30f, 0f, 0f), 70);
+			long money = GameManager.Instance.Player.Money + (race == 1 ? 500 : 0);
+			Assert.True(Play.FramesUntil(() => Application.loadedLevelName == "race_results", 900));
+			Engine.Frames(40);
+			if (race == 1)
+				Play.Tap("UIButtonLayer/UICloseBtn", 10);
+			Assert.True(Play.FramesUntil(() => GameManager.Instance.Player.Money == money + SESSION.RECORD.GAIN, 300));
+			Assert.True(SESSION.RECORD.GAIN > 0);
+			Engine.Frames(40);
+			if (race == 1)
+			{
+				Play.Tap("UIButtonLayer/UIRightBtn", 20);
+				Menu.Type("ace\n");
+				Engine.Frames(40);
+			}
+			Assert.Equal("ACE", ((RecordTemplate)SCORE.GetLocalTrackScore(TRACKS.GetTrackIndex(eTrack.montreal))[0]).name);
+			Assert.Equal("NOT QUALIFIED", Play.Text("UIRoot/UITextLayer/UITextTitle"));
+			Play.Tap(race == 1 ? "UIButtonLayer/UIRightBtn" : "UIButtonLayer/UILeftBtn", 20);
+			if (race == 2)
+				Play.Tap("UIMainMenuBtn", 10);
+			Assert.True(Play.FramesUntil(() => Application.loadedLevelName == (race == 1 ? "track_1" : "main_menu"), 30));
+			PlayerPrefs.Save();
 		}
 		Assert.Empty(Engine.Errors);
 	}

@@ -45,9 +45,8 @@ public class ResultsReplayTests : IDisposable
 	// loaded up to its intro: the cars are built and wait.
 	static void Load(ePlayMode mode, float raceTime = 180f)
 	{
-		Start();
-		GameManager.Instance.PlayMode = mode;
-		Play.LoadTrack1(4, raceTime, false);
+		Play.NewProcess(Play.NewFolder());
+		Play.LoadTrack1(4, raceTime, false, mode);
 	}
 
 	// The intro skipped by a touch (and the countdown by the cheat): the race runs.

@@ -86,10 +86,10 @@ namespace UnityEngine
 			s_scenes[name] = delegate { View.Build(view, name, false); };
 		}
 
-		/// <summary>As above, running before first (the host's part of a start straight into the scene).</summary>
-		public static void AddScene(string name, Action before, string view)
+		/// <summary>As above, running before first (the host's part of a start straight into the scene), which returns false where the start goes to another scene first: the view is not built then.</summary>
+		public static void AddScene(string name, Func<bool> before, string view)
 		{
-			s_scenes[name] = delegate { before(); View.Build(view, name, false); };
+			s_scenes[name] = delegate { if (before()) View.Build(view, name, false); };
 		}
 
 		public static bool HasScene(string name)

@@ -6,8 +6,9 @@
 //                                          missing); GameObject.member and Transform.member too
 // Values: text as written (or in "quotes"), numbers, true/false, enum names, vectors and colours as
 // numbers separated by spaces, a list of texts separated by commas, @Path for the object at that
-// path of the same view (or its component of the member's type). Components are named by type
-// name, found in the loaded assemblies.
+// path of the same view (or its component of the member's type), an art path for an asset (a blank
+// placeholder, as Resources.Load gives). Components are named by type name, found in the loaded
+// assemblies.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -141,6 +142,8 @@ namespace UnityEngine
 				return bool.Parse(value);
 			if (type.IsPrimitive)
 				return System.Convert.ChangeType(value, type, inv);
+			if (typeof(Object).IsAssignableFrom(type))
+				return Resources.Load(value, type);
 			string[] parts = value.Split(new char[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
 			float[] n = new float[parts.Length];
 			for (int i = 0; i < parts.Length; i++)
