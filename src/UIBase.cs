@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using RRPlugin;
 
@@ -214,23 +215,29 @@ public class UIBase : MonoBehaviour
 	#region Navigation
 
 	/// <summary>
-	/// Registers a control for controller navigation; registering a control again replaces its
-	/// entry. The neighbour lists may be null.
+	/// Registers a control for controller navigation; registering a control again adds the new
+	/// neighbours after those it has in each direction and replaces its callback. The neighbour
+	/// lists may be null.
 	/// </summary>
 	protected void AddNavButton( GameObject owner, GameObject[] left, GameObject[] right, GameObject[] up, GameObject[] down, string callBack )
 	{
 		UIButtonNavigation nav = FindNav( owner );
 		if( nav != null )
 		{
-			nav.left = left;
-			nav.right = right;
-			nav.up = up;
-			nav.down = down;
+			nav.left = AddNeighbours( nav.left, left );
+			nav.right = AddNeighbours( nav.right, right );
+			nav.up = AddNeighbours( nav.up, up );
+			nav.down = AddNeighbours( nav.down, down );
 			nav.callBack = callBack;
 			return;
 		}
 
 		navButtonList.Add( new UIButtonNavigation( owner, left, right, up, down, callBack ) );
+	}
+
+	private static GameObject[] AddNeighbours( GameObject[] neighbours, GameObject[] added )
+	{
+		return neighbours == null || added == null ? ( neighbours ?? added ) : neighbours.Union( added ).ToArray();
 	}
 
 	/// <summary>

@@ -188,6 +188,27 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	// Issue 12: each tab registers the back arrow again; Up from it reaches the open tab's control.
+	[Fact]
+	public void SettingsArrowsGoFromTheBackArrowToTheOpenTabsControlsAndReturnChangesThem()
+	{
+		Menu.Open(Play.NewFolder(), "game_options");
+		Play.Key(KeyCode.UpArrow);
+		Assert.Equal(UIButton.CONTROL_STATE.OVER, Menu.Find("UIBotBar/UILeftArrowBtn").GetComponent<UIButton>().controlState);
+		Play.Key(KeyCode.UpArrow);
+		Assert.Equal(UIButton.CONTROL_STATE.OVER, Menu.Find("UIDifficultyMid").GetComponent<UIButton>().controlState);
+		Play.Key(KeyCode.Return);
+		Assert.Equal(eGameDifficulty.hard, GAME_SETTINGS.GameDifficulty);
+
+		Play.Tap("UILanguageBtn");
+		Play.Key(KeyCode.DownArrow);
+		Play.Key(KeyCode.LeftArrow);
+		Assert.Equal(UIButton.CONTROL_STATE.OVER, Menu.Find("UIBotBar/UILeftArrowBtn").GetComponent<UIButton>().controlState);
+		Play.Key(KeyCode.UpArrow);
+		Assert.Equal("ON", Menu.Find("LANGUAGE_SELECT/ZH").GetComponent<UIStateToggleBtn>().StateName);
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public void SettingsNameEntryAcceptsAValidNameAndRefusesAnEmptyOrInvalidOne()
 	{
