@@ -284,6 +284,34 @@ public class MenuTests
 		}
 	}
 
+	// Issue 13: Russian loads its own views (suffix _RU), from the choice to the next start.
+	[Fact]
+	public void ChoosingRussianReloadsTheSettingsOnItsOwnViewsAndTheNextStartBootsOnThem()
+	{
+		try
+		{
+			string folder = Play.NewFolder();
+			Menu.Open(folder, "game_options");
+			GameObject screen = Menu.Find("OPTIONS(Clone)");
+			Play.Tap("UILanguageBtn");
+			Play.Tap("LANGUAGE_SELECT/RU");
+			Assert.True(Play.FramesUntil(() => Menu.Find("OPTIONS(Clone)") != screen && Menu.Find("OPTIONS(Clone)") != null, 200));
+			Engine.Frames(2);
+			Assert.Equal("ON", Menu.Find("LANGUAGE_SELECT/RU").GetComponent<UIStateToggleBtn>().StateName);
+			Assert.Equal("LANGUAGE SELECTION", Play.Text("UITextLayer/UITitleText"));
+			Menu.Go(CONST.MAIN_MENU);
+			PlayerPrefs.Save();
+			Menu.Start(folder);
+			Assert.Equal("_RU", GAME_SETTINGS.PrefabLanguageSuffix);
+			Assert.NotNull(GameObject.Find("UITopBar/UITitle"));
+			Assert.Empty(Engine.Errors);
+		}
+		finally
+		{
+			Language.SwitchLanguage(LanguageCode.EN);
+		}
+	}
+
 	// Job 2
 	[Fact]
 	public void ShopBuyingAsksThenTheStoreAnswersUnpaidUnlessMarkedPaidAndOwnedItemsAreRefused()

@@ -54,7 +54,14 @@ namespace UnityEngine
 
 		internal static GameObject LoadView(string file, string source)
 		{
-			List<GameObject> roots = View.Build(File.ReadAllText(file), source, true);
+			string text = File.ReadAllText(file);
+			string name = text.Trim();
+			if (name.StartsWith("="))
+			{
+				name = name.Substring(1).Trim();
+				return LoadView(Path.Combine(Path.GetDirectoryName(file), name + ".view"), name);
+			}
+			List<GameObject> roots = View.Build(text, source, true);
 			return roots.Count > 0 ? roots[0] : null;
 		}
 

@@ -7,7 +7,8 @@
 // Values: text as written (or in "quotes"), numbers, true/false, enum names, vectors and colours as
 // numbers separated by spaces, a list of texts separated by commas, @Path for the object at that
 // path of the same view (or its component of the member's type). Components are named by type
-// name, found in the loaded assemblies.
+// name, found in the loaded assemblies. A view file whose one line is "= NAME" repeats the view
+// NAME.view of its folder (Resources.LoadView).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
