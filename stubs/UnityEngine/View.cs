@@ -8,7 +8,8 @@
 // numbers separated by spaces, a list of texts separated by commas, @Path for the object at that
 // path of the same view (or its component of the member's type), an art path for an asset (a blank
 // placeholder, as Resources.Load gives). Components are named by type name, found in the loaded
-// assemblies.
+// assemblies. A view file whose one line is "= NAME" repeats the view NAME.view of its folder
+// (Resources.LoadView).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
