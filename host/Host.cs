@@ -92,7 +92,19 @@ public static class Host
 				break;
 			case "touch":
 				TouchPhase phase = cmd[4] == "began" ? TouchPhase.Began : cmd[4] == "moved" ? TouchPhase.Moved : TouchPhase.Ended;
-				Engine.Touch(float.Parse(cmd[2], CultureInfo.InvariantCulture), float.Parse(cmd[3], CultureInfo.InvariantCulture), phase);
+				Engine.Touch(Number(cmd[2]), Number(cmd[3]), phase);
+				break;
+			case "tilt":
+				Engine.Tilt(Number(cmd[2]), Number(cmd[3]), Number(cmd[4]));
+				break;
+			case "pad":
+				// The MOGA pad: connected/disconnected, a key's KEY down|up, an axis' AXIS VALUE.
+				if (cmd[2] == "connected" || cmd[2] == "disconnected")
+					MOGAController.Connected = cmd[2] == "connected";
+				else if (cmd[3] == "down" || cmd[3] == "up")
+					MOGAController.SetKey(cmd[2], cmd[3] == "down");
+				else
+					MOGAController.SetAxis(cmd[2], Number(cmd[3]));
 				break;
 			case "tap":
 				// A tap on a control: the object at that path gets the message Tap (the UI library's controls take it).
@@ -108,6 +120,11 @@ public static class Host
 			default:
 				throw new InvalidDataException("unknown input line: " + string.Join(" ", cmd));
 		}
+	}
+
+	private static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
 	}
 
 	// Every active object by path, with the text and control state its components show (none for a

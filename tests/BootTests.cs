@@ -139,9 +139,10 @@ public class BootTests
 		Assert.Equal(new[] { "Got ABCD" }, r.Calls);
 		Assert.False(UIInputController.INSTANCE.IsActive());
 
+		// Backspace is the open keyboard's own key; Escape is the device's back.
 		UIInputController.INSTANCE.ShowInputHandler();
 		Engine.Frames(2);
-		Play.Key(KeyCode.Backspace);
+		Play.Key(KeyCode.Escape);
 		Assert.Equal(new[] { "Got ABCD", "No" }, r.Calls);
 		Assert.False(UIInputController.INSTANCE.IsActive());
 		Assert.Empty(Engine.Errors);

@@ -48,12 +48,12 @@ public static class Menu
 		Engine.Frames(2);
 	}
 
-	// Keys as the host's input script presses them; \n is Return.
+	// Keys as the host's input script presses them; \n is Return, \b Backspace.
 	public static void Type(string text)
 	{
 		foreach (char c in text)
 		{
-			KeyCode key = c == '\n' ? KeyCode.Return : c == '@' ? KeyCode.At : c == '.' ? KeyCode.Period : char.IsDigit(c) ? KeyCode.Alpha0 + (c - '0') : KeyCode.A + (c - 'a');
+			KeyCode key = c == '\n' ? KeyCode.Return : c == '\b' ? KeyCode.Backspace : c == '@' ? KeyCode.At : c == '.' ? KeyCode.Period : char.IsDigit(c) ? KeyCode.Alpha0 + (c - '0') : KeyCode.A + (c - 'a');
 			Play.Key(key);
 		}
 		Engine.Frames(4);
@@ -213,6 +213,18 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	// Issue 14: Backspace on the on-screen keyboard.
+	[Fact]
+	public void SettingsNameEntryBackspaceDeletesTheLastLetterTyped()
+	{
+		Menu.Open(Play.NewFolder(), "game_options");
+		Play.Tap("UIGameProfilesBtn");
+		Play.Tap("UINameBtn");
+		Menu.Type("abcx\b\n");
+		Assert.Equal("ABC", GameManager.Instance.Player.Name);
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public void SettingsPostsAValidEmailToTheWebServiceAndResetAsksThenResetsTheProfile()
 	{
@@ -333,6 +345,25 @@ public class MenuTests
 		Play.Tap("UIOfferWall/UIVideoBtn");
 		Assert.Equal("REWARDS: \nNO VIDEO AVAILABLE.", Menu.Popup());
 		Assert.Equal(money + 10000, player.Money);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Issue 14: the connected MOGA pad navigates the shop as the arrows and Return do; its buttons act
+	// on release after a hold.
+	[Fact]
+	public void ShopPadDpadAndButtonAOpenThePurchasePopup()
+	{
+		Menu.Open(Play.NewFolder(), "shop");
+		MOGAController.Connected = true;
+		Engine.Frames(3);
+		foreach (string key in new[] { "KEYCODE_DPAD_DOWN", "KEYCODE_DPAD_UP", "KEYCODE_DPAD_UP", "KEYCODE_DPAD_RIGHT", "KEYCODE_BUTTON_A" })
+		{
+			MOGAController.SetKey(key, true);
+			Engine.Frames(2);
+			MOGAController.SetKey(key, false);
+			Engine.Frames(4);
+		}
+		Assert.Equal("PURCHASE: \nDO YOU WANT TO BUY\nPIGGY BANK\nFOR $0.99?", Menu.Popup());
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -146,6 +146,34 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	// Issue 14: the tilt steers while no device is in use; V held before the tap that skips the intro.
+	[Fact]
+	public void TiltingTheDeviceSteersTheCar()
+	{
+		carController car = Load();
+		Engine.PressKey(KeyCode.V, true);
+		Play.Touch(640, 400, 120);
+		Engine.Tilt(0.5f, 0f, -0.8f);
+		Engine.Frames(20);
+		Assert.True(car.transform.eulerAngles.y > 95f);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Issue 14: the connected MOGA pad's R1 (right shoulder) is the throttle, its stick steers.
+	[Fact]
+	public void ThePadsRightShoulderAcceleratesAndItsStickSteers()
+	{
+		carController car = Start();
+		MOGAController.Connected = true;
+		MOGAController.SetKey("KEYCODE_BUTTON_R1", true);
+		Engine.Frames(120);
+		Assert.True(car.MySpeed > 15f);
+		MOGAController.SetAxis("AXIS_X", 0.8f);
+		Engine.Frames(20);
+		Assert.True(car.transform.eulerAngles.y > 95f);
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Fact]
 	public void TheTouchThrottleBarGivesThrottleByHeightAndItsArrowReverses()
 	{

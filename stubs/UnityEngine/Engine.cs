@@ -40,7 +40,7 @@ namespace UnityEngine
 		/// <summary>Runs after the scripts' FixedUpdate at each fixed step (the physics stand-in steps here).</summary>
 		internal static event Action FixedStep;
 
-		/// <summary>Clears every object, invoke, coroutine, input and time; the scene table stays.</summary>
+		/// <summary>Clears every object, invoke, coroutine, input (the pad's too) and time; the scene table stays.</summary>
 		public static void Reset()
 		{
 			// Scripts' OnDisable and OnDestroy may make objects (a singleton asked for again): they go too.
@@ -58,6 +58,7 @@ namespace UnityEngine
 			Errors.Clear();
 			Time.Reset();
 			Input.Reset();
+			MOGAController.Reset();
 			Application.s_loadedLevelName = "";
 		}
 
@@ -169,6 +170,11 @@ namespace UnityEngine
 		public static void Touch(float x, float y, TouchPhase phase)
 		{
 			Input.SetTouch(x, y, phase);
+		}
+
+		public static void Tilt(float x, float y, float z)
+		{
+			Input.SetAcceleration(new Vector3(x, y, z));
 		}
 
 		// ---- objects -------------------------------------------------------------------------

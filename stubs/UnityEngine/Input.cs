@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's Input: keys and one finger (which also drives mouse button 0), fed by
-// the host's input script through Engine.PressKey/Touch, and the acceleration of a device lying still.
-// A key pressed while a TouchScreenKeyboard is open also types into it.
+// the host's input script through Engine.PressKey/Touch, and the device's tilt (Engine.Tilt; lying
+// still until then). A key pressed while a TouchScreenKeyboard is open also types into it, but its
+// Backspace is the keyboard's alone.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,6 +16,7 @@ namespace UnityEngine
 		private static bool s_mouseDown;
 		private static bool s_mouseUp;
 		private static Gyroscope s_gyro;
+		private static Vector3 s_acceleration = new Vector3(0f, 0f, -1f);
 
 		public static bool GetKey(KeyCode key)
 		{
@@ -73,7 +75,7 @@ namespace UnityEngine
 
 		public static Vector3 acceleration
 		{
-			get { return new Vector3(0f, 0f, -1f); }
+			get { return s_acceleration; }
 		}
 
 		public static Gyroscope gyro
@@ -88,11 +90,10 @@ namespace UnityEngine
 
 		internal static void Key(KeyCode key, bool down)
 		{
+			if (down && !s_held.Contains(key) && TouchScreenKeyboard.Type(key))
+				return;
 			if (down && s_held.Add(key))
-			{
 				s_down.Add(key);
-				TouchScreenKeyboard.Type(key);
-			}
 			if (!down && s_held.Remove(key))
 				s_up.Add(key);
 		}
@@ -127,6 +128,12 @@ namespace UnityEngine
 			EndFrame();
 			s_touching = false;
 			s_touch = new Touch();
+			s_acceleration = new Vector3(0f, 0f, -1f);
+		}
+
+		internal static void SetAcceleration(Vector3 acceleration)
+		{
+			s_acceleration = acceleration;
 		}
 	}
 

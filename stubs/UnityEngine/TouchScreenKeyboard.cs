@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's TouchScreenKeyboard: an on-screen keyboard that shows nothing. The
 // keyboard opened last takes the keys the host's input script presses (`key` lines, see Input):
-// letters (lower case), digits, Space, Period and At add their character, Return closes it (done).
+// letters (lower case), digits, Space, Period and At add their character, Backspace deletes the last
+// one, Return closes it (done).
 namespace UnityEngine
 {
 	public enum TouchScreenKeyboardType
@@ -43,11 +44,17 @@ namespace UnityEngine
 			get { return m_done; }
 		}
 
-		// A key pressed while the keyboard is open.
-		internal static void Type(KeyCode key)
+		// A key pressed while the keyboard is open; whether it is the keyboard's alone (Backspace).
+		internal static bool Type(KeyCode key)
 		{
 			if (s_open == null || !s_open.m_active)
-				return;
+				return false;
+			if (key == KeyCode.Backspace)
+			{
+				if (!string.IsNullOrEmpty(s_open.text))
+					s_open.text = s_open.text.Substring(0, s_open.text.Length - 1);
+				return true;
+			}
 			if (key >= KeyCode.A && key <= KeyCode.Z)
 				s_open.text += (char)('a' + (key - KeyCode.A));
 			else if (key >= KeyCode.Alpha0 && key <= KeyCode.Alpha9)
@@ -56,6 +63,7 @@ namespace UnityEngine
 				s_open.text += (char)key;
 			else if (key == KeyCode.Return)
 				s_open.active = false;
+			return false;
 		}
 
 		internal static void Reset()
