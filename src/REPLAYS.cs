@@ -34,7 +34,7 @@ public class REPLAYS
 		}
 
 		BinaryFormatter bf = new BinaryFormatter();
-		using (FileStream file = File.Open(path, FileMode.Open, FileAccess.Read))
+		using (FileStream file = File.OpenRead(path))
 		{
 			replay = (Replay)bf.Deserialize(file);
 		}

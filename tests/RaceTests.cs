@@ -200,12 +200,13 @@ public class RaceTests
 		Engine.Frames(3);
 		Assert.False(car.EBrake);
 
-		// Half way to the wheel's right edge steers half right.
+		// Half way to the wheel's left edge, low down, steers half left and pulls no handbrake.
 		Vector2 wheel = ScreenOf("HUD_STEERING");
 		float halfWidth = 200f * 1.25f / 2f;
-		Engine.Touch(wheel.x + halfWidth / 2f, wheel.y, TouchPhase.Began);
+		Engine.Touch(wheel.x - halfWidth / 2f, wheel.y - halfWidth / 2f, TouchPhase.Began);
 		Engine.Frames(3);
-		Assert.Equal(0.5f, car.Steer, 2);
+		Assert.Equal(-0.5f, car.Steer, 2);
+		Assert.False(car.EBrake);
 		Engine.Touch(wheel.x, wheel.y, TouchPhase.Ended);
 		Engine.Frames(2);
 		Assert.Equal(0f, car.Steer);
@@ -338,7 +339,7 @@ public class RaceTests
 			Assert.True(combo.TotalPoints > 1000);
 			Assert.Equal(combo.TotalPoints.ToString(), Play.Text("TEXT_TOTAL_SCORE"));
 			Assert.True(combo.BestCombo == combo.TotalPoints && combo.LongestDrift > 0.5f);
-			Assert.True(car.GetComponent<AudioSource>().isPlaying);
+			Assert.NotNull(car.GetComponent<AudioSource>().clip);
 
 			// A drift to the other side earns the angle bonus too.
 			Place(car, -60f, -100f, 130f, Vector3.zero);
@@ -414,13 +415,15 @@ public class RaceTests
 			float damage = car.Damage;
 			Place(car, -60f, -112f, 180f, new Vector3(0f, 0f, -25f));
 			Assert.True(Play.FramesUntil(() => car.Damage > damage, 10));
+			// Each hit plays the hit sound anew, and it ends before the next.
+			Assert.True(Source(car, "Damage").isPlaying);
 			if (hit == 1)
 			{
 				Assert.True(sparks.emit);
-				Assert.True(Source(car, "Damage").isPlaying);
 				Assert.Equal(0.1f, bar.Value, 3);
 			}
 			Engine.Frames(70);
+			Assert.False(Source(car, "Damage").isPlaying);
 		}
 		Assert.Equal(0.8f, car.Damage, 3);
 		Assert.Equal(0.8f, bar.Value, 3);
@@ -484,6 +487,9 @@ public class RaceTests
 		Assert.True(Source(car, "Gear").isPlaying);
 		Assert.True(GameUtil.FindChildByName(car.gameObject, "exhaust_L_01_emitter").GetComponent<ParticleSystem>().isPlaying);
 		Assert.True(Play.FramesUntil(() => Source(car, "Turbo").isPlaying, 60));
+		// The backfire has ended, and the next gear change backfires again.
+		Assert.False(Source(car, "Backfire").isPlaying);
+		Assert.True(Play.FramesUntil(() => Source(car, "Backfire").isPlaying, 200));
 		Engine.Frames(60);
 		Assert.True(Source(car, "MotorOn2").isPlaying || Source(car, "MotorOn3").isPlaying);
 		Assert.NotEqual(idlePitch, idle.pitch);

@@ -394,8 +394,10 @@ public class ResultsReplayTests : IDisposable
 		Assert.Equal("race_results", Application.loadedLevelName);
 
 		// The AI's score is its run's final one; the results show it and the tournament lost.
+		// Read shared, as by a second game while another holds the run open.
 		Replay run = null;
-		Assert.True(REPLAYS.ReadReplay(ref run, GAME_SETTINGS.GameDifficulty, eReplayType.Leader, eTrack.montreal));
+		using (File.OpenRead(Path.Combine(Resources.Folder, "Replays", "montreal_medium_Leader.bytes")))
+			Assert.True(REPLAYS.ReadReplay(ref run, GAME_SETTINGS.GameDifficulty, eReplayType.Leader, eTrack.montreal));
 		long final = (long)(run.m_arSnapshots[run.m_nbSnaps - 1].score * GAME_SETTINGS.GetAiCarScoreMultiplier(eTrack.montreal, GAME_SETTINGS.GameDifficulty));
 		Assert.Equal(final, SESSION.STAT.OPPONENT_SCORE);
 		Engine.Frames(20);

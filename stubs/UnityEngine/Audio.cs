@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's AudioClip, AudioListener and AudioSource: they keep their values and play nothing.
 namespace UnityEngine
 {
-	// A sound asset; a blank placeholder with a name.
+	// A sound asset; a blank placeholder with a name, that lasts no time.
 	public class AudioClip : Object
 	{
 	}
@@ -11,10 +11,12 @@ namespace UnityEngine
 		public static bool pause;
 	}
 
-	// Play starts a clip and it plays until Stop or Pause; nothing is heard.
+	// Play starts a clip and it plays until Stop or Pause, or without loop until its length has
+	// passed in Time.time: a blank clip's, once the frame it began in is over. Nothing is heard.
 	public class AudioSource : Behaviour
 	{
 		private bool m_isPlaying;
+		private float m_playTime;
 
 		public AudioClip clip;
 		public bool loop;
@@ -30,13 +32,14 @@ namespace UnityEngine
 
 		public bool isPlaying
 		{
-			get { return m_isPlaying; }
+			get { return m_isPlaying && (loop || Time.time <= m_playTime); }
 		}
 
 		// Without a clip there is nothing to play.
 		public void Play()
 		{
 			m_isPlaying = clip != null;
+			m_playTime = Time.time;
 		}
 
 		public void Pause()
