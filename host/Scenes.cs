@@ -26,8 +26,8 @@ public static partial class Scenes
 		RegisterOnline();
 	}
 
-	// A start straight into a menu or the multiplayer scene runs the intro's start first: the dummy
-	// loader then brings the game back to the scene saved here. True when it goes that way.
+	// A start straight into a menu, a track or the multiplayer scene runs the intro's start first:
+	// the dummy loader then brings the game back to the scene saved here. True when it goes that way.
 	static bool BootFirst(string scene)
 	{
 		if (PopUpController.INSTANCE != null)
