@@ -71,15 +71,22 @@ public static class Play
 	// skipped. Loaded up to its intro: the cars are built and wait.
 	public static void LoadTrack1(int laps, float raceTime, bool countDown, ePlayMode mode = ePlayMode.playmode_career)
 	{
-		Engine.LoadScene("track_1");
-		Engine.Frame();
-		Assert.True(FramesUntil(() => Application.loadedLevelName == "track_1", 30));
+		StartStraightInto("track_1");
 		CONST.LAP_COUNT = laps;
 		CONST.RACE_TIME = raceTime;
 		GameManager.Instance.PlayMode = mode;
 		CHEATS.s_skipCountDown = !countDown;
 		Engine.Frames(30);
 		CHEATS.s_skipCountDown = false;
+	}
+
+	// A start straight into the scene as the host's: the intro's start, then the dummy loader brings
+	// the game back to the scene, which has just loaded.
+	public static void StartStraightInto(string scene)
+	{
+		Engine.LoadScene(scene);
+		Engine.Frame();
+		Assert.True(FramesUntil(() => Application.loadedLevelName == scene, 30));
 	}
 
 	// The host's `tap` line: the active object at this path gets Tap; then the frames it takes (4:

@@ -331,9 +331,7 @@ public class ProgressionTests
 	{
 		Play.NewProcess(Play.NewFolder());
 		DEVICE.DEVICE_CLASS = deviceClass;
-		Engine.LoadScene("track_7");
-		Engine.Frame();
-		Assert.True(Play.FramesUntil(() => Application.loadedLevelName == "track_7", 30));
+		Play.StartStraightInto("track_7");
 		Engine.Frame();
 		Material ground = (Material)Resources.Load("Materials/track07_ground01", typeof(Material));
 		Renderer road = GameObject.Find("Road").GetComponent<Renderer>();

@@ -563,7 +563,6 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
-
 	// Issue 11: races started straight into track_1 as the host starts them, twice on one data
 	// folder on one day. Each is montreal's and its results pay the gain out: the first's after the
 	// day's reward; its score, submitted under the default name, asks for a name and is filed under
