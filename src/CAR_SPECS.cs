@@ -981,8 +981,8 @@ public class CAR_SPECS
 			CONST.TOP_SPEED = 		(1-(stats.MaxTopSpeed)) * MIN_TOPSPEED + (stats.MaxTopSpeed) * MAX_TOPSPEED; 
 			CONST.WHEEL_GRIP = 		(1-(stats.MaxHandling)) * MIN_HANDLING + (stats.MaxHandling) * MAX_HANDLING; 
 			CONST.TURN_SPEED = 		(1-(stats.MaxHandling)) * MIN_HANDLING_TS + (stats.MaxHandling) * MAX_HANDLING_TS; 
-			// The hand brake is blended by the acceleration stat, not by MaxBrake.
-			CONST.HAND_BRAKE = 		(1-(stats.MaxAcceleration)) * MIN_BRAKE + (stats.MaxAcceleration) * MAX_BRAKE; 
+			// The hand brake is blended by the MaxBrake stat.
+			CONST.HAND_BRAKE = 		(1-(stats.MaxBrake)) * MIN_BRAKE + (stats.MaxBrake) * MAX_BRAKE; 
 		}
 		else
 		{

@@ -115,6 +115,8 @@ public class ProgressionTests
 		float acceleration = CONST.ACCELERATION;
 		float accelerationStat = player.GetCarCurrentValue(car, eUpgradeType.Acceleration);
 		Assert.Equal((1 - accelerationStat) * CAR_SPECS.MIN_ACCELERATION + accelerationStat * CAR_SPECS.MAX_ACCELERATION, acceleration, 4);
+		float brakeStat = player.GetCarCurrentValue(car, eUpgradeType.Braking);
+		Assert.Equal((1 - brakeStat) * CAR_SPECS.MIN_BRAKE + brakeStat * CAR_SPECS.MAX_BRAKE, CONST.HAND_BRAKE, 4);
 
 		player.SetUpgradeStagePurchased(car, eUpgrade.AirFilter, eUpgradeStage.Stage3);
 		player.ApplyCarUpgrades(car);
