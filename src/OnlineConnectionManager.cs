@@ -219,7 +219,7 @@ public class OnlineConnectionManager : MonoBehaviour
         UnityEngine.Debug.Log(GetType().ToString() + " ->Disconnect");
         // Keeps the coming lobby join from restarting matchmaking in OnJoinRoom.
         isNewSession = false;
-        if (smartFox.LastJoinedRoom != null && smartFox.LastJoinedRoom.Name != "The Lobby")
+        if (smartFox != null && smartFox.LastJoinedRoom != null && smartFox.LastJoinedRoom.Name != "The Lobby")
         {
             // The third argument is the room to leave, so one request moves the user from the game
             // room to the lobby.
@@ -431,6 +431,8 @@ public class OnlineConnectionManager : MonoBehaviour
     {
         UIManager.instance.ClearInputLock();
         UnRegisterSmartFoxEvent();
+        CancelInvoke("JoinRoom");
+        CancelInvoke("SwithToLobby");
         smartFox = null;
         m_connection = eConnectionState.Dosconnected;
         Log("ResetSmartFox......");
@@ -609,10 +611,20 @@ public class OnlineConnectionManager : MonoBehaviour
         if (header == eMessageTag.player_config.ToString())
         {
             ConnectionManager.INSTANCE.m_remoteUserData = MiniJsonExtensions.hashtableFromJson(user.GetVariable(eMessageKeys.payload.ToString()).GetStringValue());
-            List<UserVariable> vars = new List<UserVariable>();
-            vars.Add(new SFSUserVariable(eMessageKeys.header.ToString(), eMessageTag.level_info.ToString()));
-            vars.Add(new SFSUserVariable(eMessageKeys.payload.ToString(), m_levelToPlay));
-            smartFox.Send(new SetUserVariablesRequest(vars));
+            if (CONST.SESSION_MODE == GameKitSessionMode.Client)
+            {
+                CancelInvoke("Disconnect");
+                CancelInvoke("SwithToLobby");
+                SendUserInfoRequest();
+            }
+            else
+            {
+                List<UserVariable> vars = new List<UserVariable>();
+                vars.Add(new SFSUserVariable(eMessageKeys.header.ToString(), eMessageTag.level_info.ToString()));
+                vars.Add(new SFSUserVariable(eMessageKeys.payload.ToString(), m_levelToPlay));
+                smartFox.Send(new SetUserVariablesRequest(vars));
+                StartCoroutine(LoadLevelAfterWhile(m_levelToPlay));
+            }
         }
         else if (header == eMessageTag.level_info.ToString())
         {

@@ -67,7 +67,7 @@ public class OnlineTests : IDisposable
 		Assert.True(done(), "not reached in " + maxFrames + " frames");
 	}
 
-	// Job 1: no server, then no partner: the time-out popup offers a retry; the retry hosts a game
+	// Job 1: no server, a lost server, then no partner: the time-out popup offers a retry; the retry hosts a game
 	// room, a guest joins, they swap their user info and both load the host's track.
 	[Fact]
 	public void WithoutServerOrPartnerTheTimeOutOffersARetryWhichHostsAndTheGuestLoadsTheHostsTrack()
@@ -75,6 +75,18 @@ public class OnlineTests : IDisposable
 		Environment.SetEnvironmentVariable("DRIFT_GAME_SERVER", "127.0.0.1:1");
 		StartMultiplayer();
 		RunUntil(() => PopUpController.INSTANCE.IsPopupActive() && Play.Text("UITextLayer/UITextBody") == Language.Get("text_unable_mm_connect").ToUpper());
+		Engine.Quit();
+
+		// The server lost while the guest looks for a room: the search stops and the time-out still
+		// offers the retry.
+		GameServer lost = new GameServer();
+		lost.Start(0);
+		Environment.SetEnvironmentVariable("DRIFT_GAME_SERVER", "127.0.0.1:" + lost.Port);
+		StartMultiplayer();
+		RunUntil(() => Play.Text("UITextLayer/UITextBody").StartsWith(Language.Get("online_mm_step3_guest").ToUpper()));
+		lost.Stop();
+		RunUntil(() => Play.Text("UITextLayer/UITextBody") == Language.Get("text_unable_mm_connect").ToUpper());
+		Assert.Empty(Engine.Errors);
 		Engine.Quit();
 
 		Environment.SetEnvironmentVariable("DRIFT_GAME_SERVER", "127.0.0.1:" + m_server.Port);
