@@ -487,6 +487,7 @@ public class PopUpController : UIBase
         buttonGO.SetActive(false);
         offerWall.SetActive(true);
         commonLayer.SetActive(false);
+        closeButton.Hide(false);
 
 
         if (upgradeRoot != null)
@@ -597,6 +598,7 @@ public class PopUpController : UIBase
         popupTitle.Text = titleText.ToUpper();
         popupBody.Text = bodyText.ToUpper();
         closeButton.gameObject.SetActiveRecursively(true);
+        closeButton.Hide(false);
         rightButton.gameObject.SetActiveRecursively(false);
         leftButton.gameObject.SetActiveRecursively(false);
 
@@ -650,8 +652,9 @@ public class PopUpController : UIBase
 
     /// <summary>
     /// A blocking popup (canCancelPopus false) still marks the back event dirty, so the screen
-    /// underneath never sees it. Reward popups and the no-popup state go through OnDone and every
-    /// other type through OnCancel, so back on a query popup reports the "no" choice.
+    /// underneath never sees it. Reward popups and the no-popup state go through OnDone, info
+    /// popups through the close button's handler, and every other type through OnCancel, so back
+    /// on a query popup reports the "no" choice.
     /// </summary>
     protected override void OnControllerBack(ref eInputEvent evt)
     {
@@ -665,6 +668,10 @@ public class PopUpController : UIBase
                 if (currentPopUp == PopupType.RewardPopup || currentPopUp == PopupType.NoPopUp)
                 {
                     OnDone();
+                }
+                else if (currentPopUp == PopupType.InfoPopup && (upgradeRoot == null || !upgradeRoot.activeSelf))
+                {
+                    SendMessage(closeButton.methodToInvoke);
                 }
                 else
                 {

@@ -101,6 +101,20 @@ public class BootTests
 		Assert.Equal("CONFIRM", Play.Text("UIRightBtn/NORMAL"));
 		Play.Key(KeyCode.Backspace);
 
+		// Back on an info popup closes it as its close button does, not with the last query's "no".
+		popups.ShowInfoPopup("Info", "Back", r, "Done");
+		Engine.Frames(3);
+		Play.Key(KeyCode.Backspace);
+		// A popup without a close button, taken down by HidePopup, leaves the next ones closable.
+		popups.ShowInfoPopup("Wait", "Busy", null, null, true);
+		popups.HidePopup();
+		popups.ShowRewardPopup(r, "Video", "Wall");
+		Engine.Frames(3);
+		Play.Tap("UIOfferWall/UICloseBtn", 1);
+		Assert.False(popups.IsPopupActive());
+		popups.ShowInfoPopup("Wait", "Busy", null, null, true);
+		popups.HidePopup();
+
 		popups.AddQueuedInfoPopup("One", "First");
 		popups.AddQueuedInfoPopup("Two", "Second");
 		popups.ShowQueuedPopup(r, "Done");
@@ -109,10 +123,10 @@ public class BootTests
 		Play.Tap("UIButtonLayer/UICloseBtn", 1);
 		Engine.Frames(3);
 		Assert.Equal("SECOND", Play.Text("UITextLayer/UITextBody"));
-		Assert.Equal(new[] { "Done", "Yes", "No" }, r.Calls);
+		Assert.Equal(new[] { "Done", "Yes", "No", "Done" }, r.Calls);
 		Play.Tap("UIButtonLayer/UICloseBtn", 1);
 
-		Assert.Equal(new[] { "Done", "Yes", "No", "Done" }, r.Calls);
+		Assert.Equal(new[] { "Done", "Yes", "No", "Done", "Done" }, r.Calls);
 		Assert.False(popups.IsPopupActive());
 		Assert.Null(GameObject.Find("UIRoot"));
 		Assert.Empty(Engine.Errors);
