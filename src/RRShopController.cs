@@ -251,7 +251,7 @@ public class RRShopController : UIBase
 		if(normalTransform != null)
 		{
 			// make sure text appears gray, even if it is hidden
-			bool active = normalTransform.gameObject.activeInHierarchy;
+			bool active = normalTransform.gameObject.activeSelf;
 			normalTransform.gameObject.SetActive(true);
 			normalTransform.gameObject.GetComponent<RRTextController>().SetColor(col);
 			
@@ -261,7 +261,7 @@ public class RRShopController : UIBase
 		if(hoverTransform != null)
 		{
 			// make sure text appears gray, even if it is hidden
-			bool active = hoverTransform.gameObject.activeInHierarchy;
+			bool active = hoverTransform.gameObject.activeSelf;
 			hoverTransform.gameObject.SetActive(true);
 			hoverTransform.gameObject.GetComponent<RRTextController>().SetColor(col);
 			
@@ -1110,7 +1110,7 @@ public class RRShopController : UIBase
 		PlaySoundById(UISound.EXTRA_SOUND);
 
 		// Set so HandleVideoAdReady shows an ad only after the player asked for one; a ready event
-		// arriving before any press is ignored. The flag is never reset here.
+		// arriving before any press is ignored. The flag is cleared once the ad is shown or fails.
 		m_didPressVideoButton = true;
 		
 		if (RRMediationController.INSTANCE != null) 
@@ -1150,6 +1150,7 @@ public class RRShopController : UIBase
 	{
 		if (m_didPressVideoButton && RRMediationController.INSTANCE != null) 
 		{
+			m_didPressVideoButton = false;
 			UIManager.instance.UnlockInput (false);
 			UISoundController.GetInstance().PauseUIMusic(false);
 			RRPlugins.GetInstance().ActivityView.SetActivityViewEnabled(false, 0.0f);
@@ -1159,6 +1160,7 @@ public class RRShopController : UIBase
 	
 	void HandleVideoAdFailed ()
 	{
+		m_didPressVideoButton = false;
 		UIManager.instance.UnlockInput (false);
 		UISoundController.GetInstance().PlayUIMusic(false);
 		RRPlugins.GetInstance().ActivityView.SetActivityViewEnabled(false, 0.0f);
