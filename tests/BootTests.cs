@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 4's helper: a script that records the calls the game's UI makes to it by name.
+/// A script that records the calls the game's UI makes to it by name.
 /// </summary>
 public static class Boot
 {
@@ -27,11 +27,10 @@ public class Receiver : MonoBehaviour
 }
 
 /// <summary>
-/// Issue 4's jobs 1 to 4: start-up, popups, text entry, keyboard and pad navigation.
+/// Start-up, popups, text entry, keyboard and pad navigation.
 /// </summary>
 public class BootTests
 {
-	// Job 1
 	[Fact]
 	public void TheIntroSetsTheGameUpAndGoesThroughTheLoadingScreenAndDummyLoaderToTheMainMenu()
 	{
@@ -58,7 +57,7 @@ public class BootTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 1: scene changes save the wanted scene and go through the dummy loader, which a later
+	// Scene changes save the wanted scene and go through the dummy loader, which a later
 	// start also follows.
 	[Fact]
 	public void LevelLoadingGoesThroughTheDummyLoaderAndTheNextStartLoadsTheSavedScene()
@@ -78,7 +77,6 @@ public class BootTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 2
 	[Fact]
 	public void PopupsShowTheirTextsCallBackAndCloseOnBack()
 	{
@@ -132,7 +130,7 @@ public class BootTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 3 (SLIPS B16: the limit applies to the text sent)
+	// The limit applies to the text sent.
 	[Fact]
 	public void TextEntryTakesTypedTextUpperCasedAndLimitedAndSendsItOrTheCancel()
 	{
@@ -162,7 +160,6 @@ public class BootTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 4
 	[Fact]
 	public void ArrowsMoveTheFocusReturnSelectsAndTheConnectedPadTakesOver()
 	{
@@ -206,7 +203,7 @@ public class BootTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 4: one press's handlers share one event; Escape is the keyboard's Start and, while no pad
+	// One press's handlers share one event; Escape is the keyboard's Start and, while no pad
 	// is connected, the pad's device back, so a Start handler that takes it keeps the popup open.
 	[Fact]
 	public void EscapeTakenByAStartHandlerIsNotAlsoABackOnThePopup()

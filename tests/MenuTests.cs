@@ -11,7 +11,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 5's helpers: a run of the app from the intro (which sets the game and its plug-ins up) to
+/// A run of the app from the intro (which sets the game and its plug-ins up) to
 /// a menu scene the way the menus go there (LevelLoading and the dummy loader); typing and reading
 /// the screen; and the statics a new process starts with that these tests change.
 /// </summary>
@@ -120,12 +120,11 @@ public static class Menu
 }
 
 /// <summary>
-/// Issue 5's jobs: the settings, the shop and the leaderboards, with the plug-ins and the web
+/// The settings, the shop and the leaderboards, with the plug-ins and the web
 /// service.
 /// </summary>
 public class MenuTests
 {
-	// Job 1
 	[Fact]
 	public void SettingsTabsOpenAndEachChangedSettingIsSavedAndShownAgainAfterARestart()
 	{
@@ -188,7 +187,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Issue 12: each tab registers the back arrow again; Up from it reaches the open tab's control.
+	// Each tab registers the back arrow again; Up from it reaches the open tab's control.
 	[Fact]
 	public void SettingsArrowsGoFromTheBackArrowToTheOpenTabsControlsAndReturnChangesThem()
 	{
@@ -234,7 +233,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Issue 14: Backspace on the on-screen keyboard.
+	// Backspace on the on-screen keyboard.
 	[Fact]
 	public void SettingsNameEntryBackspaceDeletesTheLastLetterTyped()
 	{
@@ -317,7 +316,7 @@ public class MenuTests
 		}
 	}
 
-	// Issue 13: Russian loads its own views (suffix _RU), from the choice to the next start.
+	// Russian loads its own views (suffix _RU), from the choice to the next start.
 	[Fact]
 	public void ChoosingRussianReloadsTheSettingsOnItsOwnViewsAndTheNextStartBootsOnThem()
 	{
@@ -345,7 +344,6 @@ public class MenuTests
 		}
 	}
 
-	// Job 2
 	[Fact]
 	public void ShopBuyingAsksThenTheStoreAnswersUnpaidUnlessMarkedPaidAndOwnedItemsAreRefused()
 	{
@@ -397,7 +395,7 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Issue 14: the connected MOGA pad navigates the shop as the arrows and Return do; its buttons act
+	// The connected MOGA pad navigates the shop as the arrows and Return do; its buttons act
 	// on release after a hold.
 	[Fact]
 	public void ShopPadDpadAndButtonAOpenThePurchasePopup()
@@ -416,7 +414,6 @@ public class MenuTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 3
 	[Fact]
 	public void LeaderboardsLocalListShowsTheScoresSavedPagedOverTheTracksComboAndCareer()
 	{

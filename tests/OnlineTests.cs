@@ -11,7 +11,7 @@ using Xunit;
 using Ralteza.Localization;
 
 /// <summary>
-/// Issue 8: online matchmaking and racing. Each test starts the game server stand-in in-process on
+/// Online matchmaking and racing. Each test starts the game server stand-in in-process on
 /// a free port and points the game at it (DRIFT_GAME_SERVER). One game instance runs through the
 /// game's own code; the other player is a Peer: the SmartFox stand-in client driven by the test,
 /// sending what the other game would (the engine is global, so two games can't share a process).
@@ -67,8 +67,8 @@ public class OnlineTests : IDisposable
 		Assert.True(done(), "not reached in " + maxFrames + " frames");
 	}
 
-	// Job 1: no server, a lost server, then no partner: the time-out popup offers a retry; the retry hosts a game
-	// room, a guest joins, they swap their user info and both load the host's track.
+	// No server, a lost server, then no partner: the time-out popup offers a retry; the retry
+	// hosts a game room, a guest joins, they swap their user info and both load the host's track.
 	[Fact]
 	public void WithoutServerOrPartnerTheTimeOutOffersARetryWhichHostsAndTheGuestLoadsTheHostsTrack()
 	{
@@ -133,7 +133,7 @@ public class OnlineTests : IDisposable
 		RunUntil(() => m_peer.Got("userinfo") != null);
 	}
 
-	// Job 1: the game as guest joins the peer's room, swaps user info and loads the host's track
+	// The game as guest joins the peer's room, swaps user info and loads the host's track
 	// with the host's lap count.
 	[Fact]
 	public void AsGuestTheGameJoinsTheHostsRoomSwapsUserInfoAndLoadsTheHostsTrack()
@@ -148,7 +148,7 @@ public class OnlineTests : IDisposable
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 2: each car shows on the other side, skip-intro, resume and replay-done reach the other
+	// Each car shows on the other side, skip-intro, resume and replay-done reach the other
 	// side, and the results show the race lost to the peer's score.
 	[Fact]
 	public void RacingOnlineEachSideSeesTheOthersCarAndMessagesAndTheResultShowsWonOrLost()

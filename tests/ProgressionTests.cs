@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 3's jobs, through the game's own code: profile, money and items, settings, cheats, track
+/// Through the game's own code: profile, money and items, settings, cheats, track
 /// data and quality, each through a start of the game (Play.Start).
 /// </summary>
 public class ProgressionTests
@@ -19,7 +19,6 @@ public class ProgressionTests
 		return PlayerPrefs.GetInt("UNCLOK_" + key, 0) == CONST.UNLOCK_VALUE;
 	}
 
-	// Job 1
 	[Fact]
 	public void FirstRunMakesTheFreshProfileASecondStartLoadsItAndResetKeepsLicenceAndRunCount()
 	{
@@ -73,7 +72,6 @@ public class ProgressionTests
 		Assert.Equal(eAppType.lite, GAME_SETTINGS.AppType);
 	}
 
-	// Job 2
 	[Fact]
 	public void MoneyIsClampedAndSavedMultipliersFollowTheGeneratorsAndUpgradesChangeTheCarStats()
 	{
@@ -139,7 +137,6 @@ public class ProgressionTests
 		Assert.False(IsItemUnlocked(eItemKeys.MAX_COUNT));
 	}
 
-	// Job 3
 	[Fact]
 	public void EverySettingKeepsItsValueAcrossARestartUnderItsOwnKeyWithTheFileDefaults()
 	{
@@ -256,7 +253,6 @@ public class ProgressionTests
 		Assert.Equal(3, GAME_SETTINGS.LastUnlockedTrack);
 	}
 
-	// Job 4
 	[Fact]
 	public void ApplyCheatsCopiesTheInspectorValuesIntoTheGame()
 	{
@@ -299,7 +295,6 @@ public class ProgressionTests
 		DEVICE.DEVICE_CLASS = eDeviceClass.DEVICE_CLASS_21;
 	}
 
-	// Job 5
 	[Fact]
 	public void TracksGiveTheirDataAndQualitySwapsTheMaterialsForTheDeviceClass()
 	{

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The race (issue 6) on track_1: a started game loads the track, the intro, the countdown, driving
+/// The race on track_1: a started game loads the track, the intro, the countdown, driving
 /// by keyboard and touch, laps, penalties, drift combos, collisions, camera, minimap, sounds and
 /// effects. The track: the road runs round x -200..200, z -100..100 from spawn_1 (-90, -100) heading
 /// +x; lap points at (200, 0), (0, 100), (-200, 0) and the start line (-100, -100).
@@ -146,7 +146,7 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Issue 14: the tilt steers while no device is in use; V held before the tap that skips the intro.
+	// The tilt steers while no device is in use; V held before the tap that skips the intro.
 	[Fact]
 	public void TiltingTheDeviceSteersTheCar()
 	{
@@ -159,7 +159,7 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Issue 14: the connected MOGA pad's R1 (right shoulder) is the throttle, its stick steers.
+	// The connected MOGA pad's R1 (right shoulder) is the throttle, its stick steers.
 	[Fact]
 	public void ThePadsRightShoulderAcceleratesAndItsStickSteers()
 	{
@@ -563,7 +563,7 @@ public class RaceTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Issue 11: races started straight into track_1 as the host starts them, twice on one data
+	// Races started straight into track_1 as the host starts them, twice on one data
 	// folder on one day. Each is montreal's and its results pay the gain out: the first's after the
 	// day's reward; its score, submitted under the default name, asks for a name and is filed under
 	// montreal, and TRY AGAIN loads montreal again. The second's, with no reward to show first, is

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 7's jobs through the game's own code: the pause menu, the race results, the AI opponent,
+/// Through the game's own code: the pause menu, the race results, the AI opponent,
 /// the highlight replay and the AI run recording.
 /// </summary>
 public class ResultsReplayTests : IDisposable
@@ -99,7 +99,6 @@ public class ResultsReplayTests : IDisposable
 	const string PopupYes = "POPUPS(Clone)/UIRoot/UIButtonLayer/UIRightBtn";
 	const string PopupNo = "POPUPS(Clone)/UIRoot/UIButtonLayer/UILeftBtn";
 
-	// Job 1
 	[Fact]
 	public void PauseStopsTheRaceEachSettingTakesAtOnceAndIsSavedAndExitAsksThenLeaves()
 	{
@@ -203,7 +202,6 @@ public class ResultsReplayTests : IDisposable
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 2
 	[Fact]
 	public void CareerResultsRollUpPayOnceAwardTheMedalUnlockUpgradesSaveTheScoreAndLeave()
 	{
@@ -329,7 +327,6 @@ public class ResultsReplayTests : IDisposable
 		}
 	}
 
-	// Job 3
 	[Fact]
 	public void InACareerRaceTheAiPlaysItsRunAroundThePlayerFindsItsWayBackWhenStuckAndItsScoreShows()
 	{
@@ -366,7 +363,6 @@ public class ResultsReplayTests : IDisposable
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 4
 	[Fact]
 	public void AfterTheFinishEveryCarReplaysItsRaceFromTheReplayCamerasAndAKeyGoesOnToTheResults()
 	{
@@ -406,7 +402,6 @@ public class ResultsReplayTests : IDisposable
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 5
 	[Fact]
 	public void TheDebugRecordingModeWritesTheRunWhereReplaysReadsItAndReadBackItDrivesAnAiCar()
 	{

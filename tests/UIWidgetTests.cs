@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 4's jobs 5 to 8: localised text, the UI widgets, UI sounds and music, scene helpers.
+/// Localised text, the UI widgets, UI sounds and music, scene helpers.
 /// </summary>
 public class UIWidgetTests
 {
@@ -29,7 +29,6 @@ public class UIWidgetTests
 		return go;
 	}
 
-	// Job 5
 	[Fact]
 	public void LanguageGivesTheTextOfTheCurrentLanguageAndTextIsWrappedOrCutToItsWidth()
 	{
@@ -63,7 +62,7 @@ public class UIWidgetTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 5: the settings screen finds a language's button by the name ToString gives, whichever
+	// The settings screen finds a language's button by the name ToString gives, whichever
 	// of the files' spellings holds the value.
 	[Fact]
 	public void EveryLanguageSpellingGivesItsButtonName()
@@ -73,7 +72,6 @@ public class UIWidgetTests
 		Assert.Equal("EN FR ZH DE ES IT JA KO PT RU", string.Join(" ", Array.ConvertAll(spellings, c => c.ToString())));
 	}
 
-	// Job 6
 	[Fact]
 	public void WidgetsKeepTheirLooksInStepAndReportToTheirScript()
 	{
@@ -127,7 +125,7 @@ public class UIWidgetTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 6: the arrows step a state toggle through its states but its last one (its disabled
+	// The arrows step a state toggle through its states but its last one (its disabled
 	// look), both ways round.
 	[Fact]
 	public void ToggleArrowsWrapRoundTheStatesButTheLast()
@@ -145,7 +143,6 @@ public class UIWidgetTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 7
 	[Fact]
 	public void UISoundsPlayTheirClipsAndTheMusicPlaysAtTheSavedVolume()
 	{
@@ -165,14 +162,14 @@ public class UIWidgetTests
 		Assert.Equal(0.3f, music.volume, 0.001f);
 		Assert.True(music.loop && music.isPlaying);
 
-		// SLIPS C: game music keeps the looping it is asked for.
+		// Game music keeps the looping it is asked for.
 		sounds.PlayGameMusic("race_music", true, null);
 		Assert.Equal("race_music", music.clip.name);
 		Assert.True(music.loop && music.isPlaying);
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Job 8 (SLIPS C: FadeOut fades from full opacity)
+	// FadeOut fades from full opacity.
 	[Fact]
 	public void FadesImageLoopAutoScaleAndAlignAroundDoWhatTheyNameOverTheFrames()
 	{
