@@ -1,6 +1,6 @@
 using UnityEngine;
 using dfs;
-using SmartFox2.Entities;
+using Sfs2X.Entities;
 
 public class wheelData
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using dfs;
-using SmartFox2.Entities;
+using Sfs2X.Entities;
 
 public class carController : carBase 
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using SmartFox2.Entities;
+using Sfs2X.Entities;
 using dfs;
 
 public class carRemote : carBase 

@@ -1,9 +1,8 @@
-// The SmartFox client stand-in's own wire message (namespace SmartFox2.Entities, which carController.cs,
-// carRemote.cs and carBase.2.cs import): a command name and its parameters. Each request becomes one;
-// SmartFox.Send writes it to the game server as a JSON line.
+// The SmartFox client stand-in's own wire message: a command name and its parameters. Each request
+// becomes one; SmartFox.Send writes it to the game server as a JSON line.
 using System.Collections;
 
-namespace SmartFox2.Entities
+namespace Sfs2X.Requests
 {
 	public class Message
 	{

@@ -1,10 +1,9 @@
 // Stand-in for the SmartFox client's requests (Sfs2X.Requests): each one is turned into a wire message
-// (SmartFox2.Entities.Message) that SmartFox.Send queues for the server.
+// (Message) that SmartFox.Send queues for the server.
 using System.Collections.Generic;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Entities.Variables;
-using SmartFox2.Entities;
 
 namespace Sfs2X.Requests
 {

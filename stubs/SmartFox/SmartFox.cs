@@ -1,6 +1,6 @@
 // Stand-in for the SmartFox client (Sfs2X.SmartFox), talking over TCP to the game server stand-in
 // (stubs/servers/GameServer) in JSON lines: each request is written as a wire message
-// (SmartFox2.Entities.Message) {"cmd", "p", "seq"}; the server's messages are read on a background
+// (Message) {"cmd", "p", "seq"}; the server's messages are read on a background
 // thread and queued, and ProcessEvents, on the game's thread, applies them (user, rooms, variables) and
 // hands the events to the listeners. It connects only to this machine (127.0.0.1, localhost): any other
 // address fails as an unreachable server. ProcessEvents first waits (up to a second) until the server
@@ -24,7 +24,6 @@ using Sfs2X.Entities.Managers;
 using Sfs2X.Entities.Variables;
 using Sfs2X.Logging;
 using Sfs2X.Requests;
-using SmartFox2.Entities;
 
 namespace Sfs2X
 {
