@@ -243,7 +243,7 @@ public class AICar : carBase
         frontRightSteer.transform.localEulerAngles = new Vector3(0f, this.Steer*40f, 0f);
         
         float burnoutBonus = 0f;
-        // burnoutTimer of zero means no burnout. The extra front-wheel spin fades linearly from 10
+        // burnoutTimer of zero means no burnout. The extra rear-wheel spin fades linearly from 10
         // to 0 over burnoutLength.
         if (burnoutTimer != 0f) //zero is special number so ignore burnout rotation
         {
@@ -251,18 +251,18 @@ public class AICar : carBase
             burnoutBonus += 10f*burnoutLerp;
         }
 
-        Vector3 rearWheelRot = -Vector3.left * (MySpeed/wheelRadius) * Time.deltaTime * Mathf.Rad2Deg;
-        Vector3 frontWheelRot = -Vector3.left * ((MySpeed + burnoutBonus)/wheelRadius) * Time.deltaTime * Mathf.Rad2Deg;
+        Vector3 frontWheelRot = -Vector3.left * (MySpeed/wheelRadius) * Time.deltaTime * Mathf.Rad2Deg;
+        Vector3 rearWheelRot = -Vector3.left * ((MySpeed + burnoutBonus)/wheelRadius) * Time.deltaTime * Mathf.Rad2Deg;
         
         for (int i = 0; i < 4; i++)
         {
             if (i == 0 || i == 1) 
             {
-                wheelT[i].Rotate(rearWheelRot);
+                wheelT[i].Rotate(frontWheelRot);
             }
             else
             {
-                wheelT[i].Rotate(frontWheelRot);
+                wheelT[i].Rotate(rearWheelRot);
             }
         }
     }
@@ -378,14 +378,14 @@ public class AICar : carBase
         float tn2 = tNorm * tNorm;
         float tn3 = tn2 * tNorm;
 
-        Vector4 stuff = new Vector4(-tn3 + 2f * tn2 - tNorm,
+        Vector4 sample = new Vector4(-tn3 + 2f * tn2 - tNorm,
                                     3f * tn3 - 5f * tn2 + 2f,
                                     -3f * tn3+ 4f * tn2 + tNorm,
                                     tn3 - tn2);
 
-        return new Vector3(0.5f * (stuff.x * a.x + stuff.y * b.x + stuff.z * c.x + stuff.w * d.x),
-                           0.5f * (stuff.x * a.y + stuff.y * b.y + stuff.z * c.y + stuff.w * d.y),
-                           0.5f * (stuff.x * a.z + stuff.y * b.z + stuff.z * c.z + stuff.w * d.z));
+        return new Vector3(0.5f * (sample.x * a.x + sample.y * b.x + sample.z * c.x + sample.w * d.x),
+                           0.5f * (sample.x * a.y + sample.y * b.y + sample.z * c.y + sample.w * d.y),
+                           0.5f * (sample.x * a.z + sample.y * b.z + sample.z * c.z + sample.w * d.z));
     }
 
     private void UpdateMorphToReplay()
@@ -485,8 +485,8 @@ public class AICar : carBase
         // player: 17 at distance 0, 7 at distance 20.
         if (dPlayerToClosestPt < 17f && isPlayerFront)
         {
-            Vector3 sgn = new Vector3(dirPlayerNormalized.z, dirPlayerNormalized.y, -dirPlayerNormalized.x);
-            v3Target += Mathf.Sign(-distanceFromCenter) * sgn * (17 - distanceOnLine / 2);
+            Vector3 playerPerp = new Vector3(dirPlayerNormalized.z, dirPlayerNormalized.y, -dirPlayerNormalized.x);
+            v3Target += Mathf.Sign(-distanceFromCenter) * playerPerp * (17 - distanceOnLine / 2);
         }
 
         Vector3 targetNormalized = (v3Target - transform.position).normalized;

@@ -852,20 +852,20 @@ public class CAR_SPECS
 	public static string GetSpoilerPrefabName(eCarType car = eCarType.car_current, eCarStage stage = eCarStage.stage_current)
 	{
 		eCarType forThis = (car == eCarType.car_current) ? CONST.CAR_TYPE : car;
-		eCarStage forThis2 = (stage == eCarStage.stage_current)? CONST.CAR_STAGE : stage;
+		eCarStage forThisStage = (stage == eCarStage.stage_current)? CONST.CAR_STAGE : stage;
 		// Both arguments fall back to the current car and stage from CONST before the car*4 +
 		// stage index is taken.
-		return arSpoilerPrefabNames[(int)forThis *4 + (int)forThis2];
+		return arSpoilerPrefabNames[(int)forThis *4 + (int)forThisStage];
 	}	
 	
 	//Current car and stage spoiler
 	public static string GetSpoilersTextureName(eCarType car , eCarStage stage)
 	{
 		eCarType forThis = (car == eCarType.car_current) ? CONST.CAR_TYPE : car;
-		eCarStage forThis2 = (stage == eCarStage.stage_current)? CONST.CAR_STAGE : stage;
+		eCarStage forThisStage = (stage == eCarStage.stage_current)? CONST.CAR_STAGE : stage;
 		// This resolves the current car and stage the same way as GetSpoilerPrefabName, but it has
 		// no defaults, so callers must pass both arguments.
-		return arSpoilerTextureNames[(int)forThis *4 + (int)forThis2];
+		return arSpoilerTextureNames[(int)forThis *4 + (int)forThisStage];
 	}
 
 	//let us get the current car names in the vector array by order
@@ -1853,12 +1853,12 @@ public class CAR_SPECS
 			// The lightmap data object has to already be in the scene, found by this name, so the
 			// new materials can be registered and notified.
 			carLMScriptClass.listenForGameObjectNamed = "_Script_LMw";
-			GameObject cArtist = GameObject.Find(carLMScriptClass.listenForGameObjectNamed);
-			if(cArtist)
+			GameObject lightMapDataGO = GameObject.Find(carLMScriptClass.listenForGameObjectNamed);
+			if(lightMapDataGO)
 			{
 				
 				ShaderLightMapData LightMap = null;
-				LightMap = cArtist.GetComponent(typeof(ShaderLightMapData)) as ShaderLightMapData;
+				LightMap = lightMapDataGO.GetComponent(typeof(ShaderLightMapData)) as ShaderLightMapData;
 				LightMap.NotifyGameObjectListeners();
 			}
 			else

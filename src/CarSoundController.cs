@@ -466,7 +466,7 @@ public class CarSoundController : MonoBehaviour
 					PlayTurbo(false);
 				// For example, at speed 0.5 on the 4-cylinder, with a gear multiplier of 1, the
 				// revs are 0.5 × 7300 = 3650.
-				curRPM = Mathf.Max(c_motorMinRPM[m_soundTypeIdx], (m_car.SpeedCurrent * c_motorMaxRPM[m_soundTypeIdx] * m_car.GearTreshMult));
+				curRPM = Mathf.Max(c_motorMinRPM[m_soundTypeIdx], (m_car.SpeedCurrent * c_motorMaxRPM[m_soundTypeIdx] * m_car.GearAudioMult));
 			}
 
 			// The wobble offset is added only to the on and off layers. Rumble and resonance use
@@ -957,13 +957,13 @@ public class CarSoundController : MonoBehaviour
 			// The blend weight goes from 0 at the next layer's start to 1 at this layer's end. For
 			// example, 4-cylinder OnIdle ends at 2598.9 and OnLow starts at 1879.4, so at 2239 rpm
 			// the weight is about 0.5 and each layer plays at half volume.
-			float curPitch = (curRPM - min) / (max - min);
-			float pitchOffVal = curRPM / c_arMotorOnAutoPitch[m_soundTypeIdx][idx+1];
-			m_arMotorOn[idx].volume = m_volumeEngineMult * m_volumeEngine * (1f - curPitch) * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOn);
+			float blendWeight = (curRPM - min) / (max - min);
+			float pitchNextVal = curRPM / c_arMotorOnAutoPitch[m_soundTypeIdx][idx+1];
+			m_arMotorOn[idx].volume = m_volumeEngineMult * m_volumeEngine * (1f - blendWeight) * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOn);
 			m_arMotorOn[idx].pitch = pitchOnVal;
 
-			m_arMotorOn[idx+1].volume = m_volumeEngineMult * m_volumeEngine * (curPitch) * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOn);
-			m_arMotorOn[idx+1].pitch = pitchOffVal;
+			m_arMotorOn[idx+1].volume = m_volumeEngineMult * m_volumeEngine * (blendWeight) * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOn);
+			m_arMotorOn[idx+1].pitch = pitchNextVal;
 		}
 	}
 	
@@ -976,7 +976,7 @@ public class CarSoundController : MonoBehaviour
 		int cpt = 0;
 		int idx = 0;
 		int i;
-		float pitchOnVal = 0.0f;
+		float pitchOffVal = 0.0f;
 
 		for(i = 0; i < c_arMotorOffSounds[m_soundTypeIdx].Length; ++i)
 		{
@@ -1017,24 +1017,24 @@ public class CarSoundController : MonoBehaviour
 		// full load mix. With a load of 0.3, the off layers play at 0.7.
 		load = Mathf.Clamp01(1f - load);
 
-		pitchOnVal = curRPM / c_arMotorOffAutoPitch[m_soundTypeIdx][idx];
+		pitchOffVal = curRPM / c_arMotorOffAutoPitch[m_soundTypeIdx][idx];
 		if(cpt == 1)
 		{
 			m_arMotorOff[idx].volume = m_volumeEngineMult * m_volumeEngine * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOff);
-			m_arMotorOff[idx].pitch = pitchOnVal;
+			m_arMotorOff[idx].pitch = pitchOffVal;
 		}
 		else if(cpt == 2)
 		{
 			// This is the same crossfade as UpdateMotorOn, applied to the off-throttle table.
 			float max = c_arMotorOffStartingPositions[m_soundTypeIdx][idx] + c_arMotorOffLength[m_soundTypeIdx][idx];
 			float min = c_arMotorOffStartingPositions[m_soundTypeIdx][idx+1];
-			float curPitch = (curRPM - min) / (max - min);
-			float pitchOffVal = curRPM / c_arMotorOffAutoPitch[m_soundTypeIdx][idx+1];
-			m_arMotorOff[idx].volume = m_volumeEngineMult * m_volumeEngine * (1f - curPitch) * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOff);
-			m_arMotorOff[idx].pitch = pitchOnVal;
+			float blendWeight = (curRPM - min) / (max - min);
+			float pitchNextVal = curRPM / c_arMotorOffAutoPitch[m_soundTypeIdx][idx+1];
+			m_arMotorOff[idx].volume = m_volumeEngineMult * m_volumeEngine * (1f - blendWeight) * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOff);
+			m_arMotorOff[idx].pitch = pitchOffVal;
 
-			m_arMotorOff[idx+1].volume = m_volumeEngineMult * m_volumeEngine * curPitch * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOff);
-			m_arMotorOff[idx+1].pitch = pitchOffVal;
+			m_arMotorOff[idx+1].volume = m_volumeEngineMult * m_volumeEngine * blendWeight * load * GAME_SETTINGS.GetCarVolume(m_soundType, eCarVolumeType.MotorOff);
+			m_arMotorOff[idx+1].pitch = pitchNextVal;
 		}
 	}
 	

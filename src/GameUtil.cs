@@ -273,22 +273,22 @@ public class GameUtil
         int hour = currentTime % 60;
         currentTime = (int)Mathf.Floor(currentTime / 60);
 
-        string sec = hour.ToString();
-        if (sec.Length < 2)
+        string hr = hour.ToString();
+        if (hr.Length < 2)
         {
-            sec = "0" + sec;
+            hr = "0" + hr;
         }
         string min = minute.ToString();
         if (min.Length < 2)
         {
             min = "0" + min;
         }
-        string hr = second.ToString();
-        if (hr.Length < 2)
+        string sec = second.ToString();
+        if (sec.Length < 2)
         {
-            hr = "0" + hr;
+            sec = "0" + sec;
         }
-        string timeString = sec + ":" + min + ":" + hr;
+        string timeString = hr + ":" + min + ":" + sec;
         return timeString;
     }
 	
@@ -357,10 +357,10 @@ public class GameUtil
         return Mathf.RoundToInt(ft * 0.3048f);
     }
 
-    public static int MileToKm(int ft)
+    public static int MileToKm(int miles)
     {
         // Rounds to the nearest km. For example, 10 gives 16.
-        return Mathf.RoundToInt(ft * 1.609344f);
+        return Mathf.RoundToInt(miles * 1.609344f);
     }
 	
 	// return validated name

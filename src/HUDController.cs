@@ -16,7 +16,7 @@ public class HUDController : UIBase
 	private int countDownIndex		= 3;
 	
     private GameObject carAngleIndicator;
-    private bool	 angleIsDestroyed = false;
+    private bool	 angleColliderDisabled = false;
 	
 	private Camera	 uiCamera;
 	
@@ -625,13 +625,13 @@ public class HUDController : UIBase
 
 		// The indicator's button collider is turned off once, so it cannot swallow touches; after
 		// that only the rotation is set.
-		if(!angleIsDestroyed)
+		if(!angleColliderDisabled)
 		{
 	        UIButton b = carAngleIndicator.GetComponentInChildren<UIButton>();
 	        if (b && b.GetComponent<Collider>()) 
 	        {
 	            b.GetComponent<Collider>().enabled = false;
-	            angleIsDestroyed = true;
+	            angleColliderDisabled = true;
 	        }			
 		}
 	}

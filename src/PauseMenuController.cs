@@ -98,8 +98,8 @@ public class PauseMenuController : UIBase {
 		// step.
 		for(int i=0; i<5;i++)
 		{	
-			eSensitivitySettings ecamModel = (eSensitivitySettings)i;
-			ExtMenuScriptCamera.AddState(ecamModel.ToString().ToUpper());
+			eSensitivitySettings sensitivity = (eSensitivitySettings)i;
+			ExtMenuScriptCamera.AddState(sensitivity.ToString().ToUpper());
 		}
 		ExtMenuScriptCamera.scriptTocall = this;
 		ExtMenuScriptCamera.methodTocall = "OnSensitivityChange";
@@ -207,8 +207,8 @@ public class PauseMenuController : UIBase {
 		// _sensitivityGo.
 		for(int i=0; i<5;i++)
 		{	
-			eSensitivitySettings ecamModel = (eSensitivitySettings)i;
-			ExtMenuScript.AddState(ecamModel.ToString().ToUpper());
+			eSensitivitySettings sensitivity = (eSensitivitySettings)i;
+			ExtMenuScript.AddState(sensitivity.ToString().ToUpper());
 		}
 		ExtMenuScript.scriptTocall = this;
 		ExtMenuScript.methodTocall = "OnSensitivityChange";

@@ -159,8 +159,8 @@ public class PlayerProfile {
             int achievement = 0;
             // Sums achievement counts over every track in unlock order, so the result is the total
             // available rather than how many were earned.
-            int totalAchievement = TRACKS.GetProgressTotal();
-            for (int i = 0; i < totalAchievement; ++i)
+            int totalTrack = TRACKS.GetProgressTotal();
+            for (int i = 0; i < totalTrack; ++i)
             {
                 eTrack track = (eTrack)TRACKS.GetTrackUnlockOrder(i);
                 achievement += ACHIEVEMENT.GetAchievementCount(track);

@@ -1918,10 +1918,10 @@ public class RRGameSettingsController : UIBase
             GameManager.Instance.Player.Email = email;
             // The server gets the address in lower case with an empty Facebook field. The label
             // shows it in upper case and cut to 26 characters plus "...".
-            string emailAddress = FormatEmailData(email.ToLower(), string.Empty);
+            string emailData = FormatEmailData(email.ToLower(), string.Empty);
 
             // No callback is passed, so the result of this request is not checked here.
-            ServerManager.INSTANCE.UpdateEmail( emailAddress, null, CONST.EMAIL_URL_DEV, "<EMAIL_SERVICE_KEY>", "<EMAIL_SERVICE_PASSWORD>" );
+            ServerManager.INSTANCE.UpdateEmail( emailData, null, CONST.EMAIL_URL_DEV, "<EMAIL_SERVICE_KEY>", "<EMAIL_SERVICE_PASSWORD>" );
 
             // if email is too long we are going to trim it.
             if(email.Length > 26)

@@ -1523,11 +1523,11 @@ public class RRRaceResultController : UIBase
         }
         
         //unlock all check for bugging case
-        int backupNum = GameManager.Instance.Player.GetUnlockAllCount(category);
+        int unlockAllCount = GameManager.Instance.Player.GetUnlockAllCount(category);
         bool unlockonly = false;
         // When the category's unlock-all count is 39 or stats are maxed, nothing is unlocked and
         // no popup is queued.
-        if(backupNum == 39 || GameManager.Instance.Player.MaxAllStats)
+        if(unlockAllCount == 39 || GameManager.Instance.Player.MaxAllStats)
         {
             unlockonly = true;
             Debug.Log("All Car's upgrade Unlocked by purchase!!");

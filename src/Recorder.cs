@@ -590,12 +590,10 @@ public class Recorder : MonoBehaviour
         indices[2] = (index + 1) >= m_currentReplay.m_nbSnaps ? index : (index + 1);
         indices[3] = (index + 2) >= m_currentReplay.m_nbSnaps ? indices[2] : (index + 2);
 
-        // These four names do not match their roles: the points are in order index-1, index,
-        // index+1, index+2, and the weights in sample are written for that order.
-        Vector3 curPos = m_currentReplay.m_arSnapshots[indices[0]].pos();
-        Vector3 nextPos = m_currentReplay.m_arSnapshots[indices[1]].pos();
-        Vector3 twoAheadPos = m_currentReplay.m_arSnapshots[indices[2]].pos();
-        Vector3 prevPos = m_currentReplay.m_arSnapshots[indices[3]].pos();
+        Vector3 prevPos = m_currentReplay.m_arSnapshots[indices[0]].pos();
+        Vector3 curPos = m_currentReplay.m_arSnapshots[indices[1]].pos();
+        Vector3 nextPos = m_currentReplay.m_arSnapshots[indices[2]].pos();
+        Vector3 twoAheadPos = m_currentReplay.m_arSnapshots[indices[3]].pos();
 
         float tNorm2 = tNorm * tNorm;
         float tNorm3 = tNorm2 * tNorm;
@@ -610,8 +608,8 @@ public class Recorder : MonoBehaviour
             tNorm3 - tNorm2);
 
         return new Vector3(
-            0.5f * (sample.x * curPos.x + sample.y * nextPos.x + sample.z * twoAheadPos.x + sample.w * prevPos.x),
-            0.5f * (sample.x * curPos.y + sample.y * nextPos.y + sample.z * twoAheadPos.y + sample.w * prevPos.y),
-            0.5f * (sample.x * curPos.z + sample.y * nextPos.z + sample.z * twoAheadPos.z + sample.w * prevPos.z));
+            0.5f * (sample.x * prevPos.x + sample.y * curPos.x + sample.z * nextPos.x + sample.w * twoAheadPos.x),
+            0.5f * (sample.x * prevPos.y + sample.y * curPos.y + sample.z * nextPos.y + sample.w * twoAheadPos.y),
+            0.5f * (sample.x * prevPos.z + sample.y * curPos.z + sample.z * nextPos.z + sample.w * twoAheadPos.z));
     }
 }

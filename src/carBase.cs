@@ -168,7 +168,7 @@ public abstract class carBase : MonoBehaviour
 	/// <summary>
 	/// A negative gear reads the audio multiplier of gear 0.
 	/// </summary>
-	public float GearTreshMult { get { return CAR_SPECS.GetCarSpecs(carType).GearAudioMult[Mathf.Max(0, gearCurrent)]; } }
+	public float GearAudioMult { get { return CAR_SPECS.GetCarSpecs(carType).GearAudioMult[Mathf.Max(0, gearCurrent)]; } }
 	
 	public int GearCurrent 
 	{
