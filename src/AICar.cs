@@ -888,8 +888,8 @@ public class AICar : carBase
         // Spin direction depends on which side the wall normal faces. The push-out impulse reaches
         // full strength at speed 30.
         float rot = Mathf.Sign(Vector3.Dot(transform.right, collision.contacts[0].normal));
-        ((Component)transform).GetComponent<Rigidbody>().AddForce(collision.contacts[0].normal * 1000f * Mathf.Clamp01(MySpeed / 30.0f), ForceMode.Impulse);
-        ((Component)transform).GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+        transform.GetComponent<Rigidbody>().AddForce(collision.contacts[0].normal * 1000f * Mathf.Clamp01(MySpeed / 30.0f), ForceMode.Impulse);
+        transform.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 
         if (MySpeed > 15f)
         {
@@ -900,13 +900,13 @@ public class AICar : carBase
         // reversing, flips the turn.
         if (Vector3.Dot(transform.forward, collision.contacts[0].normal) < 0f)
         {
-            ((Component)transform).GetComponent<Rigidbody>().AddTorque(transform.up * rot * 1000f * m_speedGoal, ForceMode.Impulse);
+            transform.GetComponent<Rigidbody>().AddTorque(transform.up * rot * 1000f * m_speedGoal, ForceMode.Impulse);
         }
     }
 
     private void OnOpponentCollisionEnter(Collision collision)
     {
-        ((Component)transform).GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
+        transform.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
     }
 
 	public void updateBreak(bool db)

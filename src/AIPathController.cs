@@ -26,9 +26,9 @@ public class AIPathController : MonoBehaviour {
 	}
 	
 	public void AddNewAIPath(ArrayList sources){
-		AIPath path = (AIPath)gameObject.AddComponent<AIPath>();
+		AIPath path = gameObject.AddComponent<AIPath>();
 		path.BuildAIPath(sources);
-		aiPathList.Add((AIPath)path);
+		aiPathList.Add(path);
 	}
 	
 	public AIPath GetAIPath(Transform aiCar){

@@ -1336,7 +1336,7 @@ public class CAR_SPECS
 		}
 		if(CHEATS.s_aiSpoiler != -1)
 		{
-			carCostume.spoiler = (int)CHEATS.s_aiSpoiler;
+			carCostume.spoiler = CHEATS.s_aiSpoiler;
 		}
 		if(CHEATS.s_aiWheel != -1)
 		{
@@ -1380,7 +1380,7 @@ public class CAR_SPECS
 		}
 		if(CHEATS.s_carSpoiler != -1)
 		{
-			costume.spoiler = (int)CHEATS.s_carSpoiler;
+			costume.spoiler = CHEATS.s_carSpoiler;
 		}
 		if(CHEATS.s_carWheel != -1)
 		{
@@ -1585,7 +1585,7 @@ public class CAR_SPECS
 		if(shadowTexture)
 		{
 			SkinnedMeshRenderer mesh = carShadow.GetComponentInChildren<SkinnedMeshRenderer>();
-			(mesh.GetComponent<Renderer>().material as Material).mainTexture = shadowTexture;
+			mesh.GetComponent<Renderer>().material.mainTexture = shadowTexture;
 		}
 		else
 		{

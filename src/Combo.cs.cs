@@ -506,7 +506,7 @@ public class ComboController
         if( IsBonusActive(eBonusType.Style) )
         {
             // The cap is ANGLE_MAX_MULT - 1 before the +1, so the result is 1..5.
-            int mult = Mathf.Min( (int) ( ( angle - ANGLE_MIN ) / ANGLE_DIVIDER ), ANGLE_MAX_MULT - 1 ) + 1;
+            int mult = Mathf.Min( ( angle - ANGLE_MIN ) / ANGLE_DIVIDER, ANGLE_MAX_MULT - 1 ) + 1;
             m_currentMult += mult;
         }
     }

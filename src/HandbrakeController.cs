@@ -22,7 +22,7 @@ public class HandbrakeController : MonoBehaviour
     {
         INSTANCE = this;
 
-        m_button = (UIStateToggleBtn) GameUtil.FindChildByName(gameObject, "EBRAKE").GetComponent<UIStateToggleBtn>();
+        m_button = GameUtil.FindChildByName(gameObject, "EBRAKE").GetComponent<UIStateToggleBtn>();
         m_button.controlIsEnabled = false;
 		m_buttonRect = GameUtil.CreateRectAroundUIShape(m_button.transform.parent.position, m_button.width, m_button.height, m_button.transform.root.localScale.x * 2, m_button.transform.root.localScale.y * 2);
         Destroy(m_button.gameObject.GetComponent<Collider>());

@@ -575,7 +575,7 @@ public class OnlineConnectionManager : MonoBehaviour
 
         // Host only: the second user has entered the game room, so the host sends its player data
         // first. The timeout is cancelled so the exchange is not cut off.
-        if ((int)CONST.SESSION_MODE == (int)GameKitSessionMode.Server && room.IsGame && !room.IsHidden && room.UserCount == 2)
+        if (CONST.SESSION_MODE == GameKitSessionMode.Server && room.IsGame && !room.IsHidden && room.UserCount == 2)
         {
             Log("Step 4: Send Server userinfo to Client");
             CancelInvoke("Disconnect");

@@ -162,7 +162,7 @@ public class PlayerProfile {
             int totalTrack = TRACKS.GetProgressTotal();
             for (int i = 0; i < totalTrack; ++i)
             {
-                eTrack track = (eTrack)TRACKS.GetTrackUnlockOrder(i);
+                eTrack track = TRACKS.GetTrackUnlockOrder(i);
                 achievement += ACHIEVEMENT.GetAchievementCount(track);
             }
 
@@ -181,7 +181,7 @@ public class PlayerProfile {
             int totalCar = CAR_SPECS.GetProgressTotal();
             for (int i = 0; i < totalCar; ++i)
             {
-                eCarType carType = (eCarType)CAR_SPECS.GetCarUnlockOrder(i);
+                eCarType carType = CAR_SPECS.GetCarUnlockOrder(i);
                 int carIndex = CAR_SPECS.GetCarIndex(carType);
                 if (!CAR_SPECS.IsCarLocked(carIndex))
                 {
@@ -205,7 +205,7 @@ public class PlayerProfile {
             int totalTrack = TRACKS.GetProgressTotal();
             for (int i = 0; i < totalTrack; ++i)
             {
-                eTrack trackType = (eTrack)TRACKS.GetTrackUnlockOrder(i);
+                eTrack trackType = TRACKS.GetTrackUnlockOrder(i);
                 int trackIndex = TRACKS.GetTrackIndex(trackType);
                 if (!TRACKS.IsTrackLocked(trackIndex))
                 {

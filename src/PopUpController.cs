@@ -202,19 +202,19 @@ public class PopUpController : UIBase
         buttonTemp.touchScaleFactor = new Vector3(2f, 2f, 1f);
         GameObject closeBtnOW = buttonRoot;
 
-        buttonRoot = (GameObject)rootGO.transform.FindChild("UICommonLayer/UIPopupPanel").gameObject;
+        buttonRoot = rootGO.transform.FindChild("UICommonLayer/UIPopupPanel").gameObject;
         panelButton = buttonRoot.GetComponent<UIButton>();
 
-        buttonRoot = (GameObject)rootGO.transform.FindChild("UITextLayer/UITextTitle").gameObject;
+        buttonRoot = rootGO.transform.FindChild("UITextLayer/UITextTitle").gameObject;
         popupTitle = buttonRoot.GetComponent<SpriteTextNew>();
 
-        buttonRoot = (GameObject)rootGO.transform.FindChild("UITextLayer/UITextBody").gameObject;
+        buttonRoot = rootGO.transform.FindChild("UITextLayer/UITextBody").gameObject;
         popupBody = buttonRoot.GetComponent<SpriteTextNew>();
 
-        buttonRoot = (GameObject)rootGO.transform.FindChild("UITextLayer/UITextPrice").gameObject;
+        buttonRoot = rootGO.transform.FindChild("UITextLayer/UITextPrice").gameObject;
         priceText = buttonRoot.GetComponent<SpriteText>();
 
-        buttonRoot = (GameObject)rootGO.transform.FindChild("UITextLayer/UITextCost").gameObject;
+        buttonRoot = rootGO.transform.FindChild("UITextLayer/UITextCost").gameObject;
         costText = buttonRoot.GetComponent<SpriteText>();
 
         // Navigation links per button are left, right, up and down, each optional. Left and right
@@ -836,8 +836,7 @@ public class PopUpController : UIBase
     /// </summary>
     protected override bool CanBeActiveNav()
     {
-        bool value = true;
-        return IsPopupActive() == value;
+        return IsPopupActive();
     }
 
     protected override void OnItemSelect(ref eInputEvent evt)

@@ -63,17 +63,17 @@ public class snapShot
         json.Clear();
         // Values are written as strings because DeserializedJSON reads every field back with "as
         // string" and TryParse.
-        json.Add("px", System.Convert.ToSingle(px).ToString());
-        json.Add("py", System.Convert.ToSingle(py).ToString());
-        json.Add("pz", System.Convert.ToSingle(pz).ToString());
-        json.Add("qx", System.Convert.ToSingle(qx).ToString());
-        json.Add("qy", System.Convert.ToSingle(qy).ToString());
-        json.Add("qz", System.Convert.ToSingle(qz).ToString());
-        json.Add("qw", System.Convert.ToSingle(qw).ToString());
-        json.Add("motor_speed", System.Convert.ToSingle(motorSpeed).ToString());
-        json.Add("car_speed", System.Convert.ToSingle(carSpeed).ToString());
-        json.Add("slide_speed", System.Convert.ToSingle(slideSpeed).ToString());
-        json.Add("steer", System.Convert.ToSingle(steer).ToString());
+        json.Add("px", px.ToString());
+        json.Add("py", py.ToString());
+        json.Add("pz", pz.ToString());
+        json.Add("qx", qx.ToString());
+        json.Add("qy", qy.ToString());
+        json.Add("qz", qz.ToString());
+        json.Add("qw", qw.ToString());
+        json.Add("motor_speed", motorSpeed.ToString());
+        json.Add("car_speed", carSpeed.ToString());
+        json.Add("slide_speed", slideSpeed.ToString());
+        json.Add("steer", steer.ToString());
         json.Add("score", score.ToString());
         json.Add("gear", gear.ToString());
 
@@ -91,7 +91,7 @@ public class snapShot
     {
         try
         {
-            Hashtable jsonObject = (Hashtable)MiniJsonExtensions.hashtableFromJson(jsonString);
+            Hashtable jsonObject = MiniJsonExtensions.hashtableFromJson(jsonString);
 
             // If a key is missing or fails to parse, TryParse sets that field to 0 and does not
             // throw.

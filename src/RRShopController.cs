@@ -472,93 +472,93 @@ public class RRShopController : UIBase
 	
 		// cash panel
 		goi = m_cashPanel.transform.FindChild("UIButtonLayer/1_UIInAppSparechangeBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnPackage1";
 		_appSparechangeBtn = goi;
 		
 		goi = m_cashPanel.transform.FindChild("UIButtonLayer/2_UIInAppPiggybankBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnPackage2";
 		_appPiggybankBtn = goi;
 		
 		goi = m_cashPanel.transform.FindChild("UIButtonLayer/3_UIInAppPocketmoneyBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnPackage3";
 		_appPocketmoneyBtn = goi;
 		
 		goi = m_cashPanel.transform.FindChild("UIButtonLayer/4_UIInAppStockofcashBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnPackage4";
 		_appStockofcashBtn = goi;
 
 		goi = m_cashPanel.transform.FindChild("UIButtonLayer/5_UIInAppBagofcashBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnPackage5";
 		_appBagofcashBtn = goi;
 		
 		goi = m_cashPanel.transform.FindChild("UIButtonLayer/6_UIInAppBrifcaseBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnPackage6";
 		_appBrifcaseBtn = goi;
 		
 		goi = m_cashPanel.transform.FindChild("UIButtonLayer/7_UIInAppBankvaultBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnPackage7";
 		_appBankvaultBtn = goi;
 		
 		goi = m_cashPanel.transform.FindChild("UIButtonLayer/8_UIInAppUnlimitedcashBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnPackage8";
 		_appUnlimitedcashBtn = goi;
 
 		// item panel
 		goi = m_itemPanel.transform.FindChild("UIButtonLayer/1_UIDoubleGenBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnItem1";
 		_doubleGenBtn = goi;
 		
 		goi = m_itemPanel.transform.FindChild("UIButtonLayer/2_UIQuadGenBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnItem2";
 		_quadGenBtn = goi;
 		
 		goi = m_itemPanel.transform.FindChild("UIButtonLayer/3_UIUnlimitedBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnItem3";
 		_unlimitedCashBtn = goi;
 
 		goi = m_itemPanel.transform.FindChild("UIButtonLayer/4_UIUnlockTrackBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnItem4";
 		_unlockTrackBtn = goi;
 		
 		goi = m_itemPanel.transform.FindChild("UIButtonLayer/5_UIUnlockCarBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnItem5";
 		_unlockCarBtn = goi;
 		
 		goi = m_itemPanel.transform.FindChild("UIButtonLayer/6_UIMaxStatBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnItem6";
 		_maxStatBtn = goi;		
 
 		// left & right arrows
 		goi = gf.transform.FindChild("UICommonLayer/UIBotBar/UILeftArrowBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnBack";
 		m_backGO = goi;
@@ -566,20 +566,20 @@ public class RRShopController : UIBase
 
 		// common
 		goi = gf.transform.FindChild("UICommonLayer/UIFreeEXPBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.scriptWithMethodToInvoke = this;
 		btn.methodToInvoke = "OnFreeEXP";
 		_freeEXP = goi;
 
 		goi = gf.transform.FindChild("UICommonLayer/UICashBtn").gameObject;
-		btn2 = goi.GetComponent<UIStateToggleBtn>() as UIStateToggleBtn;
+		btn2 = goi.GetComponent<UIStateToggleBtn>();
 		btn2.scriptWithMethodToInvoke = this;
 		btn2.methodToInvoke = "OnCashState";
 		GameObject cashRef = goi;
 		cashBtn = btn2;
 
 		goi = gf.transform.FindChild("UICommonLayer/UIItemBtn").gameObject;
-		btn2 = goi.GetComponent<UIStateToggleBtn>() as UIStateToggleBtn;
+		btn2 = goi.GetComponent<UIStateToggleBtn>();
 		btn2.scriptWithMethodToInvoke = this;
 		btn2.methodToInvoke = "OnItemState";
 		GameObject itemRef = goi;
@@ -592,7 +592,7 @@ public class RRShopController : UIBase
 		itemDescTextExp = m_itemPanel.transform.FindChild("UIPanelDesTextFreeEXP").gameObject;
 
 		goi = gf.transform.FindChild("UICommonLayer/UIBotBar/UIRightArrowBtn").gameObject;
-		btn = goi.GetComponent<UIButton>() as UIButton;
+		btn = goi.GetComponent<UIButton>();
 		btn.Hide(true);
 
 		AddNavButton(backGO,null,new GameObject[]{_appBagofcashBtn,_unlockTrackBtn},new GameObject[]{_appBagofcashBtn,_unlockTrackBtn},null,"OnBack");

@@ -8,7 +8,7 @@ public class SliderButtonOverlay : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		m_Button = GetComponent<UIButton>();
-		m_Slider = (UISlider)transform.parent.GetComponent<UISlider>();
+		m_Slider = transform.parent.GetComponent<UISlider>();
 	}
 	
 	// Update is called once per frame

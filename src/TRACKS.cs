@@ -335,8 +335,7 @@ public class TRACKS
 	public static int GetCurrentTrackIndex()
 	{
 		// Defaults to 0 (the first track in unlock order) when nothing has been saved.
-		int track = PlayerPrefsExt.GetInt(CONST.KEY_TRACK_INDEX, 0);
-		return track;
+		return PlayerPrefsExt.GetInt(CONST.KEY_TRACK_INDEX, 0);
 	}
 	
 	public static int GetCurrentNumberInTrackName()

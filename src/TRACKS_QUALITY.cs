@@ -656,7 +656,7 @@ public class TRACKS_QUALITY
         Material[] arMats = new Material[(int)eRequestedTrackTexture.RTT_COUNT];
         // The default GetComponentsInChildren skips inactive children, so their materials are not
         // replaced.
-        Renderer[] arRenderers = trackRootNode.GetComponentsInChildren<Renderer>() as Renderer[];
+        Renderer[] arRenderers = trackRootNode.GetComponentsInChildren<Renderer>();
 
         foreach (Renderer r in arRenderers)
         {

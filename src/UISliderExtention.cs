@@ -58,7 +58,7 @@ public class UISliderExtention : MonoBehaviour {
 			Vector2 touchPos = Vector2.zero;
 			Touch touch = Input.GetTouch(0);
 			
-			touchPos = (Vector2)touch.position;
+			touchPos = touch.position;
 			  
 			if(m_touchRect.Contains(touchPos))
 			{

@@ -316,8 +316,7 @@ public class carRemote : carBase
 			float.TryParse(netTransformHash["vx"] as string, out vx);
 			float.TryParse(netTransformHash["vy"] as string, out vy);
 			float.TryParse(netTransformHash["vz"] as string, out vz);
-			UnityEngine.Vector3 tmpVelocity = new UnityEngine.Vector3(vx, vy, vz);
-			lastVelocity = tmpVelocity;
+			lastVelocity = new UnityEngine.Vector3(vx, vy, vz);
 			
 			//Apply
 			prevSnap			= currentSnap;
