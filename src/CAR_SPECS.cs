@@ -1068,7 +1068,7 @@ public class CAR_SPECS
 	{
 		// Item keys for cars start at 1, so unlock index i maps to eItemKeys value 1+i. Unlocking
 		// a car also unlocks its stock wheel.
-		UNLOCKING.UnlockItem((eItemKeys)(1+index));
+		UNLOCKING.UnlockItem((eItemKeys)((int)eItemKeys.Car01_Default + index));
 		//Unlock stock
 		UNLOCKING.UnlockItem(GetDefaultWheel(index));
 

@@ -174,7 +174,7 @@ public class CHEATS : MonoBehaviour
         {
             eUpgrade upgrade = (eUpgrade) upgradeIterator;
             for (int stageIterator = 0;
-                stageIterator < 5;
+                stageIterator < (int)eUpgradeStage.qty;
                 stageIterator++)
             {
                 eUpgradeStage stage = (eUpgradeStage) stageIterator;

@@ -85,9 +85,7 @@ public class CameraFollow : MonoBehaviour
 
         // Steering tilt stays off with stability off or with the virtual wheel, and always in the
         // Windows and macOS editors and macOS player.
-        int stabilityState = (int)GAME_SETTINGS.StabilityState;
-
-        if (stabilityState == 0 ||
+        if (GAME_SETTINGS.StabilityState == eActiveState.disabled ||
            GAME_SETTINGS.SteeringType == eSteeringType.virtual_wheel)
         {
             isStablizerOn = false;

@@ -639,12 +639,12 @@ public class CarSoundController : MonoBehaviour
 		
 		// These one-shot scale factors must match the ones used again in UpdateTireSkid,
 		// PlayDamage and PlayStaySound.
-		m_srcGear.volume = m_volumeSFX * 0.3f;
-		m_srcDamage.volume = m_volumeSFX * 0.5f;
-		m_srcScrape.volume = m_volumeSFX * 0.5f;		
-		m_srcBackfire.volume = m_volumeSFX * 0.4f;
-		m_srcTireStart.volume = m_volumeSFX * 0.55f;
-		m_srcTireSkid.volume = m_volumeSFX * 0.55f;
+		m_srcGear.volume = m_volumeSFX * GAME_SETTINGS.c_volumeGear;
+		m_srcDamage.volume = m_volumeSFX * GAME_SETTINGS.c_volumeDamage;
+		m_srcScrape.volume = m_volumeSFX * GAME_SETTINGS.c_volumeScrapeBarrier;		
+		m_srcBackfire.volume = m_volumeSFX * GAME_SETTINGS.c_volumeBackfire;
+		m_srcTireStart.volume = m_volumeSFX * GAME_SETTINGS.c_volumeTireStart;
+		m_srcTireSkid.volume = m_volumeSFX * GAME_SETTINGS.c_volumeTireSkid;
 		
 	}
 
@@ -658,7 +658,7 @@ public class CarSoundController : MonoBehaviour
 			GameObject go = new GameObject("MotorOn"+i.ToString());
 			m_arMotorOn[i] = go.AddComponent<AudioSource>();
 			m_arMotorOn[i].loop = true;
-			m_arMotorOn[i].minDistance = 10f;
+			m_arMotorOn[i].minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 			m_arMotorOn[i].clip = GetAudioClip(c_arMotorOnSounds[m_soundTypeIdx][i]);
 			m_arMotorOn[i].volume = 0.0f;
 			m_arMotorOn[i].playOnAwake = false;
@@ -672,7 +672,7 @@ public class CarSoundController : MonoBehaviour
 			GameObject go = new GameObject("MotorOff"+i.ToString());
 			m_arMotorOff[i] = go.AddComponent<AudioSource>();
 			m_arMotorOff[i].loop = true;
-			m_arMotorOff[i].minDistance = 10f;
+			m_arMotorOff[i].minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 			m_arMotorOff[i].clip = GetAudioClip(c_arMotorOffSounds[m_soundTypeIdx][i]);
 			m_arMotorOff[i].volume = 0.0f;
 			m_arMotorOff[i].spatialBlend = 1f;
@@ -690,7 +690,7 @@ public class CarSoundController : MonoBehaviour
 			GameObject tubro = new GameObject("Turbo");
 			m_srcTurbo = tubro.AddComponent<AudioSource>();
 			m_srcTurbo.loop = false;
-			m_srcTurbo.minDistance = 10f;
+			m_srcTurbo.minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 			m_srcTurbo.volume = 0.0f;		
 			m_srcTurbo.spatialBlend = 1f;
 			m_srcTurbo.playOnAwake = false;
@@ -705,7 +705,7 @@ public class CarSoundController : MonoBehaviour
 			GameObject rumble = new GameObject("Rumble");
 			m_srcMotorOffRumble = rumble.AddComponent<AudioSource>();
 			m_srcMotorOffRumble.loop = true;
-			m_srcMotorOffRumble.minDistance = 10f;
+			m_srcMotorOffRumble.minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 			m_srcMotorOffRumble.clip = GetAudioClip(eCarSound.Rumble1);
 			m_srcMotorOffRumble.volume = 0.0f;			
 			m_srcMotorOffRumble.spatialBlend = 1f;
@@ -721,7 +721,7 @@ public class CarSoundController : MonoBehaviour
 			GameObject exhaust = new GameObject("Exhaust");
 			m_srcExhaustResonation = exhaust.AddComponent<AudioSource>();
 			m_srcExhaustResonation.loop = true;
-			m_srcExhaustResonation.minDistance = 10f;
+			m_srcExhaustResonation.minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 			m_srcExhaustResonation.clip = GetAudioClip(eCarSound.ExhaustResonation);
 			m_srcExhaustResonation.volume = 0.0f;		
 			m_srcExhaustResonation.spatialBlend = 1f;
@@ -735,7 +735,7 @@ public class CarSoundController : MonoBehaviour
 		GameObject gearGo = new GameObject("Gear");
 		m_srcGear = gearGo.AddComponent<AudioSource>();
 		m_srcGear.loop = false;
-		m_srcGear.minDistance = 10f;
+		m_srcGear.minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 		m_srcGear.volume = 0.0f;		
 		m_srcGear.spatialBlend = 1f;
 		m_srcGear.playOnAwake = false;
@@ -747,7 +747,7 @@ public class CarSoundController : MonoBehaviour
 		GameObject backfireGo = new GameObject("Backfire");
 		m_srcBackfire = backfireGo.AddComponent<AudioSource>();
 		m_srcBackfire.loop = false;
-		m_srcBackfire.minDistance = 10f;
+		m_srcBackfire.minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 		m_srcBackfire.volume = 0.0f;		
 		m_srcBackfire.spatialBlend = 1f;
 		m_srcBackfire.playOnAwake = false;
@@ -758,7 +758,7 @@ public class CarSoundController : MonoBehaviour
 		GameObject tireStartGo = new GameObject("TireStart");
 		m_srcTireStart = tireStartGo.AddComponent<AudioSource>();
 		m_srcTireStart.loop = false;
-		m_srcTireStart.minDistance = 10f;
+		m_srcTireStart.minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 		m_srcTireStart.clip = Resources.Load("Audio/InGame/tire_start", typeof(AudioClip)) as AudioClip;
 		m_srcTireStart.volume = 0.0f;		
 		m_srcTireStart.spatialBlend = 1f;
@@ -770,7 +770,7 @@ public class CarSoundController : MonoBehaviour
 		GameObject tireSkidGo = new GameObject("TireSkid");
 		m_srcTireSkid = tireSkidGo.AddComponent<AudioSource>();
 		m_srcTireSkid.loop = true;
-		m_srcTireSkid.minDistance = 10f;
+		m_srcTireSkid.minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 		m_srcTireSkid.clip = arTireSkidClips[0];
 		m_srcTireSkid.volume = 0.0f;		
 		m_srcTireSkid.spatialBlend = 1f;
@@ -783,7 +783,7 @@ public class CarSoundController : MonoBehaviour
 		GameObject damageGo = new GameObject("Damage");
 		m_srcDamage = damageGo.AddComponent<AudioSource>();
 		m_srcDamage.loop = false;
-		m_srcDamage.minDistance = 10f;
+		m_srcDamage.minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 		m_srcDamage.volume = 0.0f;		
 		m_srcDamage.spatialBlend = 1f;
 		m_srcDamage.playOnAwake = false;
@@ -795,7 +795,7 @@ public class CarSoundController : MonoBehaviour
 		GameObject barrierScrapeGO = new GameObject("BarrierScrape");
 		m_srcScrape = barrierScrapeGO.AddComponent<AudioSource>();
 		m_srcScrape.loop = true;
-		m_srcScrape.minDistance = 10f;
+		m_srcScrape.minDistance = GAME_SETTINGS.c_audioDistanceIngame;
 		m_srcScrape.clip = arDamageAudioClips[(int)eCarDamageSound.ScrapeBarrier];
 		m_srcScrape.volume = 0.0f;		
 		m_srcScrape.spatialBlend = 1f;
@@ -1147,7 +1147,7 @@ public class CarSoundController : MonoBehaviour
 			
 			// Volume reaches full at a speed of 12 and a slide of 20. The pitch rises 0.01 for
 			// each unit of slide above 0.7.
-			m_srcTireSkid.volume = Mathf.Clamp01(carSpeed / 12f) * Mathf.Clamp01(slideSpeed / 20f) * m_volumeSFX * 0.55f;
+			m_srcTireSkid.volume = Mathf.Clamp01(carSpeed / 12f) * Mathf.Clamp01(slideSpeed / 20f) * m_volumeSFX * GAME_SETTINGS.c_volumeTireSkid;
 			m_srcTireSkid.pitch = 0.7f + 0.01f * slideSpeed;
 			m_lastTireSkidSign = m_car.SlideSign;
 		}
@@ -1216,7 +1216,7 @@ public class CarSoundController : MonoBehaviour
 			m_srcDamage.clip = arDamageAudioClips[(int)carDamageSound];
 			// Damage volume scales with the current speed value and is set only when a new hit
 			// starts.
-			m_srcDamage.volume = Mathf.Abs(m_car.SpeedCurrent) * m_volumeSFX * 0.5f;
+			m_srcDamage.volume = Mathf.Abs(m_car.SpeedCurrent) * m_volumeSFX * GAME_SETTINGS.c_volumeDamage;
 			m_srcDamage.Play();
 		}
 	}
@@ -1233,7 +1233,7 @@ public class CarSoundController : MonoBehaviour
 			{
 				m_srcScrape.Play();
 			}
-			m_srcScrape.volume = Mathf.Clamp01(m_car.MySpeed / 20f) * m_volumeSFX * 0.5f;
+			m_srcScrape.volume = Mathf.Clamp01(m_car.MySpeed / 20f) * m_volumeSFX * GAME_SETTINGS.c_volumeScrapeBarrier;
 			break;
 		}
 	}

@@ -423,7 +423,7 @@ public class ComboController
 
     private void InitUIElements(GameObject hudTextsGO)
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < (int)eBonusType.qty; i++)
         {
             m_arBonusTexts[i] = (SpriteText)GameUtil.FindChildByName(hudTextsGO, c_arBonusTextNames[i]).GetComponent("SpriteText");
             m_arBonusTexts[i].Text = Language.Get(c_arBonusKeyNames[i]);

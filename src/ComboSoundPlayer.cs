@@ -26,7 +26,7 @@ public class ComboSoundPlayer : MonoBehaviour
 	{
 		// Plays only with the given probability: with 0.3, a draw in [0,100) below 30 passes.
 		// Muted crowd sound always skips.
-		if (Random.Range(0.0f, 100.0f) >= CONST.COMBO_SOUND_PLAY_PROBABILITY * 100.0f || GAME_SETTINGS.CrowSound == 0)
+		if (Random.Range(0.0f, 100.0f) >= CONST.COMBO_SOUND_PLAY_PROBABILITY * 100.0f || GAME_SETTINGS.CrowSound == eActiveState.disabled)
 			return;
 		
 		// The int overload of Random.Range excludes the upper bound, so the index stays in

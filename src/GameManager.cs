@@ -94,7 +94,7 @@ public class GameManager
     */
     public int GetDevicePlaymodeOffset()
     {
-        return (int)DEVICE.DEVICE_CLASS * 5 + (int)m_PlayMode;
+        return (int)DEVICE.DEVICE_CLASS * (int)ePlayMode.playmode_qty + (int)m_PlayMode;
     }
 #endregion
 

@@ -746,7 +746,7 @@ public class HUDController : UIBase
     public void HandleReverse()
     {
         // Reverse always runs at half power.
-        playerRef.updateReverseMotor(-0.5f, false);
+        playerRef.updateReverseMotor(carBase.REVERSE_SPEED, false);
     }
 
     public void HandleStopReverse()

@@ -92,7 +92,7 @@ public class IAPController : MonoBehaviour
     	if(productIdentifier.ToLower() == bundleName.ToLower())
         {
             GameManager.Instance.Player.UnlimitedCash = true;
-            GameManager.Instance.Player.Money = 9999999;
+            GameManager.Instance.Player.Money = CONST.MAX_CASH_LIMIT;
         	PlayerPrefsExt.Save();
         	if(showPopup)
             	PopUpController.INSTANCE.ShowInfoPopup(Language.Get("text_purchased"), Language.Get("popup_item_unlimitedcash_text"));
@@ -135,7 +135,7 @@ public class IAPController : MonoBehaviour
         	GameManager.Instance.Player.UnlockAllCars = true;
 
         	// unlocks all the cars effectively
-        	for(int c = 0; c < 13; c++)
+        	for(int c = 0; c < (int)eCarType.total; c++)
         	{
 	    		CAR_SPECS.UnlockCar(c);
         	}
@@ -159,13 +159,13 @@ public class IAPController : MonoBehaviour
         	GameManager.Instance.Player.MaxAllStats = true;
 
         	// unlocks all the car upgrades, unlocks and purchases all the upgrades
-        	for(int c = 0; c < 13; c++)
+        	for(int c = 0; c < (int)eCarType.total; c++)
         	{
-        		for(int u = 0; u < 12; u++)
+        		for(int u = 0; u < (int)eUpgrade.qty; u++)
         		{
 	        		GameManager.Instance.Player.SetUpgradeAllUnlocked((eCarType)c, (eUpgrade)u, true);
         	
-	        		for(int s = 0; s < 5; s++)
+	        		for(int s = 0; s < (int)eUpgradeStage.qty; s++)
 	        		{
 		        		GameManager.Instance.Player.SetUpgradeStagePurchased((eCarType)c, (eUpgrade)u, (eUpgradeStage)s);
 	        		}

@@ -96,7 +96,7 @@ public class PauseMenuController : UIBase {
 		ExtMenuScriptCamera = goMainSensitiveBtn.GetComponent<UIButtonExtPauseMenu>();
 		// The five states follow eSensitivitySettings order; index and enum value must stay in
 		// step.
-		for(int i=0; i<5;i++)
+		for(int i=0; i<(int)eSensitivitySettings.qty;i++)
 		{	
 			eSensitivitySettings sensitivity = (eSensitivitySettings)i;
 			ExtMenuScriptCamera.AddState(sensitivity.ToString().ToUpper());
@@ -205,7 +205,7 @@ public class PauseMenuController : UIBase {
 		ExtMenuScript = goMainSensitiveBtn.GetComponent<UIButtonExtPauseMenu>();
 		// This is the second sensitivity button; OnSensitivityChange keeps it in sync with
 		// _sensitivityGo.
-		for(int i=0; i<5;i++)
+		for(int i=0; i<(int)eSensitivitySettings.qty;i++)
 		{	
 			eSensitivitySettings sensitivity = (eSensitivitySettings)i;
 			ExtMenuScript.AddState(sensitivity.ToString().ToUpper());
@@ -247,7 +247,7 @@ public class PauseMenuController : UIBase {
 		ExtMenuScriptOpacity.scriptTocall = this;
 		ExtMenuScriptOpacity.methodTocall = "OnOpacityChange";
 		// Five opacity states in eOpacitySettings order; ChangeOpacity cycles with %5 to match.
-		for(int i=0;i<5;i++)
+		for(int i=0;i<(int)eOpacitySettings.qty;i++)
 		{
 			eOpacitySettings esetting = (eOpacitySettings)i;
 			ExtMenuScriptOpacity.AddState(esetting.ToString().ToUpper());
@@ -424,7 +424,7 @@ public class PauseMenuController : UIBase {
 	public void ChangeSteering()
 	{
 	    int currentIndex=(int)GAME_SETTINGS.SteeringType;
-		int index = (currentIndex+1)%2;
+		int index = (currentIndex+1)%(int)eSteeringType.qty;
 		this.OnSteeringChange(index);
 		if(_steeringTypeGO.activeSelf){
             GameObject SteerbtnGO = this._steeringTypeGO;
@@ -440,7 +440,7 @@ public class PauseMenuController : UIBase {
 	public void ChangeSensitivity()
 	{
 	    int currentIndex=(int)GAME_SETTINGS.SensitivitySettings;
-		int index = (currentIndex+1)%5;
+		int index = (currentIndex+1)%(int)eSensitivitySettings.qty;
 		this.OnSensitivityChange(index);
 		if(_sensitivityTypeGO.activeSelf){
             GameObject SensibtnGO = this._sensitivityTypeGO;
@@ -586,7 +586,7 @@ public class PauseMenuController : UIBase {
             return;
         }
 	    int currentIndex=(int)GAME_SETTINGS.ThrottleStyle;
-		int index = (currentIndex+1)%2;
+		int index = (currentIndex+1)%(int)eThrottleStyle.qty;
 		this.OnThrottleStyleChange(index);
 		if(_throttleGO.activeSelf){
             GameObject ThrottlebtnGO = this._throttleGO;
@@ -617,7 +617,7 @@ public class PauseMenuController : UIBase {
 	void ChangeOpacity()
 	{
 	    int currentIndex=(int)GAME_SETTINGS.HUDOpcacity;
-		int index = (currentIndex+1)%5;
+		int index = (currentIndex+1)%(int)eOpacitySettings.qty;
 		this.OnOpacityChange(index);
 		if(_opacityGO.activeSelf){
             GameObject opacitybtnGO = this._opacityGO;

@@ -95,7 +95,7 @@ public class PedalController : MonoBehaviour
     /// </summary>
     void UpdateReverse() {
         if (IsReversePressed()) {
-            m_playerRef.updateReverseMotor(-0.5f, false);
+            m_playerRef.updateReverseMotor(carBase.REVERSE_SPEED, false);
         } else {
             m_playerRef.updateReverseMotor(0.0f, true);
             State = ePedalState.None;

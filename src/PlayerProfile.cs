@@ -49,7 +49,7 @@ public class PlayerProfile {
             int money = Mathf.Clamp(value, 0, CONST.MAX_CASH_LIMIT);
             // With UnlimitedCash set, the stored amount is fixed at 9999999 whatever value was
             // passed in.
-            money = (this.UnlimitedCash) ? 9999999 : money;
+            money = (this.UnlimitedCash) ? CONST.MAX_CASH_LIMIT : money;
             // Checksum input is the secret key, then the amount, then a trailing 0; any reader
             // that verifies it has to build the string the same way.
             string moneyString = string.Format("{0}{1}{2}", CONST.CASH_SECRET_KEY, money, 0);

@@ -493,7 +493,7 @@ public class RRGameSettingsController : UIBase
         obj = m_gameSettings.transform.FindChild("UIOptionsLayer/UISensitivityMid").gameObject;
         doubleState = obj.GetComponent<UIButtonGesture>();
         
-        for (int i = 0 ; i < 5 ; i++)
+        for (int i = 0 ; i < (int)eSensitivitySettings.qty ; i++)
         {
             eSensitivitySettings sensitivity = (eSensitivitySettings)i;
             doubleState.AddState(sensitivity.ToString().ToUpper());
@@ -1264,7 +1264,7 @@ public class RRGameSettingsController : UIBase
     {
         int index = (int)GAME_SETTINGS.SensitivitySettings;
         // Cycles five sensitivity levels. From 4, (4 + 1) % 5 = 0.
-        int resIndex = (index + 1) % 5;
+        int resIndex = (index + 1) % (int)eSensitivitySettings.qty;
 
         OnSensitivityChange(resIndex);
     }
@@ -1302,7 +1302,7 @@ public class RRGameSettingsController : UIBase
     private void OnSteeringChange()
     {
         int index = (int)GAME_SETTINGS.SteeringType;
-        int resIndex = (index + 1) % 2;
+        int resIndex = (index + 1) % (int)eSteeringType.qty;
 
         OnSteeringChange(resIndex);
     }
@@ -1324,7 +1324,7 @@ public class RRGameSettingsController : UIBase
     private void OnUnitChange()
     {
         int index = (int)GAME_SETTINGS.UnitType;
-        int resIndex = (index + 1) % 2;
+        int resIndex = (index + 1) % (int)eSpeedUnit.qty;
         
         OnUnitChange(resIndex);
     }
@@ -1362,7 +1362,7 @@ public class RRGameSettingsController : UIBase
     private void OnLBTypeChange()
     {
         int index = (int)GAME_SETTINGS.LBDefaultMode;
-        int resIndex = (index + 1) % 2;
+        int resIndex = (index + 1) % (int)eLBType.qty;
         
         OnLBTypeChange(resIndex);
     }

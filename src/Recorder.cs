@@ -548,7 +548,7 @@ public class Recorder : MonoBehaviour
         // Rebuilds the playback time from the corrected snapshot index. Each snapshot spans 20
         // fixed steps (the same as c_updateSkip); with a 0.02 s fixed step, index 10 and
         // timeDeltaNorm 0.25 give (10 + 0.5) * 20 * 0.02 = 4.2 s.
-        m_playbackTimeSum = (m_snapIdx + timeDeltaNorm*2) * 20 * Time.fixedDeltaTime;
+        m_playbackTimeSum = (m_snapIdx + timeDeltaNorm*2) * c_updateSkip * Time.fixedDeltaTime;
     }
     //-----------------------------------------------------------------------------------------------------------------------------
     public snapShot GetSnapshot()

@@ -156,7 +156,7 @@ public class ThrottleController : MonoBehaviour
 
     void UpdateReverse()
     {
-        m_playerRef.updateReverseMotor(-0.5f, false);
+        m_playerRef.updateReverseMotor(carBase.REVERSE_SPEED, false);
         if (!IsReversePressed())
         {
             m_fingerIndex = FINGER_NONE;

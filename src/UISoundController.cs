@@ -113,7 +113,7 @@ public class UISoundController : MonoBehaviour {
             AudioSource aSource = uiMusicGO.GetComponent<AudioSource>();
             aSource.clip = (Resources.Load("Audio/music/" + file, typeof(AudioClip))) as AudioClip;
             // Music plays at 60% of the user's music volume.
-            aSource.volume = GAME_SETTINGS.MusicVolume * 0.6f;
+            aSource.volume = GAME_SETTINGS.MusicVolume * GAME_SETTINGS.c_volumeMusic;
             aSource.bypassEffects = true;
             aSource.bypassListenerEffects = true;
             aSource.bypassReverbZones = true;
@@ -141,7 +141,7 @@ public class UISoundController : MonoBehaviour {
         {
             if (uiMusicGO.GetComponent<AudioSource>().isPlaying)
             {
-                uiMusicGO.GetComponent<AudioSource>().volume = GAME_SETTINGS.MusicVolume*0.6f;
+                uiMusicGO.GetComponent<AudioSource>().volume = GAME_SETTINGS.MusicVolume*GAME_SETTINGS.c_volumeMusic;
             }
         }
 	}

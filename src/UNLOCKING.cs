@@ -286,10 +286,10 @@ public class UNLOCKING
             UnlockItem(key);
         }
 
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < (int)eUpgrade.qty; i++)
         {
             eUpgrade up = (eUpgrade)i;
-            for (int j = 1; j < 5; j++)
+            for (int j = 1; j < (int)eUpgradeStage.qty; j++)
             {
                 eUpgradeStage key = (eUpgradeStage)j;
 
@@ -307,10 +307,10 @@ public class UNLOCKING
             LockItem(key);
         }
 
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < (int)eUpgrade.qty; i++)
         {
             eUpgrade up = (eUpgrade)i;
-            for (int j = 1; j < 5; j++)
+            for (int j = 1; j < (int)eUpgradeStage.qty; j++)
             {
                 eUpgradeStage key = (eUpgradeStage)j;
 

@@ -443,15 +443,15 @@ public abstract class carBase : MonoBehaviour
 	
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if(other.gameObject.layer == 18)//Track_info
+		if(other.gameObject.layer == (int)eLayer.offRoadZone)//Track_info
 		{
 			isOfftrack = true;
 		}
-		else if (other.gameObject.layer == 21)//rrDetectChange
+		else if (other.gameObject.layer == (int)eLayer.lapPoint)//rrDetectChange
 		{
 			MarkLapCheckPoint(other.gameObject);
 		}
-		else if (other.gameObject.layer == 12)
+		else if (other.gameObject.layer == (int)eLayer.checkPoint)
 		{
 			UpdateDirectionForward(other.gameObject);
 			targetCheckpoint = other.gameObject.GetComponent(typeof(CheckPoint)) as CheckPoint;
@@ -461,7 +461,7 @@ public abstract class carBase : MonoBehaviour
 	
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if(other.gameObject.layer == 18)
+		if(other.gameObject.layer == (int)eLayer.offRoadZone)
 		{
 			isOfftrack = false;
 		}
@@ -679,7 +679,7 @@ public abstract class carBase : MonoBehaviour
 			float myslideSpeed = Mathf.Abs(this.SlideSpeed);
 			// Speed normalized so that 30 or more gives 1. It is used as the smoke alpha with a
 			// floor of 0.2.
-			float myspeed = Mathf.Clamp01(MySpeed * 2.0f / 60);
+			float myspeed = Mathf.Clamp01(MySpeed * 2.0f / CONST.CAR_MAX_POSSIBLE_SPEED);
 			
 			if (QUALITY_SPECS.HasTireSmoke(IsOpponent()))
 			{
@@ -737,7 +737,7 @@ public abstract class carBase : MonoBehaviour
 			return;
 		}
 		
-		float speed = Mathf.Clamp01(this.MySpeed * 2.0f / 60);
+		float speed = Mathf.Clamp01(this.MySpeed * 2.0f / CONST.CAR_MAX_POSSIBLE_SPEED);
 		
 		if (QUALITY_SPECS.HasSparks())
 		{
@@ -959,7 +959,7 @@ public abstract class carBase : MonoBehaviour
 		{
 			switch (collision.gameObject.layer)
 			{
-				case 25:
+				case (int)eCollisionEvents.WALL:
 					carSounds.PlayStaySound(eCarDamageSound.ScrapeBarrier);
 					break;
 			}
@@ -1003,8 +1003,8 @@ public abstract class carBase : MonoBehaviour
 				
 				switch (collision.gameObject.layer)
 				{
-					case 28:
-					case 11:
+					case (int)eCollisionEvents.CAR_AI:
+					case (int)eCollisionEvents.PLAYER:
 						if (collision.gameObject.GetComponent<Rigidbody>().mass == 200)
 						{
 							myDamage = 0.2f;
@@ -1015,11 +1015,11 @@ public abstract class carBase : MonoBehaviour
 							myDamage = 0.0f;
 						}
 						break;
-					case 25:
+					case (int)eCollisionEvents.WALL:
 						myDamage = 0.1f;
 						carSounds.PlayDamage(eCarDamageSound.Barrier);
 						break;
-					case 20: 
+					case (int)eCollisionEvents.PLAYER_STICKER: 
 						if (collision.gameObject.GetComponent<Rigidbody>().mass == 5)
 						{
 							carSounds.PlayDamage(eCarDamageSound.HayStack);
@@ -1051,9 +1051,9 @@ public abstract class carBase : MonoBehaviour
 		
 		switch (col.gameObject.layer)
 		{
-			case 25:
-			case 28:
-			case 11:
+			case (int)eCollisionEvents.WALL:
+			case (int)eCollisionEvents.CAR_AI:
+			case (int)eCollisionEvents.PLAYER:
 				if (MySpeed > 5 && QUALITY_SPECS.HasSparks() && !this.isParticleLock)
 				{
 					this.lastCollisionTime = Time.time;

@@ -299,7 +299,7 @@ public class carBumper : MonoBehaviour
 		// The bumper is moved up to the parent of the vehicle root, so the loose piece no longer
 		// moves with the car.
 		base.transform.parent 									= base.transform.root.parent;
-		m_bumperMesh.gameObject.layer							= 20;
+		m_bumperMesh.gameObject.layer							= (int)eLayer.rbCollider;
  
 		m_bumperMesh.gameObject.AddComponent(typeof(BoxCollider));
 		base.gameObject.AddComponent(typeof(Rigidbody));

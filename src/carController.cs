@@ -109,7 +109,7 @@ public class carController : carBase
 			isPracticeMode = true;
 		}
 		
-		_playCrowdSound = PlayerPrefsExt.GetInt(CONST.KEY_CROWD_SOUND_STATE, 1) == 1;
+		_playCrowdSound = PlayerPrefsExt.GetInt(CONST.KEY_CROWD_SOUND_STATE, (int)eActiveState.on) == (int)eActiveState.on;
 		if (_playCrowdSound == true)
 		{
 			comboSoundPlayer = gameObject.AddComponent<ComboSoundPlayer>();
@@ -146,7 +146,7 @@ public class carController : carBase
 	
 	private void OnGameStart(DMEvent evt)
 	{
-		if (SpeedCurrent > 0.5f)
+		if (SpeedCurrent > BURNOUT_START_MIN_SPEED)
 		{
 			DoBurnout();	
 		}
@@ -746,15 +746,15 @@ public class carController : carBase
 	{
 		switch(collision.gameObject.layer)
 		{
-		case 25:
+		case (int)eCollisionEvents.WALL:
 			OnWallCollisionEnter(collision);
 			hudController.OnCollision();
 			break;
-		case 28:
-		case 11:
+		case (int)eCollisionEvents.CAR_AI:
+		case (int)eCollisionEvents.PLAYER:
 			OnOpponentCollisionEnter(collision);
 			break;
-		case 20: // ground layer
+		case (int)eCollisionEvents.PLAYER_STICKER: // ground layer
 			break;
 		//>>LAYER CONFIG
 		default:
@@ -767,15 +767,15 @@ public class carController : carBase
 	{
 		switch(collision.gameObject.layer)
 		{
-		case 25:
+		case (int)eCollisionEvents.WALL:
 			OnWallCollisionEnter(collision);
 			hudController.OnCollision();
 			break;
-		case 28:
-		case 11:
+		case (int)eCollisionEvents.CAR_AI:
+		case (int)eCollisionEvents.PLAYER:
 			OnOpponentCollisionEnter(collision);
 			break;
-		case 20: // ground layer
+		case (int)eCollisionEvents.PLAYER_STICKER: // ground layer
 			break;
 		//>>LAYER CONFIG
 		default:
@@ -846,22 +846,22 @@ public class carController : carBase
 		if(this.m_gameController.GameCurrentState == GameState.GameRunning)
 		{
 			//>>LAYER CONFIG
-			if(other.gameObject.layer == 13)
+			if(other.gameObject.layer == (int)eLayer.bonusZone)
 			{
 				this.isBonusZone = true;
 			}
 			//>>LAYER CONFIG
-			else if(other.gameObject.layer == 18 )
+			else if(other.gameObject.layer == (int)eLayer.offRoadZone)
 			{
 				this.OnOffTrack();
 			}
 			//>>LAYER CONFIG
-			else if(other.gameObject.layer == 19)
+			else if(other.gameObject.layer == (int)eLayer.deadEnd)
 			{
 				this.m_gameController.ResetToNearestSpawnPoint();
 			}
 			//>>LAYER CONFIG
-			else if(other.gameObject.layer == 21)
+			else if(other.gameObject.layer == (int)eLayer.lapPoint)
 			{
 				if ((IsLapComplete(other.gameObject) || CHEATS.s_cheatLap == true))
 				{
@@ -900,7 +900,7 @@ public class carController : carBase
 	{
 		base.OnTriggerExit(other);
 		//>>LAYER CONFIG
-		if(other.gameObject.layer == 13)
+		if(other.gameObject.layer == (int)eLayer.bonusZone)
 		{
 			this.isBonusZone = false;
 		}
