@@ -5,7 +5,7 @@ public static class RRCONST
 {
 	/// <summary>
 	/// The "our games" page that the settings screen opens in the browser after the player
-	/// confirms leaving the game. The files do not give its address, so it opens a blank page.
+	/// confirms leaving the game. No address is set, so it opens a blank page.
 	/// </summary>
 	public const string RRPanelURL = "about:blank";
 }
