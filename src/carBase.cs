@@ -1096,3 +1096,13 @@ public abstract class carBase : MonoBehaviour
 	protected virtual void OnCollisionStayImpl(Collision collision)
 	{ }
 } // class
+
+public class wheelData
+{
+	public float rotation;
+	public float maxSteerAngle;
+	public Transform graphic;
+	public bool powered;
+	public bool handbraked;
+	public Vector3 originalRotation;
+}

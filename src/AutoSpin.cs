@@ -2,16 +2,6 @@ using UnityEngine;
 using dfs;
 using Sfs2X.Entities;
 
-public class wheelData
-{
-	public float rotation;
-	public float maxSteerAngle;
-	public Transform graphic;
-	public bool powered;
-	public bool handbraked;
-	public Vector3 originalRotation;
-}
-
 public class AutoSpin : MonoBehaviour
 {
 	#region Inspector
