@@ -192,7 +192,7 @@ public class GameUtil
 	//--------------------------------------------------------------------------------
 	public static float GetWorldToScreenRatio()
 	{
-		return HUDController.GetInstance().UICamera.orthographicSize / Screen.height / 2.0f;
+		return HUDController.GetInstance().UICamera.orthographicSize / Screen.height * 2.0f;
 	}
 	
     //--------------------------------------------------------------------------------
