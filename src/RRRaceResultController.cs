@@ -532,8 +532,8 @@ public class RRRaceResultController : UIBase
         
         string str_Damage       = SESSION.STAT.VEHCLE_DMG + "%";
         
-        // Under kph the raw top speed is shown; otherwise it goes through MileToKm.
-        string str_topSpeed     = (GAME_SETTINGS.UnitType == eSpeedUnit.kph ? (SESSION.STAT.TOP_SPEED) : (GameUtil.MileToKm(SESSION.STAT.TOP_SPEED))).ToString();
+        // The top speed is kept in miles, as the speedo shows it; under kph it goes through MileToKm.
+        string str_topSpeed     = (GAME_SETTINGS.UnitType == eSpeedUnit.kph ? (GameUtil.MileToKm(SESSION.STAT.TOP_SPEED)) : (SESSION.STAT.TOP_SPEED)).ToString();
         
         string str_driftTime    = (Mathf.RoundToInt(SESSION.STAT.LONGEST_DRIFT)).ToString();
 

@@ -90,6 +90,7 @@ public class ResultsReplayTests : IDisposable
 		SESSION.STAT.BEST_COMBO = 4200;
 		SESSION.STAT.OFF_TRACK = 2;
 		SESSION.STAT.VEHCLE_DMG = 12;
+		SESSION.STAT.TOP_SPEED = 100;
 		SESSION.VALID = true;
 	}
 
@@ -227,6 +228,8 @@ public class ResultsReplayTests : IDisposable
 		Assert.Equal((CONST.SILVER_CUP_PTS + 10).ToString(), Play.Text("4_TOTAL_SCORE/VALUE"));
 		Assert.Equal("+7,500", Play.Text("UITextLayer/UITextAddup"));
 		Assert.Equal("01:05:00", Play.Text("1_TIME_LEFT/VALUE"));
+		// The top speed is kept in miles, and English shows mph.
+		Assert.Equal("100", Play.Text("4_TOP_SPEED/VALUE"));
 		Assert.Equal(money, player.Money);
 
 		// Three seconds on the gain is paid: clamped to 2000, doubled, plus the daily bonus.
